@@ -1,0 +1,10 @@
+namespace Drarotor.RetailService.Mobile.Domain.Rtom.Models
+{
+    /// <summary>
+    /// Paged list of products.
+    /// </summary>
+    public class RtomProductItems : PaginatedList<RtomProduct>
+    {
+        
+    }
+}

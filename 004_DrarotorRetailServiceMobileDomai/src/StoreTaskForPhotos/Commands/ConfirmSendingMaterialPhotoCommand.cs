@@ -1,0 +1,7 @@
+namespace Drarotor.RetailService.Mobile.Domain.StoreTaskForPhotos.Commands
+{
+    public class ConfirmSendingMaterialPhotoCommand : BaseRequest
+    {
+        public int MaterialId { get; set; }
+    }
+}

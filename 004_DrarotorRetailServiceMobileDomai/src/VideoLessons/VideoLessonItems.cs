@@ -1,0 +1,6 @@
+namespace Drarotor.RetailService.Mobile.Domain.VideoLessons
+{
+    public class VideoLessonItems: PaginatedList<VideoLessonInfo>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Drarotor.RetailService.Mobile.Domain.WorkerTask
+{
+    public class WorkerTaskItems: PaginatedList<WorkerTaskDto>
+    {
+    }
+}
