@@ -226,7 +226,8 @@ namespace Drarotor.RetailService.Common.Domain
                     { ContestStateType.None, "Все" },
                     { ContestStateType.ActiveCurrent, "Активный" },
                     { ContestStateType.ActiveComing, "Предстоящий" },
-                    { ContestStateType.Archive, "Прошедший" }
+                    { ContestStateType.Archive, "Прошедший" },
+                    { ContestStateType.OnModeration, "На модерации" }
                 };
 
         public static readonly Dictionary<WorkerTask.WorkerTaskStatusType, string> WorkerTaskStatusTypes =

@@ -27,6 +27,24 @@ namespace Drarotor.RetailService.Common.Domain
         [Description("QuestionnaireId")]
         QuestionnaireId = 8,
         [Description("PromoMaterialRateId")]
-        PromoMaterialRateId = 9
+        PromoMaterialRateId = 9,
+        [Description("AssociatedClientId")]
+        AssociatedClientId = 10,
+        [Description("CustomerVisitPurchaseId")]
+        CustomerVisitPurchaseId = 11,
+        [Description("CustomerVisitBuyBackId")]
+        CustomerVisitBuyBackId = 12,
+        [Description("SaleTransitionId")]
+        SaleTransitionId = 13,
+        [Description("PartnerTradeInId")]
+        PartnerTradeInId = 14,
+        [Description("PartnerLabelId")]
+        PartnerLabelId = 15,
+        [Description("PartnerBuyBackId")]
+        PartnerBuyBackId = 16,
+        [Description("CorporateOrderOutId")]
+        CorporateOrderOutId = 17,
+        [Description("CorporateOrderEnterId")]
+        CorporateOrderEnterId = 18
     }
 }

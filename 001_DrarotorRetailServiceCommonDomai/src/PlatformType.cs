@@ -24,6 +24,16 @@ namespace Drarotor.RetailService.Common.Domain
         /// <summary>
         /// web
         /// </summary>
-        Web
+        Web,
+
+        /// <summary>
+        /// Платформа без собственного обработчика сертификатов (HttpClient по умолчанию)
+        /// </summary>
+        Universal,
+
+        /// <summary>
+        /// Прежнее приложение MAUI (с отступом сверху)
+        /// </summary>
+        LegacyMauiApp
     }
 }

@@ -21,9 +21,9 @@ public static class StyleHelpers
     {
         switch (type)
         {
-            case ContestStateType.Finished:
+            case ContestStateType.Archive:
                 return "panel_success";
-            case ContestStateType.Active:
+            case ContestStateType.ActiveCurrent:
                 return "panel_in_progress";
             case ContestStateType.OnModeration:
                 return "panel_process";
@@ -39,9 +39,9 @@ public static class StyleHelpers
     {
         switch (type)
         {
-            case WorkerTaskStatusType.InProgress:
+            case WorkerTaskStatusType.Active:
                 return "panel_process";
-            case WorkerTaskStatusType.Expired:
+            case WorkerTaskStatusType.Overdue:
                 return "panel_error";
             case WorkerTaskStatusType.Completed:
                 return "panel_success";

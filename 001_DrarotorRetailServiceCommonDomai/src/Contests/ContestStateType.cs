@@ -8,5 +8,6 @@ public enum ContestStateType
     None = 0,
     ActiveCurrent = 1,
     ActiveComing = 2,
-    Archive = 3
+    Archive = 3,
+    OnModeration = 4
 }

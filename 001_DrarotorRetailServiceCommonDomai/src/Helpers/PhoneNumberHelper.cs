@@ -6,7 +6,7 @@ namespace Drarotor.RetailService.Common.Domain.Helpers
         /// Checks length and first digit only, not whether the characters are digits; callers strip
         /// non-digits first.
         /// </summary>
-        public static bool IsValidMobilePhone(string number)
+        public static bool IsValidMobilePhone(this string number)
         {
             if (string.IsNullOrWhiteSpace(number))
             {

@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace Drarotor.RetailService.Common.Domain.StoreOrders
 {
     /// <summary>
-    /// Numbers are explicit from 0 to 12 and the Description text is the display label.
+    /// Numbers are explicit from 0 to 23 and the Description text is the display label.
     /// NotProcessed is zero, so an unset order state reads as not processed. AwaitingDispatch and
     /// AwaitingSend are separate values despite similar labels.
     /// </summary>
@@ -37,6 +37,28 @@ namespace Drarotor.RetailService.Common.Domain.StoreOrders
         /// Ожидает оплаты на сайте 
         /// </summary>
         [Description("Ожидает оплаты на сайте")]
-        AwaitingPaymentOnSite = 12
+        AwaitingPaymentOnSite = 12,
+        [Description("Новый")]
+        New = 13,
+        [Description("Собран")]
+        ZasymledComplete = 14,
+        [Description("Создан")]
+        Created = 15,
+        [Description("В обработке")]
+        Processing = 16,
+        [Description("Отменен вручную")]
+        CanceledManually = 17,
+        [Description("Отменен по таймауту")]
+        CanceledByTimeout = 18,
+        [Description("Ожидает клиента")]
+        AwaitClient = 19,
+        [Description("Передан в доставку")]
+        InDisposal = 20,
+        [Description("Ожидает заказа")]
+        PendingOrder = 21,
+        [Description("Ожидает продолжения")]
+        PendingContinuation = 22,
+        [Description("Ошибка создания отправления")]
+        CreatePackageError = 23
     }
 }

@@ -188,7 +188,7 @@ public partial class MainLayout : LayoutComponentBase, IDisposable
         // pending.
         if (_notification is not null && StateManager.IsUserAuthenticated)
         {
-            if (_notification.Type == NotificationFieldType.WorkTask)
+            if (_notification.Type == NotificationFieldType.Task)
             {
                 _navComponent.GoTo("home", "workerTasks", _notification.Id);
             }

@@ -26,12 +26,12 @@ namespace Drarotor.RetailService.Mobile.Domain.WorkerTask
         {
             var status = WorkerTaskStatusType.Completed;
 
-            // Only the date part counts: a task due today is InWork until midnight and Overdue
+            // Only the date part counts: a task due today is Active until midnight and Overdue
             // from the next day. A completed task is always Completed, whatever its deadline.
             if (!IsCompleted && DeadlineDate.Date < DateTime.Today)
                 status = WorkerTaskStatusType.Overdue;
             else if (!IsCompleted)
-                status = WorkerTaskStatusType.InWork;
+                status = WorkerTaskStatusType.Active;
 
             return status;
         }

@@ -142,6 +142,6 @@ public partial class Index
     private void _changeWeight()
     {
         // Switches the view back to the weight input without a server call.
-        _materialSap.Operation = MaterialUinSapOperation.InputWeight;
+        _materialSap.Operation = MaterialUinSapOperation.NeedWeight;
     }
 }

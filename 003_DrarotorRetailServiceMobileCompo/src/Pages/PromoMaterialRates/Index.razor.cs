@@ -66,7 +66,7 @@ public class Index() : ShellNavigationPageBase
 			_hasRejected = item.PhotoAnswers != null && item.PhotoAnswers.Any(x => x.Status == PromoMaterialRatePhotoStatus.Rejected);
 			if (_hasRejected)
 			{
-				_sucessCnt = _item.PhotoAnswers.Where(x => x.Status == PromoMaterialRatePhotoStatus.Completed).Count();
+				_sucessCnt = _item.PhotoAnswers.Where(x => x.Status == PromoMaterialRatePhotoStatus.Approved).Count();
 				// Everything that is not Completed counts as rejected here, including photos with
 				// any other status; with 5 answers and 3 completed the page shows 3 accepted and 2
 				// rejected.
@@ -202,7 +202,7 @@ public class Index() : ShellNavigationPageBase
 		builder.OpenElement(9, "div");
 		if (_item != null)
 		{
-			if (_item.Status == PromoMaterialRateTaskStatus.Completed)
+			if (_item.Status == PromoMaterialRateTaskStatus.Rated)
 			{
 				builder.OpenElement(10, "small");
 				builder.AddAttribute(11, "class", _item.IsApproved == true ? "text_success" : "text_error");
@@ -225,7 +225,7 @@ public class Index() : ShellNavigationPageBase
 	{
 		if (_item == null) return;
 
-		if (_item.Status == PromoMaterialRateTaskStatus.Completed)
+		if (_item.Status == PromoMaterialRateTaskStatus.Rated)
 		{
 			builder.OpenElement(17, "small");
 			builder.AddAttribute(18, "class", "content_body_smallest " + (_item.IsApproved == true ? "panel_success" : "panel_error"));
@@ -368,7 +368,7 @@ public class Index() : ShellNavigationPageBase
 			// The bottom bar appears when the task is New or has a layout plan. Each button is
 			// hidden rather than removed, and each takes the full width when the other one is
 			// absent.
-			var isNew = _item?.Status == PromoMaterialRateTaskStatus.New;
+			var isNew = _item?.Status == PromoMaterialRateTaskStatus.StoreProcesses;
 			var hasPlanogram = !string.IsNullOrEmpty(_item?.PhotoFileString);
 
 			if (isNew || hasPlanogram)

@@ -10,7 +10,7 @@ public static class QuestionnaireHelper
     /// </summary>
     public static string GetClass(QuestionnaireStatus status, bool haveAnswers)
     {
-        if(status == QuestionnaireStatus.Completed)
+        if(status == QuestionnaireStatus.Closed)
         {
             return "panel_in_progress";
         }
@@ -28,7 +28,7 @@ public static class QuestionnaireHelper
     /// </summary>
     public static string GetStatusName(QuestionnaireStatus status, bool haveAnswers)
     {
-        if (status == QuestionnaireStatus.Completed)
+        if (status == QuestionnaireStatus.Closed)
         {
             return "Завершено";
         }

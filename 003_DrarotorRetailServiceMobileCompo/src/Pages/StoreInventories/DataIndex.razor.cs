@@ -102,7 +102,7 @@ public partial class DataIndex : ShellNavigationPageBase
         apiResponse.HandleResponse(ref _storeBalanceResponse, ref _errors);
         // While the back office still reports AtWork, polling continues. Any other status stops
         // the timer, and the refresh button takes the loader's place in the page.
-        if (_storeBalanceResponse.Status == SapBalanceStatus.AtWork)
+        if (_storeBalanceResponse.Status == SapBalanceStatus.Process)
             _getBalanceWithTimer();
         else
             _stopGetBalance();
@@ -220,16 +220,16 @@ public partial class DataIndex : ShellNavigationPageBase
     private string _setPzStatus(int? pz)
     {
         // Counts are hidden while a request is still in progress, because they would be stale.
-        return pz == null || _storeBalanceResponse.Status == SapBalanceStatus.AtWork ? "-" : pz.Value.ToString();
+        return pz == null || _storeBalanceResponse.Status == SapBalanceStatus.Process ? "-" : pz.Value.ToString();
     }
 
     private string _getRequestStatus(SapBalanceStatus? status)
     {
         return status switch
         {
-            SapBalanceStatus.Successful => "Успешно",
-            SapBalanceStatus.AtWork => "Запрос в обработке",
-            SapBalanceStatus.Expired => "Просрочено",
+            SapBalanceStatus.Success => "Успешно",
+            SapBalanceStatus.Process => "Запрос в обработке",
+            SapBalanceStatus.Overtime => "Просрочено",
             _ => "-"
         };
     }
@@ -238,9 +238,9 @@ public partial class DataIndex : ShellNavigationPageBase
     {
         return status switch
         {
-            SapBalanceStatus.Successful => "text_success",
-            SapBalanceStatus.AtWork => "text_warning",
-            SapBalanceStatus.Expired => "text_error",
+            SapBalanceStatus.Success => "text_success",
+            SapBalanceStatus.Process => "text_warning",
+            SapBalanceStatus.Overtime => "text_error",
             _ => string.Empty
         };
     }

@@ -96,14 +96,14 @@ public partial class PositionList : ShellNavigationPageBase
                     OrderNumber = _id
                 }));
 
-            // The callback maps each position's StatusId to its display status via the constants
-            // loaded in OnInitializedAsync; positions with no StatusId keep their current Status.
+            // The callback maps each position's StatusOrder to its display status via the constants
+            // loaded in OnInitializedAsync; positions with no StatusOrder keep their current Status.
             response.HandleResponse(ref _item, ref _errors, () =>
             {
                 _item.OrderPositions.ForEach(o =>
                 {
-                    if (o.StatusId is not null)
-                        o.Status = _storeOrderConstants.StatusOrderTypes[(StatusOrderEnum)o.StatusId!];
+                    if (o.StatusOrder is not null)
+                        o.Status = _storeOrderConstants.StatusOrderTypes[o.StatusOrder.Value];
                 });
             });
         }

@@ -18,7 +18,7 @@ public partial class Index : ShellNavigationPageBase
 {
     private int _currentPageIndex = 1;
     private List<WorkerTaskDto> _tasks;
-    private WorkerTaskStatusType _selectedStatus = WorkerTaskStatusType.New;
+    private WorkerTaskStatusType _selectedStatus = WorkerTaskStatusType.Active;
     [Inject] private HttpClient HttpClient { get; set; }
     private WorkerTaskInfo _taskItemInfo;
     private WorkerTaskDto _openedItem;

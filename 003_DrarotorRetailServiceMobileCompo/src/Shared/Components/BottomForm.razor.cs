@@ -65,7 +65,7 @@ namespace Drarotor.RetailService.Mobile.Components.Shared.Components
         {
             // Height cap in vh is 80 in a web application and 90 otherwise. IsFullscreen overrides
             // it with 100.
-            _maxHeight = PlatformDeviceService.PlatformType == PlatformType.WebApplication ? 80 : 90; 
+            _maxHeight = PlatformDeviceService.PlatformType == PlatformType.Web ? 80 : 90; 
             _emptypanelStyle = "";
             // The drag distance in pixels replaces {0}. A zero transition lets the panel follow
             // the pointer without lag.

@@ -9,6 +9,7 @@ namespace Drarotor.RetailService.Mobile.Domain.PromoMaterialRates.Enums
         Draft = 2,
         Send = 3,
         Approved = 4,
-        Rejected = 5
+        Rejected = 5,
+        Empty = 6
     }
 }

@@ -7,6 +7,7 @@ namespace Drarotor.RetailService.Mobile.Domain.StoreOrders.Enums
     {
         Cash = 0,
         BankCard = 1,
-        Credit = 2
+        Credit = 2,
+        Paid = 3
     }
 }

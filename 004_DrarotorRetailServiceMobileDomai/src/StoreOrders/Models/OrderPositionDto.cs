@@ -57,6 +57,11 @@ namespace Drarotor.RetailService.Mobile.Domain.StoreOrders.Models
         /// </summary>
         public StatusOrderEnum? StatusOrder { get; set; }
 
+        /// <summary>
+        /// Подпись статуса (из StoreOrderConstantsDto.StatusOrderTypes)
+        /// </summary>
+        public string Status { get; set; }
+
         public string Message { get; set; }
         
         /// <summary>

@@ -1,6 +1,5 @@
 using MediatR;
 using Drarotor.RetailService.Common.Domain.Files;
-using Drarotor.RetailService.Mobile.Domain.StoreTaskForPhotos.Responses;
 
 namespace Drarotor.RetailService.Mobile.Domain.StoreTaskForPhotos.Commands;
 

@@ -1,7 +1,6 @@
 using MediatR;
 using Drarotor.RetailService.Common.Domain.Files;
 using Drarotor.RetailService.Common.Domain.Helpers;
-using Drarotor.RetailService.Mobile.Domain.StoreTaskForPhotos.Responses;
 
 namespace Drarotor.RetailService.Mobile.Domain.StoreTaskForPhotos.Commands;
 

@@ -73,7 +73,7 @@ public partial class QuestionnaireItem : ComponentBase
         }
         
         // авторасчет
-        if (Item.Type == QuestionnaireType.Autocalculatable )
+        if (Item.Type == QuestionnaireType.Autocalculation )
         {
             QuestionnaireStoreAutocalculatableJsonContent json = JsonSerializer.Deserialize<QuestionnaireStoreAutocalculatableJsonContent>(Item.StoreJsonContent)!;
             // A missing plan counts as 0, so any positive sum turns the badge warning or error.
@@ -149,8 +149,8 @@ public partial class QuestionnaireItem : ComponentBase
     {
         return type switch
         {
-            QuestionnaireType.Common => "margin-bottom: 60px",
-            QuestionnaireType.Autocalculatable => "margin-bottom: 90px",
+            QuestionnaireType.Basic => "margin-bottom: 60px",
+            QuestionnaireType.Autocalculation => "margin-bottom: 90px",
             _ => "margin-bottom: 60px",
         };
     }

@@ -197,7 +197,7 @@ public class ShowcaseRatePhotoItem : ComponentBase
                     // ShowcaseRatePhotoId on the next upload, and the Added status keeps the
                     // rotate and photo buttons visible.
                     Item.PhotoId = updateResult.PhotoId;
-                    Item.Status = ShowcaseRatePhotoStatus.Added;
+                    Item.Status = ShowcaseRatePhotoStatus.Draft;
 
                     _imageFileString = fileItem.Data.ToBase64String();
 
@@ -304,7 +304,7 @@ public class ShowcaseRatePhotoItem : ComponentBase
 
                 // Rotation is offered only for a photo that exists and is still in the Added or
                 // New state.
-                if (IsPhotoPresented && Item.Status is ShowcaseRatePhotoStatus.Added or ShowcaseRatePhotoStatus.New)
+                if (IsPhotoPresented && Item.Status is ShowcaseRatePhotoStatus.Draft or ShowcaseRatePhotoStatus.New)
                 {
                     builder.OpenElement(17, "div");
                     builder.AddAttribute(18, "class", "no_radius");
@@ -339,7 +339,7 @@ public class ShowcaseRatePhotoItem : ComponentBase
 
             // Picking or taking a new photo is allowed for Rejected, Added and New; for Rated it
             // is hidden.
-            if (Item.Status is ShowcaseRatePhotoStatus.Rejected or ShowcaseRatePhotoStatus.Added or ShowcaseRatePhotoStatus.New)
+            if (Item.Status is ShowcaseRatePhotoStatus.Rejected or ShowcaseRatePhotoStatus.Draft or ShowcaseRatePhotoStatus.New)
             {
                 builder.OpenElement(34, "div");
                 builder.AddAttribute(35, "class", "row content_body photo_item__pick_photo_block");
@@ -367,11 +367,11 @@ public class ShowcaseRatePhotoItem : ComponentBase
             {
                 builder.AddMarkupContent(49, "<div class=\"content_body_small\"><div class=\"content_body_small block_info_alt_error\"><small>Отклонено</small></div></div>");
             }
-            else if (Item.Status == ShowcaseRatePhotoStatus.Rated && Item.Answers?.All(a => a.Answer) == true)
+            else if (Item.Status == ShowcaseRatePhotoStatus.Approved && Item.Answers?.All(a => a.Answer) == true)
             {
                 builder.AddMarkupContent(50, "<div class=\"content_body_small\"><div class=\"content_body_small block_info_alt_success\"><small>Принято</small></div></div>");
             }
-            else if (Item.Status == ShowcaseRatePhotoStatus.Rated && Item.Answers?.Any(a => !a.Answer) == true)
+            else if (Item.Status == ShowcaseRatePhotoStatus.Approved && Item.Answers?.Any(a => !a.Answer) == true)
             {
                 builder.OpenElement(51, "div");
                 builder.AddAttribute(52, "class", "content_body_small");

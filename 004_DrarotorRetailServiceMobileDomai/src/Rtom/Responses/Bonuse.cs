@@ -1,0 +1,9 @@
+namespace Drarotor.RetailService.Mobile.Domain.Rtom.Responses
+{
+	/// <summary>
+	/// One entry of Bonus.Bonuses (JSON "bonuses").
+	/// </summary>
+	public class Bonuse
+	{
+	}
+}

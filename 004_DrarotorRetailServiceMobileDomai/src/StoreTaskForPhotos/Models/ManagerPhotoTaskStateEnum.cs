@@ -1,0 +1,9 @@
+namespace Drarotor.RetailService.Mobile.Domain.StoreTaskForPhotos.Models
+{
+    /// <summary>
+    /// Состояние задания менеджера на фото
+    /// </summary>
+    public enum ManagerPhotoTaskStateEnum
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Drarotor.RetailService.Mobile.Domain.TimeSheets
+{
+    /// <summary>
+    /// Вид блока табеля
+    /// </summary>
+    public enum TimeSheetViewItemType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Drarotor.RetailService.Mobile.Domain.WorkerTask
+{
+    /// <summary>
+    /// Тип задачи
+    /// </summary>
+    public enum WorkerTaskType
+    {
+    }
+}
