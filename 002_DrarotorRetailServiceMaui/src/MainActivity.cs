@@ -29,6 +29,11 @@ public class MainActivity : MauiAppCompatActivity
         base.OnCreate(savedInstanceState);
 
         CreateNotificationChannel();
+        // From Android 13 on, notifications are shown only once the user has allowed them.
+        if (OperatingSystem.IsAndroidVersionAtLeast(33))
+        {
+            RequestPermissions([Android.Manifest.Permission.PostNotifications], 0);
+        }
 
         // If the app was opened from recents, the old intent still holds the notification extras;
         // they are removed so the record doesn't open again.
@@ -199,6 +204,13 @@ public class MainActivity : MauiAppCompatActivity
 
             return;
         }
+
+        // The other types (Task to PromoMaterialRate) read their id under the NotificationType
+        // member of the same number, e.g. NewsId for News.
+        if (SendNotification(intent, (NotificationType)type, type))
+        {
+            ClearIntentExtra((NotificationType)type, type);
+        }
     }
 
     private bool SendNotification(Intent intent, NotificationType field,
@@ -232,6 +244,10 @@ public class MainActivity : MauiAppCompatActivity
         ClearIntentExtra(NotificationType.PartnerBuyBackId, NotificationFieldType.PartnerBuyBackId);
         ClearIntentExtra(NotificationType.CorporateOrderOutId, NotificationFieldType.CorporateOrderOutId);
         ClearIntentExtra(NotificationType.CorporateOrderEnterId, NotificationFieldType.CorporateOrderEnterId);
+        for (NotificationFieldType type = NotificationFieldType.Task; type <= NotificationFieldType.PromoMaterialRate; type++)
+        {
+            ClearIntentExtra((NotificationType)type, type);
+        }
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Android.Graphics;
 using Android.OS;
+using Android.Views;
 using Android.Webkit;
 using AndroidX.Activity;
 using Camera.MAUI;
@@ -11,6 +12,7 @@ using Drarotor.RetailService.Mobile.Components.Classes;
 using Drarotor.RetailService.Mobile.Components.Interfaces;
 using Drarotor.RetailService.Mobile.Components.Interfaces.Platform;
 using Object = Java.Lang.Object;
+using ZXingHelper = Camera.MAUI.ZXingHelper;
 
 namespace Drarotor.RetailService.Maui;
 
@@ -145,6 +147,17 @@ public partial class MainPage : ContentPage, IDisposable
     private void _notifierService_SendBackButtonPressed(object sender, EventArgs e)
     {
         SendBackButtonPressed();
+    }
+
+    /// <summary>
+    /// A back press reported by the web app goes to the activity as if the back button had been
+    /// pressed, so it takes the same path as the hardware button.
+    /// </summary>
+    private void SendBackButtonPressed()
+    {
+        Dispatcher.Dispatch(() =>
+            (Microsoft.Maui.ApplicationModel.Platform.CurrentActivity as ComponentActivity)?.OnBackPressedDispatcher
+            .OnBackPressed());
     }
 
     /// <summary>

@@ -6,7 +6,6 @@ using Drarotor.RetailService.Maui.Services;
 using Drarotor.RetailService.Mobile.Components.Interfaces;
 using Drarotor.RetailService.Mobile.Components.Interfaces.Platform;
 using Drarotor.RetailService.Mobile.Domain;
-using Drarotor.RetailService.Mobile.Web.Services;
 
 namespace Drarotor.RetailService.Maui;
 

@@ -1,4 +1,5 @@
 using Camera.MAUI;
+using Camera.MAUI.ZXingHelper;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
@@ -31,6 +32,22 @@ public partial class ScanerView : Grid
 				await CameraView.StartCameraAsync();
 			});
 		}
+	}
+
+	/// <summary>
+	/// Puts a new camera with barcode detection into the view; the camera starts once its cameras
+	/// are loaded. Hide undoes this.
+	/// </summary>
+	public void Show()
+	{
+		CameraView = new CameraView
+		{
+			BarCodeDetectionEnabled = true,
+			// Null formats let ZXing try every format; several codes in one frame are all reported.
+			BarCodeOptions = new BarcodeDecodeOptions { PossibleFormats = null, ReadMultipleCodes = true },
+		};
+		CameraView.CamerasLoaded += ZXingScannerView_CamerasLoaded;
+		_cvZXing.Content = CameraView;
 	}
 
 	/// <summary>
