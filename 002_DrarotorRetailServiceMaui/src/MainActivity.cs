@@ -29,11 +29,6 @@ public class MainActivity : MauiAppCompatActivity
         base.OnCreate(savedInstanceState);
 
         CreateNotificationChannel();
-        // From Android 13 on, notifications are shown only once the user has allowed them.
-        if (OperatingSystem.IsAndroidVersionAtLeast(33))
-        {
-            RequestPermissions([Android.Manifest.Permission.PostNotifications], 0);
-        }
 
         // If the app was opened from recents, the old intent still holds the notification extras;
         // they are removed so the record doesn't open again.
