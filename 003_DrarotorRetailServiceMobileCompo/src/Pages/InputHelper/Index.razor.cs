@@ -4,12 +4,9 @@ using Microsoft.AspNetCore.Components.Web;
 using Drarotor.RetailService.Api.Client;
 using Drarotor.RetailService.Common.Domain.Extensions;
 using Drarotor.RetailService.Common.Domain.Files;
-using Drarotor.RetailService.Common.Domain.SessionMessages;
 using Drarotor.RetailService.Common.Domain.Sessions;
 using Drarotor.RetailService.Mobile.Components.Extensions;
 using Drarotor.RetailService.Mobile.Components.Shared.Components;
-using Drarotor.RetailService.Mobile.Domain.Dtos;
-using Drarotor.RetailService.Mobile.Domain.Helpers;
 
 namespace Drarotor.RetailService.Mobile.Components.Pages.InputHelper;
 

@@ -5,7 +5,6 @@ using Drarotor.RetailService.Api.Client;
 using Drarotor.RetailService.Common.Domain.Extensions;
 using Drarotor.RetailService.Mobile.Components.Classes;
 using Drarotor.RetailService.Mobile.Components.Extensions;
-using Drarotor.RetailService.Mobile.Components.Helpers;
 using Drarotor.RetailService.Mobile.Components.Pages.PromoMaterialRates.Components;
 using Drarotor.RetailService.Mobile.Components.Shared.Components;
 using Drarotor.RetailService.Mobile.Domain;

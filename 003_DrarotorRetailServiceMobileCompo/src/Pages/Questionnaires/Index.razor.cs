@@ -5,7 +5,6 @@ using Drarotor.RetailService.Mobile.Components.Classes;
 using Drarotor.RetailService.Mobile.Components.Extensions;
 using Drarotor.RetailService.Mobile.Domain.Questionnaires.Models;
 using Drarotor.RetailService.Mobile.Domain.Questionnaires.Queries;
-using Drarotor.RetailService.Mobile.Domain.Shifts.Queries;
 
 namespace Drarotor.RetailService.Mobile.Components.Pages.Questionnaires;
 

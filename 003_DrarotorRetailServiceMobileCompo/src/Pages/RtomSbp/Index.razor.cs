@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Drarotor.RetailService.Api.Client;
-using Drarotor.RetailService.Common.Classes.Log;
 using Drarotor.RetailService.Mobile.Components.Classes;
 using Drarotor.RetailService.Mobile.Domain;
 using Drarotor.RetailService.Mobile.Domain.Log;

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Drarotor.RetailService.Api.Client;
 using Drarotor.RetailService.Common.Domain.StoreOrders;
-using Drarotor.RetailService.Mobile.Components.Shared.Enums;
+using Drarotor.RetailService.Mobile.Components.Extensions;
 using Drarotor.RetailService.Mobile.Domain.StoreOrders.Commands;
 using Drarotor.RetailService.Mobile.Domain.StoreOrders.Enums;
 using Drarotor.RetailService.Mobile.Domain.StoreOrders.Models;
@@ -74,7 +74,7 @@ public partial class PositionList : ShellNavigationPageBase
     {
         // Reloads only when the parameter changes, so repeated parameter sets for the same order
         // keep the statuses staff have already edited.
-        if (Param is { } id && _id != id)
+        if (Param is int id && _id != id)
         {
             _id = id;
             await _loadItem();

@@ -12,6 +12,7 @@ using Drarotor.RetailService.Mobile.Components.Extensions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
+using TabItem = Drarotor.RetailService.Mobile.Components.Classes.TabItem;
 
 namespace Drarotor.RetailService.Mobile.Components.Pages.VideoLessons
 {

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Drarotor.RetailService.Common.Domain.Extensions;
 using Drarotor.RetailService.Common.Domain.TimeSheets;
-using Drarotor.RetailService.Mobile.Domain.Constants;
 
 namespace Drarotor.RetailService.Mobile.Components.Shared.Components;
 

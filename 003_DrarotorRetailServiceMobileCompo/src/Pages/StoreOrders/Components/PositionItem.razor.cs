@@ -9,7 +9,6 @@ using Drarotor.RetailService.Mobile.Components.Interfaces;
 using Drarotor.RetailService.Mobile.Domain.StoreOrders.Commands;
 using Drarotor.RetailService.Mobile.Domain.StoreOrders.Enums;
 using Drarotor.RetailService.Mobile.Domain.StoreOrders.Models;
-using Drarotor.RetailService.Mobile.Domain.StoreOrders.Query;
 using Drarotor.RetailService.Mobile.Domain.StoreOrders.Responses;
 
 namespace Drarotor.RetailService.Mobile.Components.Pages.StoreOrders.Components;

@@ -8,7 +8,7 @@ using Drarotor.RetailService.Mobile.Domain;
 using Drarotor.RetailService.Mobile.Components.Shared.Components;
 using Drarotor.RetailService.Mobile.Domain.StorePhotoReports;
 using Drarotor.RetailService.Common.Domain.Extensions;
-using Drarotor.RetailService.Mobile.Domain.Classes;
+using Drarotor.RetailService.Mobile.Domain.Enums;
 
 namespace Drarotor.RetailService.Mobile.Components.Pages.StorePhotoReports.Components
 {

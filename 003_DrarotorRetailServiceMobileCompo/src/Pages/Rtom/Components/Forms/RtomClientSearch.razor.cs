@@ -5,13 +5,10 @@ using Drarotor.RetailService.Api.Client;
 using Drarotor.RetailService.Common.Domain.Helpers;
 using Drarotor.RetailService.Common.Domain.Extensions;
 using Drarotor.RetailService.Mobile.Components.Extensions;
-using Drarotor.RetailService.Mobile.Components.Helpers;
 using Drarotor.RetailService.Mobile.Components.Interfaces;
-using Drarotor.RetailService.Mobile.Components.Models;
 using Drarotor.RetailService.Mobile.Components.Pages.Rtom.Classes;
 using Drarotor.RetailService.Mobile.Components.Shared.Components;
 using Drarotor.RetailService.Mobile.Domain;
-using Drarotor.RetailService.Mobile.Domain.Models;
 using Drarotor.RetailService.Mobile.Domain.Rtom.Models;
 using Drarotor.RetailService.Mobile.Domain.Rtom.Queries;
 
@@ -257,7 +254,7 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.Rtom.Components.Forms
             builder.AddMarkupContent(3, "<div class=\"col_2\"></div>\r\n        ");
             builder.OpenElement(4, "div");
             builder.AddAttribute(5, "class", "col_8");
-            builder.OpenComponent<Tabs>(6);
+            builder.OpenComponent<Shared.Components.Tabs>(6);
             builder.AddComponentParameter(7, "UseCheckIcons", true);
             builder.AddAttribute(8, "ChildContent", (RenderFragment)(tabsBuilder =>
             {

@@ -151,7 +151,7 @@ public class RtomProductSearch : ComponentBase
         builder.AddMarkupContent(4, "<div class=\"col_2\"></div>\r\n        ");
         builder.OpenElement(5, "div");
         builder.AddAttribute(6, "class", "col_8");
-        builder.OpenComponent<Tabs>(7);
+        builder.OpenComponent<Shared.Components.Tabs>(7);
         builder.AddComponentParameter(8, "UseCheckIcons", true);
         builder.AddAttribute(9, "ChildContent", (RenderFragment)(tabsBuilder =>
         {

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Drarotor.RetailService.Mobile.Components.Interfaces;
 using Drarotor.RetailService.Mobile.Components.Shared.Components;
 using Drarotor.RetailService.Mobile.Domain.StoreOrders.Models;
-using Drarotor.RetailService.Mobile.Domain.StoreOrders.Models.Base;
 
 namespace Drarotor.RetailService.Mobile.Components.Pages.StoreOrders.Components.Ozon
 {
