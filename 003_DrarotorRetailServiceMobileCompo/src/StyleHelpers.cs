@@ -81,7 +81,7 @@ public static class StyleHelpers
     /// <param name="value">Значение</param>
     /// <param name="plan">План</param>
     /// <param name="isRevers">Флаг инверсии</param>
-    public static string GetProgressBackgroundClass(this decimal value, decimal plan, bool isRevers = false)
+    public static string GetProgressBackgroundClass(this decimal value, decimal plan = 1, bool isRevers = false)
     {
         // Bounds are 90% and 99% of plan: with plan 200, values below 180 are error, 180 to under
         // 198 warning, 198 and up success.

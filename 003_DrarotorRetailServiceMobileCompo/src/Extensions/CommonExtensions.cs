@@ -72,6 +72,29 @@ public static class CommonExtensions
         }
     }
 
+    /// <summary>
+    /// Out form of the above: item is the response on success and default otherwise; errors is null
+    /// on success, the item's errors when it has them, and an empty dictionary when the call failed.
+    /// </summary>
+    public static void HandleResponse<T>(this ApiProxyResponse<T> apiProxy,
+        out T item,
+        out Dictionary<string, List<string>> errors,
+        Action ifSuccess = null)
+        where T : BaseResponse
+    {
+        item = default;
+        errors = new Dictionary<string, List<string>>();
+        apiProxy.HandleResponse(ref item, ref errors, ifSuccess);
+    }
+
+    public static void HandleResponse<T>(this ApiProxyResponse<T> apiProxy,
+        out Dictionary<string, List<string>> errors)
+        where T : BaseResponse
+    {
+        errors = new Dictionary<string, List<string>>();
+        apiProxy.HandleResponse(ref errors);
+    }
+
     public static void HandleResponseItems<T, TList>(this ApiProxyResponse<T> apiProxy,
         ref List<TList> sourceItem,
         ref Dictionary<string, List<string>> errors,

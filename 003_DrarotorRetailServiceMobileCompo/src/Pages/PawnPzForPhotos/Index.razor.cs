@@ -70,8 +70,8 @@ public class Index : ShellNavigationPageBase
          
          (await StateManager.ExecApi(() => _apiClient.GetListAsync(getMaterialByBarcodeQuery)))
           .HandleResponse(ref _items, ref _errors,
-             onSuccessAction: () => { _zbCode = null; },
-             onErrorAction: () => { _clearItems(); });
+             ifSuccess: () => { _zbCode = null; },
+             ifError: () => { _clearItems(); });
       }
    }
 

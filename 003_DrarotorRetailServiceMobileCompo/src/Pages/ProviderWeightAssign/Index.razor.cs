@@ -145,7 +145,7 @@ public partial class Index : ShellNavigationPageBase
     {
         // Empty, unparsable or negative input counts as 0, so Save stays disabled until a positive
         // weight is entered.
-        _isSubmitDisable = _weight.GetDecimal(allowNegative:false).GetValueOrDefault() <= 0;
+        _isSubmitDisable = _weight.GetDecimal(positive: true).GetValueOrDefault() <= 0;
     }
 
     private async Task _assignUin(bool forcedInput)
@@ -158,7 +158,7 @@ public partial class Index : ShellNavigationPageBase
             StoreConsCode = StateManager.GetShopCode(),
             
             Uin = _material.Uin,
-            Weight = _weight.GetDecimal(allowNegative:false).GetValueOrDefault(),
+            Weight = _weight.GetDecimal(positive: true).GetValueOrDefault(),
             MaterialId = _material.MaterialId,
             ProviderBarCode = _code,
             

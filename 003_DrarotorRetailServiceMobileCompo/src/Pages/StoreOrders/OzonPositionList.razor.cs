@@ -218,7 +218,7 @@ public class OzonPositionList: ShellNavigationPageBase
                     EmployeeCode = StateManager.GetEmployeeCode(),
                     OrderNumber = _id
                 }));
-            itemResponse.HandleResponse(ref _item, ref _errors, onSuccess: () =>
+            itemResponse.HandleResponse(ref _item, ref _errors, ifSuccess: () =>
                 {
                 });
         }

@@ -22,7 +22,7 @@ public static class StoreOrderHelper
     /// <summary>
     /// Валидация IUIN
     /// </summary>
-    public static bool IsIUinValid(string uin)
+    public static bool IsIUinValid(this string uin)
     =>
         !string.IsNullOrEmpty(uin) &&
         uin?.Length == Constants.UinLength;
