@@ -95,6 +95,17 @@ public partial class MainLayout : LayoutComponentBase, IDisposable
     }
 
     /// <summary>
+    /// Передаёт в JS ссылку на макет для OnSendBackButtonPressed
+    /// </summary>
+    protected override async Task OnAfterRenderAsync(bool firstRender)
+    {
+        if (firstRender)
+        {
+            await JsRuntime.InvokeVoidAsync("BlazorExtension.registerBackButtonHandler", DotNetObjectReference.Create(this));
+        }
+    }
+
+    /// <summary>
     /// Выполняет инициализацию страницы
     /// </summary>
     private async Task _initialize()
