@@ -1,0 +1,27 @@
+// Stand-in for the chain's API server: VideoLessonClient routes (training videos per store type, searched
+// by caption, description and tags).
+using Drarotor.RetailService.Mobile.Domain.VideoLessons;
+
+namespace RetailServiceApi.Routes;
+
+public static class VideoLessonRoutes
+{
+    public static void MapVideoLesson(this WebApplication app)
+    {
+        var api = app.MapGroup("api/VideoLesson");
+
+        api.MapPost("GetItems", (GetVideoLessonsQuery q, StubState s) =>
+        {
+            var text = q.SearchString?.Trim() ?? string.Empty;
+            var items = s.VideoLessons
+                .Where(v => v.PurposeType == q.PurposeType)
+                .Where(v => text.Length == 0 || $"{v.Caption} {v.Description} {v.Tags}".Contains(text, StringComparison.OrdinalIgnoreCase))
+                .OrderByDescending(v => v.CreateDt)
+                .ToList();
+            return new VideoLessonItems { TotalCount = items.Count, Items = items.Page(q.PageIndex, q.PageSize) };
+        });
+
+        api.MapPost("GetItemInfo", (GetVideoLessonInfoQuery q, StubState s) =>
+            s.VideoLessons.FirstOrDefault(v => v.Id == q.Id) ?? new VideoLessonInfo().Error("Видеоурок не найден"));
+    }
+}
