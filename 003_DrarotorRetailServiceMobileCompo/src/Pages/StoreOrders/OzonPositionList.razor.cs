@@ -340,9 +340,9 @@ public class OzonPositionList: ShellNavigationPageBase
         // follows the server whenever the response carries an order. After the status changes away
         // from NotProcessed or PendingContinuation, _newOrder turns false and the Save button
         // gives way to the saved message.
-        if (resp.StoreOrderDto is not null)
+        if (resp.OzonStoreOrderDto is not null)
         {
-            _item.Status = resp.StoreOrderDto.Status;
+            _item.Status = resp.OzonStoreOrderDto.Status;
         }
     }
 

@@ -15,7 +15,13 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.VideoLessons
 	{
 		[Parameter]
 		public VideoLessonInfo VideoLessonInfo { get; set; }
-		private string AppUrl => ClientConfig.GetBaseUrl();
+		[Inject]
+		private HttpClient HttpClient { get; set; }
+
+		/// <summary>
+		/// The API's base address, as the host set it on the shared HttpClient.
+		/// </summary>
+		private string AppUrl => HttpClient.BaseAddress?.ToString();
 
 		private string _getVideoUrl(int id)
 		{
