@@ -36,7 +36,7 @@ public partial class Index : ShellNavigationPageBase
     protected override async Task OnParametersSetAsync()
     {
         // Only a changed route id opens the form, so re-renders with the same id don't refetch it.
-        if (Param.HasValue && Param != _id)
+        if (Param != null && Param != _id)
         {
             _id = Param;
 

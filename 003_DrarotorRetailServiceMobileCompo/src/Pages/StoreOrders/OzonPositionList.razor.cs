@@ -70,7 +70,7 @@ public class OzonPositionList: ShellNavigationPageBase
     {
         // The order reloads only when Param holds a value that differs from the loaded id. A
         // re-render with the same parameter does not fetch again.
-        if (Param.HasValue && _id != Param)
+        if (Param != null && _id != Param)
         {
             _id = Param;
             await _loadItem();
