@@ -5,6 +5,8 @@ using Drarotor.RetailService.Mobile.Domain.Payment;
 using Drarotor.RetailService.Mobile.Domain.Rtom.Commands;
 using Drarotor.RetailService.Mobile.Domain.Rtom.Models;
 using Drarotor.RetailService.Mobile.Domain.Rtom.Queries;
+using Drarotor.RetailService.Mobile.Domain.Rtom.Requests;
+using Drarotor.RetailService.Mobile.Domain.Rtom.Responses;
 
 namespace Drarotor.RetailService.Api.Client
 {
@@ -55,5 +57,32 @@ namespace Drarotor.RetailService.Api.Client
 
         public Task<CommandResponse> SetEmailAsync(RtomSetEmailToDiscountCommand command)
             => ApiRequest.PostAsync<CommandResponse>(_httpClient, "api/Rtom/SetEmail", command);
+
+        public Task<RtomCalcBasketList> CalcBasketAsync(RtomCalcBasketCommand command)
+            => ApiRequest.PostAsync<RtomCalcBasketList>(_httpClient, "api/Rtom/CalcBasket", command);
+
+        public Task<RtomCalcBasketList> GenerateOfferAsync(RtomGenerateOfferCommand command)
+            => ApiRequest.PostAsync<RtomCalcBasketList>(_httpClient, "api/Rtom/GenerateOffer", command);
+
+        public Task<RtomPurchase> PurchaseAsync(RtomPurchaseCommand command)
+            => ApiRequest.PostAsync<RtomPurchase>(_httpClient, "api/Rtom/Purchase", command);
+
+        public Task<RtomClientId> CreateClientAsync(RtomCreateClientCommand command)
+            => ApiRequest.PostAsync<RtomClientId>(_httpClient, "api/Rtom/CreateClient", command);
+
+        public Task<RtomClientId> EditClientAsync(RtomEditClientCommand command)
+            => ApiRequest.PostAsync<RtomClientId>(_httpClient, "api/Rtom/EditClient", command);
+
+        public Task<CommandResponse> SetNotificationsAsync(RtomNotificationsClientCommand command)
+            => ApiRequest.PostAsync<CommandResponse>(_httpClient, "api/Rtom/SetNotifications", command);
+
+        public Task<RtomGetProductShopsResponse> GetProductShopsAsync(RtomGetProductShopsRequest request)
+            => ApiRequest.PostAsync<RtomGetProductShopsResponse>(_httpClient, "api/Rtom/GetProductShops", request);
+
+        public Task<RtomServerConfig> GetServerConfigAsync(BaseRequest request)
+            => ApiRequest.PostAsync<RtomServerConfig>(_httpClient, "api/Rtom/GetServerConfig", request);
+
+        public Task<RtomCheckCanPaySbpResponse> CheckCanPaySbpAsync(RtomCheckCanPaySbpRequest request)
+            => ApiRequest.PostAsync<RtomCheckCanPaySbpResponse>(_httpClient, "api/Rtom/CheckCanPaySbp", request);
     }
 }

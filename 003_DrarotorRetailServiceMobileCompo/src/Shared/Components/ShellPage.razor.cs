@@ -80,6 +80,7 @@ public class ShellPage : ComponentBase, IDisposable
         AddPage<Pages.TimeSheets.Index>(builder, "timeSheets");
         AddPage<Pages.WorkerTasks.Index>(builder, "workerTasks");
         AddPage<Pages.MaterialUinAssign.Index>(builder, "materialUinAssign");
+        AddPage<Pages.ProviderWeightAssign.Index>(builder, "providerWeightAssign");
         AddPage<Pages.TimeSheets.Index>(builder, "timeSheets/personal");
         AddPage<Pages.TimeSheets.Index>(builder, "timeSheets/store");
         AddPage<Pages.StoreTaskForPhotos.Index>(builder, "storeTaskForPhotos");

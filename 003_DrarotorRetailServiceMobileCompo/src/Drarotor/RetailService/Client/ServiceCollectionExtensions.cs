@@ -42,6 +42,7 @@ public static class ServiceCollectionExtensions
         services.AddTransient(sp => new PromoMaterialRateClient(sp.GetService<HttpClient>()!));
         services.AddTransient(sp => new ProviderWeightAssignClient(sp.GetService<HttpClient>()!));
         services.AddTransient(sp => new StoreFileClient(sp.GetService<HttpClient>()!));
+        services.AddTransient(sp => new StoreTaskForPhotoClient(sp.GetService<HttpClient>()!));
     }
 
     /// <summary>
