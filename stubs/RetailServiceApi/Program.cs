@@ -92,6 +92,7 @@ public static class Program
         app.MapProviderWeightAssign();
         app.MapQuestionnaire();
         app.MapRtom();
+        app.MapRtomCheck();
         app.MapSession();
         app.MapShopForBonuses();
         app.MapShowcaseRate();
@@ -99,6 +100,7 @@ public static class Program
         app.MapStoreInventory();
         app.MapStoreOrders();
         app.MapStorePhotoReport();
+        app.MapStoreTaskForPhoto();
         app.MapVaccinationChecker();
         app.MapVideoLesson();
         app.MapWorkerTask();
