@@ -1,3 +1,4 @@
+using Drarotor.RetailService.Mobile.Domain;
 using Drarotor.RetailService.Mobile.Domain.Employee;
 using Drarotor.RetailService.Mobile.Domain.Employee.Models;
 
@@ -12,8 +13,14 @@ namespace Drarotor.RetailService.Api.Client
             _httpClient = httpClient;
         }
 
+        public Task<CommandResponse> BlockEmployeeAsync(BlockEmployeeCommand command)
+            => ApiRequest.PostAsync<CommandResponse>(_httpClient, "api/Employee/BlockEmployee", command);
+
         public Task<GetSapAccountInfoResponse> GetSapAccountInfoAsync(GetSapAccountInfoRequest request)
             => ApiRequest.PostAsync<GetSapAccountInfoResponse>(_httpClient, "api/Employee/GetSapAccountInfo", request);
+
+        public Task<CommandResponse> SendLogsAsync(SendLogsCommand command)
+            => ApiRequest.PostAsync<CommandResponse>(_httpClient, "api/Employee/SendLogs", command);
 
         public Task SendUnhandleErrorAsync(SendUnhandleErrorCommand command)
             => ApiRequest.PostAsync(_httpClient, "api/Employee/SendUnhandleError", command);
@@ -23,5 +30,8 @@ namespace Drarotor.RetailService.Api.Client
 
         public Task<UpdateSapAccountPasswordResponse> UpdateSapAccountPasswordAsync(UpdateSapAccountPasswordCommand command)
             => ApiRequest.PostAsync<UpdateSapAccountPasswordResponse>(_httpClient, "api/Employee/UpdateSapAccountPassword", command);
+
+        public Task<CommandResponse> UpdateSettingsAsync(UpdateSettingsEmployeeCommand command)
+            => ApiRequest.PostAsync<CommandResponse>(_httpClient, "api/Employee/UpdateSettings", command);
     }
 }

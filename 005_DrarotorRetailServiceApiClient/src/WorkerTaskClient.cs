@@ -11,6 +11,12 @@ namespace Drarotor.RetailService.Api.Client
             _httpClient = httpClient;
         }
 
+        public Task<WorkerTaskInfo> CompleteTaskAsync(CompleteWorkerTaskCommand command)
+            => ApiRequest.PostAsync<WorkerTaskInfo>(_httpClient, "api/WorkerTask/CompleteTask", command);
+
+        public Task<WorkerTaskDto> GetTaskAsync(GetWorkerTaskQuery query)
+            => ApiRequest.PostAsync<WorkerTaskDto>(_httpClient, "api/WorkerTask/GetTask", query);
+
         public Task<WorkerTaskInfo> GetTaskInfoAsync(GetWorkerTaskInfoQuery query)
             => ApiRequest.PostAsync<WorkerTaskInfo>(_httpClient, "api/WorkerTask/GetTaskInfo", query);
 
