@@ -20,7 +20,6 @@ public partial class Index : ShellNavigationPageBase
     [Inject] private NavigationManager NavigationManager { get; set; } = null!;
 
     private Employee _employee => StateManager.Employee;
-    private Dictionary<string, List<string>> _errors;
     private Dictionary<string, List<string>> _formErrors;
     private ProfileFormType _formType;
     private ProfilePopUpType _popUpType;
