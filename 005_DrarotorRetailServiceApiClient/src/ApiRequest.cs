@@ -22,6 +22,8 @@ namespace Drarotor.RetailService.Api.Client
             // Names are matched as written: RtomProduct holds both Barcode and BarCode, which would
             // collide if case were ignored.
             PropertyNameCaseInsensitive = false,
+            // SendLogsCommand carries the log bytes in a public field (LogFile.fileBytes).
+            IncludeFields = true,
             TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { _skipTargetSite } }
         };
 
