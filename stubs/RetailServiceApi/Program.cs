@@ -83,11 +83,13 @@ public static class Program
         app.MapContactToManager();
         app.MapContest();
         app.MapEmployee();
+        app.MapHome();
         app.MapLombardPartnerDocument();
         app.MapMaterial();
         app.MapMaterialUinAssign();
         app.MapNews();
         app.MapPawnPzForPhoto();
+        app.MapProfile();
         app.MapPromoMaterialRate();
         app.MapProviderWeightAssign();
         app.MapQuestionnaire();
@@ -99,9 +101,11 @@ public static class Program
         app.MapStoreInventory();
         app.MapStoreOrders();
         app.MapStorePhotoReport();
+        app.MapTimeSheet();
         app.MapVaccinationChecker();
         app.MapVideoLesson();
         app.MapWorkerTask();
+        app.MapWorkerTaskCompletion();
         return app;
     }
 }

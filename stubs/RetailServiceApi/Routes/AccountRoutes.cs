@@ -151,6 +151,10 @@ public static class AccountRoutes
 
     static UserToken _issueToken(StubState s, EmployeeRecord employee)
     {
+        if (s.BlockedEmployees.Contains(employee.Profile.Id))
+        {
+            return new UserToken { Message = "Учетная запись заблокирована" };
+        }
         var token = Convert.ToHexString(RandomNumberGenerator.GetBytes(24));
         s.Tokens[token] = employee.Profile.Id;
         return new UserToken { AccessTokenScheme = "Bearer", AccessToken = token };
