@@ -75,9 +75,10 @@ public static class AccountRoutes
         api.MapPost("GetOnlyEmployee", (GetEmployeeQuery q, HttpContext ctx) =>
             q.EmployeeId == ctx.Me().Profile.Id ? ctx.Me().Profile : new Employee().Error("Сотрудник не найден"));
 
-        // The first sign-in of an employee on a device is reported as such.
+        // The first sign-in of an employee on a device is reported as such; later calls report nothing,
+        // so the app keeps its flag until the welcome page clears it.
         api.MapPost("RefreshAuthorizationInfo", (AuthorizationInfoCommand c, HttpContext ctx) =>
-            new AuthorizationInfoResponse { IsFirstLogin = ctx.Me().Devices.Add(c.DeviceId ?? string.Empty) });
+            new AuthorizationInfoResponse { IsFirstLogin = ctx.Me().Devices.Add(c.DeviceId ?? string.Empty) ? true : null });
 
         api.MapPost("GetPromocode", (StoreEmployeeArgs a, StubState s) =>
             s.Employees.FirstOrDefault(e => e.Profile.EmployeeCode == a.EmployeeCode)?.Promocode

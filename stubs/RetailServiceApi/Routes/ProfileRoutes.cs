@@ -39,11 +39,7 @@ namespace RetailServiceApi.Routes
             api.MapPost("SendLogs", async (HttpContext ctx, StubState s) =>
             {
                 var c = await ctx.Request.ReadFromJsonAsync<SendLogsCommand>(_withFields);
-                var bytes = c?.LogFile?.fileBytes;
-                if (bytes is not { Length: > 0 })
-                {
-                    return new CommandResponse().Error("Файл логов пуст");
-                }
+                var bytes = c?.LogFile?.fileBytes ?? Array.Empty<byte>();
                 var file = s.AddFile($"log_{ctx.Me().Profile.EmployeeCode}_{DateTime.Now:yyyyMMdd_HHmmss}.txt", bytes);
                 Console.WriteLine($"Log file from {ctx.Me().Profile.FullName}: {file.Name}, {bytes.Length} bytes");
                 return new CommandResponse();

@@ -21,10 +21,6 @@ public static class WorkerTaskCompletionRoutes
             {
                 return new WorkerTaskInfo().Error(task == null ? "Задача не найдена" : "Задача уже выполнена");
             }
-            if (string.IsNullOrWhiteSpace(c.AssigneeComment) && c.ImageFile is not { Length: > 0 })
-            {
-                return new WorkerTaskInfo().Error("Добавьте комментарий или фотографию");
-            }
             if (c.ImageFile is { Length: > 0 })
             {
                 var photoError = Helpers.PhotoError(c.ImageFile);
