@@ -83,11 +83,13 @@ public static class Program
         app.MapContactToManager();
         app.MapContest();
         app.MapEmployee();
+        app.MapHome();
         app.MapLombardPartnerDocument();
         app.MapMaterial();
         app.MapMaterialUinAssign();
         app.MapNews();
         app.MapPawnPzForPhoto();
+        app.MapProfile();
         app.MapPromoMaterialRate();
         app.MapProviderWeightAssign();
         app.MapQuestionnaire();
@@ -101,9 +103,11 @@ public static class Program
         app.MapStoreOrders();
         app.MapStorePhotoReport();
         app.MapStoreTaskForPhoto();
+        app.MapTimeSheet();
         app.MapVaccinationChecker();
         app.MapVideoLesson();
         app.MapWorkerTask();
+        app.MapWorkerTaskCompletion();
         return app;
     }
 }
