@@ -25,7 +25,23 @@ public static class Helpers
     public static List<T> Page<T>(this IEnumerable<T> items, int pageIndex, int pageSize) =>
         pageSize <= 0 ? items.ToList() : items.Skip((Math.Max(pageIndex, 1) - 1) * pageSize).Take(pageSize).ToList();
 
-    public static string ToBase64(this byte[] bytes) => bytes == null ? null : Convert.ToBase64String(bytes);
+    /// <summary>
+    /// An image as the app shows it: a data URL (the app puts it straight into img src).
+    /// </summary>
+    public static string ToBase64(this byte[] bytes) => bytes == null ? null : "data:image/jpeg;base64," + Convert.ToBase64String(bytes);
+
+    /// <summary>
+    /// The bytes of an image sent or kept as a data URL (or as bare base64); null when it isn't base64.
+    /// </summary>
+    public static byte[] FromDataUrl(string image)
+    {
+        if (image == null)
+            return null;
+        var start = image.IndexOf("base64,", StringComparison.Ordinal);
+        var base64 = start < 0 ? image : image[(start + "base64,".Length)..];
+        var bytes = new byte[base64.Length];
+        return Convert.TryFromBase64String(base64, bytes, out var length) ? bytes[..length] : null;
+    }
 
     /// <summary>
     /// Why the bytes can't be taken as a photo, or null when they can.

@@ -23,7 +23,7 @@ public static class ContactToManagerRoutes
             {
                 result.SetSummaryError("Можно приложить не более 3 фотографий");
             }
-            if (images.Any(i => !Convert.TryFromBase64String(i ?? string.Empty, new byte[i?.Length ?? 0], out _)))
+            if (images.Any(i => Helpers.FromDataUrl(i) == null))
             {
                 result.SetSummaryError("Фотография повреждена");
             }

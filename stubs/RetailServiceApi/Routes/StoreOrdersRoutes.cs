@@ -44,7 +44,7 @@ public static class StoreOrdersRoutes
                 .Distinct()
                 .Select(code => (code, photo: s.MaterialBySapCode(code)?.PhotoBytesString))
                 .Where(p => p.photo != null)
-                .ToDictionary(p => p.code, p => Convert.FromBase64String(p.photo))
+                .ToDictionary(p => p.code, p => Helpers.FromDataUrl(p.photo))
         });
 
         api.MapPost("GetItem", (GetOrderQuery q, StubState s) =>
