@@ -49,14 +49,15 @@ public static class ServiceCollectionExtensions
     /// </summary>
     private static HttpClient _getHttpClient(IServiceProvider sp, string apiBaseAddress)
     {
-        var handler =  new HttpClientHandler
+        // Made only when used: a browser throws on setting the certificate callback.
+        Func<HttpClientHandler> handler = () => new HttpClientHandler
         {
             ServerCertificateCustomValidationCallback = (_, _, _, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None
         };
         
         // The certificate callback accepts only a chain with no policy errors; the Universal
         // platform skips the custom handler and uses the default HttpClient.
-        var httpClient = sp.GetService<IPlatformDeviceService>()!.PlatformType == PlatformType.Universal ? new HttpClient() : new HttpClient(handler);
+        var httpClient = sp.GetService<IPlatformDeviceService>()!.PlatformType == PlatformType.Universal ? new HttpClient() : new HttpClient(handler());
         // new Uri throws if apiBaseAddress is not an absolute URI, which surfaces when the
         // HttpClient is first resolved.
         httpClient.BaseAddress = new Uri(apiBaseAddress);
