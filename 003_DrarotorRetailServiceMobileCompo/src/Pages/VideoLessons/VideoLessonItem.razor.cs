@@ -15,7 +15,10 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.VideoLessons
 	{
 		[Parameter]
 		public VideoLessonInfo VideoLessonInfo { get; set; }
-		private string AppUrl => ClientConfig.GetBaseUrl();
+		[Inject]
+		private HttpClient HttpClient { get; set; }
+		// The API base address the host configured (on the phone it is ClientConfig.GetBaseUrl()).
+		private string AppUrl => HttpClient.BaseAddress.ToString();
 
 		private string _getVideoUrl(int id)
 		{
