@@ -94,6 +94,7 @@ public static class Program
         app.MapProviderWeightAssign();
         app.MapQuestionnaire();
         app.MapRtom();
+        app.MapRtomCheck();
         app.MapSession();
         app.MapShopForBonuses();
         app.MapShowcaseRate();
@@ -102,6 +103,7 @@ public static class Program
         app.MapStoreOrders();
         app.MapStorePhotoReport();
         app.MapTimeSheet();
+        app.MapStoreTaskForPhoto();
         app.MapVaccinationChecker();
         app.MapVideoLesson();
         app.MapWorkerTask();
