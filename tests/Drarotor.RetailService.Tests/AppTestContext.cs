@@ -1,0 +1,97 @@
+using System.Net;
+using System.Net.Sockets;
+using Bunit;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
+using Drarotor.RetailService.Client;
+using Drarotor.RetailService.Mobile.Components.Interfaces;
+using Drarotor.RetailService.Mobile.Components.Interfaces.Platform;
+using Drarotor.RetailService.Mobile.Web.Services;
+using RetailServiceApi;
+
+namespace Drarotor.RetailService.Tests;
+
+/// <summary>
+/// The app as the browser host joins it (AddBlazorApplicationDependencies and the host's platform
+/// services, as in 006's Program.cs), talking to the server stand-in started in-process on 127.0.0.1
+/// with a free port and fresh seed data. The browser's localStorage is kept in a dictionary.
+/// </summary>
+public abstract class AppTestContext : BunitContext, IAsyncLifetime
+{
+    protected WebApplication Server { get; private set; }
+
+    protected string ApiBaseAddress { get; private set; }
+
+    protected Dictionary<string, string> LocalStorage { get; } = new();
+
+    protected StubState ServerState => Server.Services.GetRequiredService<StubState>();
+
+    protected IStateManager StateManager => Services.GetRequiredService<IStateManager>();
+
+    protected INotifierService NotifierService => Services.GetRequiredService<INotifierService>();
+
+    public async Task InitializeAsync()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+
+        ApiBaseAddress = $"http://127.0.0.1:{port}/";
+        Server = RetailServiceApi.Program.Build($"http://127.0.0.1:{port}");
+        await Server.StartAsync();
+
+        JSInterop.Mode = JSRuntimeMode.Loose;
+        JSInterop.AddInvocationHandler(new LocalStorageReader(LocalStorage));
+        JSInterop.SetupVoid("localStorage.setItem", i => { LocalStorage[(string)i.Arguments[0]] = (string)i.Arguments[1]; return true; }).SetVoidResult();
+        JSInterop.SetupVoid("localStorage.removeItem", i => LocalStorage.Remove((string)i.Arguments[0]) || true).SetVoidResult();
+
+        Services.AddSingleton<ILogger>(NullLogger.Instance);
+        Services.AddBlazorApplicationDependencies(ApiBaseAddress);
+        Services.AddSingleton<IPlatformDeviceService, PlatformDeviceService>();
+        Services.AddSingleton<IPlatformMediaService, PlatformMediaService>();
+        Services.AddTransient<IPlatformStorageService, PlatformStorageService>();
+        Services.AddSingleton<IPlatformResourceService, PlatformResourceService>();
+        Services.AddSingleton<IPlatformExternalLinksService, PlatformExternalLinksService>();
+    }
+
+    /// <summary>
+    /// Signs in as the seeded employee of store 4101 by store login and password, as the login page does.
+    /// </summary>
+    protected async Task SignInAsync(string login = "shop101", string password = "Shop101!", string cashierCode = "1234")
+    {
+        await StateManager.Initialize();
+        var token = await StateManager.LoginByPassword(login, password, cashierCode);
+        Assert.True(StateManager.IsUserAuthenticated, token?.Message);
+    }
+
+    public new async Task DisposeAsync()
+    {
+        await base.DisposeAsync();
+        await Server.StopAsync();
+        await Server.DisposeAsync();
+    }
+
+    /// <summary>
+    /// localStorage.getItem answers from the dictionary, for both the async and the in-process call.
+    /// </summary>
+    private sealed class LocalStorageReader : JSRuntimeInvocationHandlerBase<string>
+    {
+        private readonly Dictionary<string, string> _items;
+
+        public LocalStorageReader(Dictionary<string, string> items)
+            : base(i => i.Identifier == "localStorage.getItem", isCatchAllHandler: false)
+        {
+            _items = items;
+        }
+
+        protected override Task<string> HandleAsync(JSRuntimeInvocation invocation)
+        {
+            _items.TryGetValue((string)invocation.Arguments[0], out var value);
+            SetResultBase(value);
+            return base.HandleAsync(invocation);
+        }
+    }
+}
