@@ -1,0 +1,133 @@
+using Bunit;
+using Drarotor.RetailService.Common.Domain.Files;
+using Drarotor.RetailService.Mobile.Components.Pages.PromoMaterialRates.Components;
+using Drarotor.RetailService.Mobile.Domain.PromoMaterialRates.Enums;
+using Drarotor.RetailService.Mobile.Domain.ShowcaseRates.Enums;
+using SixLabors.ImageSharp;
+using PromoMaterialRatesPage = Drarotor.RetailService.Mobile.Components.Pages.PromoMaterialRates.Index;
+using ShowcaseRatesPage = Drarotor.RetailService.Mobile.Components.Pages.ShowcaseRates.Index;
+
+namespace Drarotor.RetailService.Tests;
+
+/// <summary>
+/// Jobs 37-39: showcase and promo-material photos for rating, and service-desk tickets on a promo photo.
+/// </summary>
+public class RateJobsTests : AppTestContext
+{
+    static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
+
+    // An 8×6 PNG, so a quarter turn shows in its size.
+    static FileItem _photo(string name) => new()
+    {
+        Name = name,
+        ContentType = "image/png",
+        Data = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAG0lEQVR42mN4ts8Gjn59OAFHDKRLVOAApEsAAN0GWJnsO6yoAAAAAElFTkSuQmCC")
+    };
+
+    Func<FileItem, Task> _camera;
+
+    async Task<IRenderedComponent<T>> _open<T>(string loaded) where T : Microsoft.AspNetCore.Components.IComponent
+    {
+        await SignInAsync();
+        NotifierService.CapturePhotoShowed += (_, callback) => _camera = callback;
+        JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(_photo("gallery.png"));
+        var page = Render<T>();
+        page.WaitForAssertion(() => Assert.Contains(loaded, page.Markup), _wait);
+        return page;
+    }
+
+    async Task _takePhoto<T>(IRenderedComponent<T> page, int item) where T : Microsoft.AspNetCore.Components.IComponent
+    {
+        page.FindAll("button.block_info_alt_success")[item].Click();
+        await page.InvokeAsync(() => _camera(_photo("camera.png")));
+    }
+
+    [Fact]
+    public async Task Job37_PhotographShowcasesForRating()
+    {
+        var page = await _open<ShowcaseRatesPage>("1 - Островная - Золото");
+        var task = ServerState.ShowcaseTasks["4101"];
+        Assert.Contains("Фото размыто, переснимите", page.Markup);
+        // Not every showcase has a photo yet.
+        Assert.True(page.Find("button:contains('Сохранить')").HasAttribute("disabled"));
+
+        // Showcase 1 from the gallery, the rejected showcase 2 and showcase 3 by camera.
+        page.FindAll("button.block_info_alt")[0].Click();
+        page.WaitForAssertion(() => Assert.NotNull(task.PhotoAnswers[0].PhotoId), _wait);
+        await _takePhoto(page, 1);
+        await _takePhoto(page, 2);
+        page.WaitForAssertion(() => Assert.All(task.PhotoAnswers, a => Assert.Equal(ShowcaseRatePhotoStatus.Draft, a.Status)), _wait);
+        Assert.Equal(["gallery.png", "camera.png", "camera.png"], task.PhotoAnswers.Select(a => ServerState.GetFile(a.FileId).Name));
+
+        // A quarter turn of showcase 1's photo is made on the server.
+        page.FindAll("button:contains('вправо')")[0].Click();
+        page.WaitForAssertion(() => Assert.Equal(6, Image.Identify(ServerState.GetFile(task.PhotoAnswers[0].FileId).Bytes).Width), _wait);
+
+        page.Find("button:contains('Сохранить')").Click();
+        page.WaitForAssertion(() => Assert.Contains("На проверке", page.Markup), _wait);
+        Assert.Equal(ShowcaseRateTaskStatus.MerchandisingProcesses, task.Status);
+        Assert.All(task.PhotoAnswers, a => Assert.Equal(ShowcaseRatePhotoStatus.Send, a.Status));
+    }
+
+    [Fact]
+    public async Task Job38_PhotographPromoMaterialsForRating()
+    {
+        var page = await _open<PromoMaterialRatesPage>("1 - Баннер «Летняя распродажа»");
+        var task = ServerState.PromoTasks["4101"];
+        Assert.Contains("Принято", page.Markup);
+        Assert.Matches(@"Отклонено: </small>\s*<small[^>]*>2<", page.Markup);
+        Assert.True(page.Find("button:contains('Сохранить')").HasAttribute("disabled"));
+
+        // The hint of the banner.
+        page.Find("span:has(i.la-question-circle)").Click();
+        page.WaitForAssertion(() => Assert.Contains("нижний край на высоте 1,5 м", page.Markup), _wait);
+
+        // Only the rejected item, then a new photo for it from the gallery.
+        page.Find("input[type=checkbox]").Change(true);
+        Assert.Single(page.FindComponents<PromoMaterialRatePhotoItem>());
+        page.FindAll("button.block_info_alt")[0].Click();
+        page.WaitForAssertion(() => Assert.Equal(PromoMaterialRatePhotoStatus.Draft, task.PhotoAnswers[1].Status), _wait);
+        page.Find("input[type=checkbox]").Change(false);
+
+        await _takePhoto(page, 0);
+        page.WaitForAssertion(() => Assert.False(page.Find("button:contains('Сохранить')").HasAttribute("disabled")), _wait);
+        Assert.Equal("camera.png", ServerState.GetFile(task.PhotoAnswers[0].FileId).Name);
+
+        page.Find("button:contains('Сохранить')").Click();
+        page.WaitForAssertion(() => Assert.Contains("На проверке", page.Markup), _wait);
+        Assert.Equal(PromoMaterialRateTaskStatus.MerchandisingProcesses, task.Status);
+    }
+
+    [Fact]
+    public async Task Job39_LinkServiceDeskTicketsToPromoPhoto()
+    {
+        var page = await _open<PromoMaterialRatesPage>("Подробнее");
+        var answer = ServerState.PromoTasks["4101"].PhotoAnswers[1];
+        page.Find("div.touch:contains('Подробнее(1)')").Click();
+        var details = page.FindComponent<PromoMaterialRateDetailsItem>();
+        details.WaitForAssertion(() => Assert.Contains("[SR-1001] Заменить крепление воблера", details.Markup), _wait);
+
+        // "+" stays off while the field is blank.
+        Assert.True(details.Find("button.button_active").HasAttribute("disabled"));
+
+        // An unknown ticket: the server's message in a pop-up, nothing linked.
+        details.Find("input[placeholder='SR-XXXX']").Input("sr-9999");
+        details.Find("button.button_active").Click();
+        details.WaitForAssertion(() => Assert.Contains("Заявка SR-9999 не найдена", details.Markup), _wait);
+        details.Find("button:contains('Закрыть')").Click();
+        Assert.Single(answer.JiraTickets);
+
+        // Spaces are dropped and the code upper-cased.
+        details.Find("input[placeholder='SR-XXXX']").Input(" sr-1003 ");
+        details.Find("button.button_active").Click();
+        details.WaitForAssertion(() => Assert.Contains("[SR-1003] Нет штендера у входа", details.Markup), _wait);
+        Assert.Equal(["SR-1001", "SR-1003"], answer.JiraTickets.Select(t => t.Code));
+
+        // The refresh reads the tickets' current state; a tap copies a code.
+        ServerState.ServiceDeskTickets.First(t => t.Code == "SR-1003").Status = "Выполнена";
+        details.Find("button.button_link:has(i.la-redo-alt)").Click();
+        details.WaitForAssertion(() => Assert.Contains("Выполнена", details.Markup), _wait);
+        details.Find("a:contains('SR-1001')").Click();
+        Assert.Equal("SR-1001", JSInterop.VerifyInvoke("BlazorExtension.copyTextToClipboard").Arguments[0]);
+    }
+}
