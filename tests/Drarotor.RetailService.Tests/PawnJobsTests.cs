@@ -1,0 +1,117 @@
+using Bunit;
+using Drarotor.RetailService.Common.Domain.Files;
+using SixLabors.ImageSharp;
+using PartnerDocumentsPage = Drarotor.RetailService.Mobile.Components.Pages.LombardPartnerDocuments.Index;
+using PawnPzForPhotosPage = Drarotor.RetailService.Mobile.Components.Pages.PawnPzForPhotos.Index;
+
+namespace Drarotor.RetailService.Tests;
+
+/// <summary>
+/// Jobs 40-41 of the pawn store: photos of pledged items and of a client's documents.
+/// </summary>
+public class PawnJobsTests : AppTestContext
+{
+    static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
+
+    // An 8×6 PNG, so a quarter turn shows in its size.
+    static FileItem _photo(string name) => new()
+    {
+        Name = name,
+        ContentType = "image/png",
+        Data = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAG0lEQVR42mN4ts8Gjn59OAFHDKRLVOAApEsAAN0GWJnsO6yoAAAAAElFTkSuQmCC")
+    };
+
+    Func<string, Task> _scanner;
+    Func<FileItem, Task> _camera;
+
+    async Task<IRenderedComponent<T>> _open<T>() where T : Microsoft.AspNetCore.Components.IComponent
+    {
+        await SignInAsync("pawn201", "Pawn201!");
+        NotifierService.BarcodeScanerShowed += (_, callback) => _scanner = callback;
+        NotifierService.CapturePhotoShowed += (_, callback) => _camera = callback;
+        JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(_photo("gallery.png"));
+        return Render<T>();
+    }
+
+    // A click right after a reload may meet handlers the next render replaces: try again after it.
+    static void _click(IRenderedComponent<PartnerDocumentsPage> page, string selector, int index = 0) =>
+        page.WaitForAssertion(() => page.FindAll(selector)[index].Click(), _wait);
+
+    [Fact]
+    public async Task Job40_PhotographPledgeItems()
+    {
+        var page = await _open<PawnPzForPhotosPage>();
+        var ticket = ServerState.PawnTickets.First(t => t.ZbCode == "0012345678");
+
+        // An empty number sends nothing: the prompt stays, with no error.
+        page.Find("button[title='Выполнить поиск']").Click();
+        Assert.Contains("отсканировать QR-code или ввести номер ЗБ", page.Markup);
+        Assert.DoesNotContain("не найден", page.Markup);
+
+        page.Find("button[title='Сканировать']").Click();
+        await page.InvokeAsync(() => _scanner("0012345678"));
+        page.WaitForAssertion(() => Assert.Contains("Кольцо золотое 585", page.Markup), _wait);
+        Assert.Contains("Общий вес:", page.Markup);
+        // Two of the three items have no photo yet.
+        Assert.True(page.Find("button:contains('Сохранить')").HasAttribute("disabled"));
+
+        page.FindAll("button.block_info_alt")[0].Click();
+        page.FindAll("button.block_info_alt_success")[1].Click();
+        await page.InvokeAsync(() => _camera(_photo("camera.png")));
+        page.WaitForAssertion(() => Assert.False(page.Find("button:contains('Сохранить')").HasAttribute("disabled")), _wait);
+
+        // The server turns the first photo; the turned one is what gets saved.
+        var before = page.FindAll("img")[0].GetAttribute("src");
+        page.FindAll("button:contains('вправо')")[0].Click();
+        page.WaitForAssertion(() => Assert.NotEqual(before, page.FindAll("img")[0].GetAttribute("src")), _wait);
+        page.Find("button:contains('Сохранить')").Click();
+
+        page.WaitForAssertion(() => Assert.Contains("отсканировать QR-code или ввести номер ЗБ", page.Markup), _wait);
+        Assert.Equal(["gallery.png", "camera.png"], ticket.Items.Take(2).Select(i => ServerState.GetFile(i.FileId).Name));
+        Assert.Equal(6, Image.Identify(ServerState.GetFile(ticket.Items[0].FileId).Bytes).Width);
+        Assert.Equal(8, Image.Identify(ServerState.GetFile(ticket.Items[1].FileId).Bytes).Width);
+    }
+
+    [Fact]
+    public async Task Job41_PhotographClientDocuments()
+    {
+        var page = await _open<PartnerDocumentsPage>();
+        var documents = ServerState.Partners[0].Documents;
+        page.Find("button:contains('Сканировать')").Click();
+        await page.InvokeAsync(() => _scanner("20-0000012345"));
+        page.WaitForAssertion(() => Assert.Contains("Смирнов Алексей Викторович", page.Markup), _wait);
+
+        // The consent is not in SAP yet: open it and send it.
+        page.Find("div.touch:contains('Согласие клиента на ЭП')").Click();
+        page.Find("div.align_center:has(img.photoreport_card_image)").Click();
+        page.Find("button:contains('Отправить в SAP')").Click();
+        page.WaitForAssertion(() => Assert.Contains("panel_success", page.Find("div.touch:contains('Согласие клиента на ЭП')").ClassName), _wait);
+        Assert.True(documents.Single(d => d.Id == 802).IsSentToSap);
+
+        // A new passport page from the gallery is uploaded at once.
+        _click(page, "div.touch:contains('Паспорт гражданина РФ')");
+        page.Find("button:contains('Добавить документ')").Click();
+        page.Find(".dialog_overlay_show button.block_info_alt").Click();
+        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".dialog_overlay_show")), _wait);
+        Assert.Equal(3, documents.Count);
+        var added = documents[2];
+        Assert.Equal("Паспорт гражданина РФ.jpeg", ServerState.GetFile(added.FileId).Name);
+
+        // Replace it with a camera shot, after the confirmation.
+        _click(page, "div.align_center:has(img.photoreport_card_image)", 1);
+        page.Find(".dialog_overlay_show button.block_info_alt_success").Click();
+        await page.InvokeAsync(() => _camera(_photo("camera.png")));
+        page.WaitForAssertion(() => Assert.Contains("Вы действительно хотите заменить файл?", page.Markup), _wait);
+        var fileId = added.FileId;
+        page.Find("button:contains('Заменить')").Click();
+        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".dialog_overlay_show")), _wait);
+        Assert.NotEqual(fileId, added.FileId);
+
+        // Delete it, after the confirmation.
+        _click(page, "div.align_center:has(img.photoreport_card_image)", 1);
+        page.Find(".dialog_overlay_show button.block_info_alt_error").Click();
+        Assert.Contains("Вы действительно хотите удалить файл?", page.Markup);
+        page.Find("button:contains('Удалить')").Click();
+        page.WaitForAssertion(() => Assert.DoesNotContain(added, documents), _wait);
+    }
+}
