@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using ZXing;
 using ZXing.Common;
-using ZXing.OneD;
+using ZXing.QrCode;
 
 namespace Drarotor.RetailService.Mobile.Components.Pages.QrGenerator;
 
@@ -29,12 +29,11 @@ public partial class Index : ShellNavigationPageBase
     {
         _qrCode = text;
         
-        // Writes a CODE_128 one-dimensional barcode, not a QR code, as SVG markup for the page to
-        // render.
+        // Writes a QR code as SVG markup for the page to render; UTF-8 carries Cyrillic text.
         var barcodeWriter = new BarcodeWriterSvg
         {
-            Format = BarcodeFormat.CODE_128,
-            Options = new Code128EncodingOptions { Width = 250, Height = 250 }
+            Format = BarcodeFormat.QR_CODE,
+            Options = new QrCodeEncodingOptions { Width = 250, Height = 250, CharacterSet = "UTF-8" }
         };
         // Empty text keeps the previous image, because Write is not called for an empty string.
         if (!string.IsNullOrEmpty(_qrCode))
