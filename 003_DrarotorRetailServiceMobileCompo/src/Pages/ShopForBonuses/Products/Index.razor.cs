@@ -29,6 +29,9 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.ShopForBonuses.Products
         {
             await base.OnInitializedAsync();
             _apiClient = new ShopForBonusesClient(HttpClient);
+            // The navigation Param is already set here, and the first load needs its category;
+            // OnParametersSetAsync runs only after this.
+            _shopCategory = Param as ShopCategory;
             await _initialize();
         }
         protected override async Task OnParametersSetAsync()
