@@ -1,4 +1,6 @@
 using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
 using Drarotor.RetailService.Mobile.Components.Shared.Components;
 
 namespace Drarotor.RetailService.Tests;
@@ -37,5 +39,50 @@ public class ProfileJobsTests : AppTestContext
         shell.WaitForAssertion(() => Assert.Contains("Беспроводные наушники", shell.Find(_shown).TextContent), _wait);
         Assert.Matches(@"900\s*<i class=""las la-coins", shell.Find(_shown).InnerHtml);
         Assert.DoesNotContain("Фитнес-браслет", shell.Find(_shown).TextContent);
+    }
+
+    [Fact]
+    public async Task Job51_ProfileHome()
+    {
+        var shell = await _openProfile();
+        var employee = ServerState.Employees[0];
+        string shown() => shell.Find(_shown).TextContent;
+        void open(string entry, string form)
+        {
+            shell.Find(_shown + $"div.touch:contains('{entry}')").Click();
+            shell.WaitForAssertion(() => Assert.Contains(form, shown()), _wait);
+        }
+
+        open("Бонусы", "Бонусов: 1250");
+        Assert.Contains("Победа в конкурсе «Лучший продавец месяца»", shown());
+
+        // The promo code comes with the periodic state refresh.
+        await StateManager.RefreshState();
+        open("Промокод", "ANNA-2025");
+
+        open("Настройки", "Вибрация при сканировании");
+        shell.Find(_shown + "label:contains('Вибрация при сканировании') input").Change(true);
+        shell.Find(_shown + "button:contains('Сохранить')").Click();
+        shell.WaitForAssertion(() => Assert.True(StateManager.Employee.CustomSettings.ScanerWithVibration), _wait);
+        Assert.True(employee.Profile.CustomSettings.ScanerWithVibration);
+
+        // Logs go once; again within the interval only a pop-up tells when.
+        var files = ServerState.Files.Count;
+        open("Отправить логи", "Отправить логи приложения разработчикам?");
+        shell.Find(_shown + "button:contains('Отправить')").Click();
+        shell.WaitForAssertion(() => Assert.Contains("Логи успешно отправлены", shown()), _wait);
+        Assert.StartsWith("log_00012345_", ServerState.Files.Last().Name);
+        open("Отправить логи", "Отправить логи приложения разработчикам?");
+        shell.Find(_shown + "button:contains('Отправить')").Click();
+        shell.WaitForAssertion(() => Assert.Contains("Логи уже были недавно отправлены", shown()), _wait);
+        Assert.Equal(files + 1, ServerState.Files.Count);
+
+        // Blocking the account ends the session and leads to sign-in.
+        open("Заблокировать учетную запись", "Вход в приложение станет недоступен.");
+        shell.Find(_shown + "button:contains('Заблокировать')").Click();
+        shell.WaitForAssertion(() => Assert.EndsWith("/login", Services.GetRequiredService<NavigationManager>().Uri), _wait);
+        Assert.Contains(1, ServerState.BlockedEmployees);
+        Assert.DoesNotContain(1, ServerState.Tokens.Values);
+        Assert.False(StateManager.IsUserAuthenticated);
     }
 }
