@@ -13,6 +13,15 @@ public class PawnJobsTests : AppTestContext
 {
     static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
 
+    /// <summary>
+    /// Waits until the assertion passes, then until the renderer has finished the work that made it pass.
+    /// </summary>
+    static async Task _until<T>(IRenderedComponent<T> page, Action assertion) where T : Microsoft.AspNetCore.Components.IComponent
+    {
+        page.WaitForAssertion(assertion, _wait);
+        await page.InvokeAsync(() => { });
+    }
+
     // An 8×6 PNG, so a quarter turn shows in its size.
     static FileItem _photo(string name) => new()
     {
@@ -50,7 +59,7 @@ public class PawnJobsTests : AppTestContext
 
         page.Find("button[title='Сканировать']").Click();
         await page.InvokeAsync(() => _scanner("0012345678"));
-        page.WaitForAssertion(() => Assert.Contains("Кольцо золотое 585", page.Markup), _wait);
+        await _until(page, () => Assert.Contains("Кольцо золотое 585", page.Markup));
         Assert.Contains("Общий вес:", page.Markup);
         // Two of the three items have no photo yet.
         Assert.True(page.Find("button:contains('Сохранить')").HasAttribute("disabled"));
@@ -58,15 +67,15 @@ public class PawnJobsTests : AppTestContext
         page.FindAll("button.block_info_alt")[0].Click();
         page.FindAll("button.block_info_alt_success")[1].Click();
         await page.InvokeAsync(() => _camera(_photo("camera.png")));
-        page.WaitForAssertion(() => Assert.False(page.Find("button:contains('Сохранить')").HasAttribute("disabled")), _wait);
+        await _until(page, () => Assert.False(page.Find("button:contains('Сохранить')").HasAttribute("disabled")));
 
         // The server turns the first photo; the turned one is what gets saved.
         var before = page.FindAll("img")[0].GetAttribute("src");
         page.FindAll("button:contains('вправо')")[0].Click();
-        page.WaitForAssertion(() => Assert.NotEqual(before, page.FindAll("img")[0].GetAttribute("src")), _wait);
+        await _until(page, () => Assert.NotEqual(before, page.FindAll("img")[0].GetAttribute("src")));
         page.Find("button:contains('Сохранить')").Click();
 
-        page.WaitForAssertion(() => Assert.Contains("отсканировать QR-code или ввести номер ЗБ", page.Markup), _wait);
+        await _until(page, () => Assert.Contains("отсканировать QR-code или ввести номер ЗБ", page.Markup));
         Assert.Equal(["gallery.png", "camera.png"], ticket.Items.Take(2).Select(i => ServerState.GetFile(i.FileId).Name));
         Assert.Equal(6, Image.Identify(ServerState.GetFile(ticket.Items[0].FileId).Bytes).Width);
         Assert.Equal(8, Image.Identify(ServerState.GetFile(ticket.Items[1].FileId).Bytes).Width);
@@ -79,20 +88,20 @@ public class PawnJobsTests : AppTestContext
         var documents = ServerState.Partners[0].Documents;
         page.Find("button:contains('Сканировать')").Click();
         await page.InvokeAsync(() => _scanner("20-0000012345"));
-        page.WaitForAssertion(() => Assert.Contains("Смирнов Алексей Викторович", page.Markup), _wait);
+        await _until(page, () => Assert.Contains("Смирнов Алексей Викторович", page.Markup));
 
         // The consent is not in SAP yet: open it and send it.
         page.Find("div.touch:contains('Согласие клиента на ЭП')").Click();
         page.Find("div.align_center:has(img.photoreport_card_image)").Click();
         page.Find("button:contains('Отправить в SAP')").Click();
-        page.WaitForAssertion(() => Assert.Contains("panel_success", page.Find("div.touch:contains('Согласие клиента на ЭП')").ClassName), _wait);
+        await _until(page, () => Assert.Contains("panel_success", page.Find("div.touch:contains('Согласие клиента на ЭП')").ClassName));
         Assert.True(documents.Single(d => d.Id == 802).IsSentToSap);
 
         // A new passport page from the gallery is uploaded at once.
         _click(page, "div.touch:contains('Паспорт гражданина РФ')");
         page.Find("button:contains('Добавить документ')").Click();
         page.Find(".dialog_overlay_show button.block_info_alt").Click();
-        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".dialog_overlay_show")), _wait);
+        await _until(page, () => Assert.Empty(page.FindAll(".dialog_overlay_show")));
         Assert.Equal(3, documents.Count);
         var added = documents[2];
         Assert.Equal("Паспорт гражданина РФ.jpeg", ServerState.GetFile(added.FileId).Name);
@@ -101,10 +110,10 @@ public class PawnJobsTests : AppTestContext
         _click(page, "div.align_center:has(img.photoreport_card_image)", 1);
         page.Find(".dialog_overlay_show button.block_info_alt_success").Click();
         await page.InvokeAsync(() => _camera(_photo("camera.png")));
-        page.WaitForAssertion(() => Assert.Contains("Вы действительно хотите заменить файл?", page.Markup), _wait);
+        await _until(page, () => Assert.Contains("Вы действительно хотите заменить файл?", page.Markup));
         var fileId = added.FileId;
         page.Find("button:contains('Заменить')").Click();
-        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".dialog_overlay_show")), _wait);
+        await _until(page, () => Assert.Empty(page.FindAll(".dialog_overlay_show")));
         Assert.NotEqual(fileId, added.FileId);
 
         // Delete it, after the confirmation.
@@ -112,6 +121,6 @@ public class PawnJobsTests : AppTestContext
         page.Find(".dialog_overlay_show button.block_info_alt_error").Click();
         Assert.Contains("Вы действительно хотите удалить файл?", page.Markup);
         page.Find("button:contains('Удалить')").Click();
-        page.WaitForAssertion(() => Assert.DoesNotContain(added, documents), _wait);
+        await _until(page, () => Assert.DoesNotContain(added, documents));
     }
 }

@@ -11,6 +11,15 @@ namespace Drarotor.RetailService.Tests;
 public class ProfileJobsTests : AppTestContext
 {
     static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
+
+    /// <summary>
+    /// Waits until the assertion passes, then until the renderer has finished the work that made it pass.
+    /// </summary>
+    static async Task _until<T>(IRenderedComponent<T> page, Action assertion) where T : Microsoft.AspNetCore.Components.IComponent
+    {
+        page.WaitForAssertion(assertion, _wait);
+        await page.InvokeAsync(() => { });
+    }
     const string _shown = ".shell_page:not(.shell_page_hidden) ";
 
     async Task<IRenderedComponent<ShellPage>> _openProfile()
@@ -18,7 +27,7 @@ public class ProfileJobsTests : AppTestContext
         await SignInAsync();
         var shell = Render<ShellPage>();
         shell.Find(".tab_navigation li:nth-child(3) div.touch").Click();
-        shell.WaitForAssertion(() => Assert.Contains("Иванова Анна Сергеевна", shell.Find(_shown).TextContent), _wait);
+        await _until(shell, () => Assert.Contains("Иванова Анна Сергеевна", shell.Find(_shown).TextContent));
         return shell;
     }
 
@@ -27,16 +36,16 @@ public class ProfileJobsTests : AppTestContext
     {
         var shell = await _openProfile();
         shell.Find(_shown + "div.touch:contains('Магазин желаний')").Click();
-        shell.WaitForAssertion(() => Assert.Contains("Подарочные сертификаты", shell.Find(_shown).TextContent), _wait);
+        await _until(shell, () => Assert.Contains("Подарочные сертификаты", shell.Find(_shown).TextContent));
         Assert.Contains("Категории", shell.Find(_shown).TextContent);
 
         // A category with sub-categories opens them; a last one opens its products with the price in coins.
         shell.Find(_shown + "div.touch:contains('Электроника')").Click();
-        shell.WaitForAssertion(() => Assert.Contains("Наушники", shell.Find(_shown).TextContent), _wait);
+        await _until(shell, () => Assert.Contains("Наушники", shell.Find(_shown).TextContent));
         Assert.DoesNotContain("Подарочные сертификаты", shell.Find(_shown).TextContent);
 
         shell.Find(_shown + "div.touch:contains('Наушники')").Click();
-        shell.WaitForAssertion(() => Assert.Contains("Беспроводные наушники", shell.Find(_shown).TextContent), _wait);
+        await _until(shell, () => Assert.Contains("Беспроводные наушники", shell.Find(_shown).TextContent));
         Assert.Matches(@"900\s*<i class=""las la-coins", shell.Find(_shown).InnerHtml);
         Assert.DoesNotContain("Фитнес-браслет", shell.Find(_shown).TextContent);
     }
@@ -47,40 +56,40 @@ public class ProfileJobsTests : AppTestContext
         var shell = await _openProfile();
         var employee = ServerState.Employees[0];
         string shown() => shell.Find(_shown).TextContent;
-        void open(string entry, string form)
+        async Task open(string entry, string form)
         {
             shell.Find(_shown + $"div.touch:contains('{entry}')").Click();
-            shell.WaitForAssertion(() => Assert.Contains(form, shown()), _wait);
+            await _until(shell, () => Assert.Contains(form, shown()));
         }
 
-        open("Бонусы", "Бонусов: 1250");
+        await open("Бонусы", "Бонусов: 1250");
         Assert.Contains("Победа в конкурсе «Лучший продавец месяца»", shown());
 
         // The promo code comes with the periodic state refresh.
         await StateManager.RefreshState();
-        open("Промокод", "ANNA-2025");
+        await open("Промокод", "ANNA-2025");
 
-        open("Настройки", "Вибрация при сканировании");
+        await open("Настройки", "Вибрация при сканировании");
         shell.Find(_shown + "label:contains('Вибрация при сканировании') input").Change(true);
         shell.Find(_shown + "button:contains('Сохранить')").Click();
-        shell.WaitForAssertion(() => Assert.True(StateManager.Employee.CustomSettings.ScanerWithVibration), _wait);
+        await _until(shell, () => Assert.True(StateManager.Employee.CustomSettings.ScanerWithVibration));
         Assert.True(employee.Profile.CustomSettings.ScanerWithVibration);
 
         // Logs go once; again within the interval only a pop-up tells when.
         var files = ServerState.Files.Count;
-        open("Отправить логи", "Отправить логи приложения разработчикам?");
+        await open("Отправить логи", "Отправить логи приложения разработчикам?");
         shell.Find(_shown + "button:contains('Отправить')").Click();
-        shell.WaitForAssertion(() => Assert.Contains("Логи успешно отправлены", shown()), _wait);
+        await _until(shell, () => Assert.Contains("Логи успешно отправлены", shown()));
         Assert.StartsWith("log_00012345_", ServerState.Files.Last().Name);
-        open("Отправить логи", "Отправить логи приложения разработчикам?");
+        await open("Отправить логи", "Отправить логи приложения разработчикам?");
         shell.Find(_shown + "button:contains('Отправить')").Click();
-        shell.WaitForAssertion(() => Assert.Contains("Логи уже были недавно отправлены", shown()), _wait);
+        await _until(shell, () => Assert.Contains("Логи уже были недавно отправлены", shown()));
         Assert.Equal(files + 1, ServerState.Files.Count);
 
         // Blocking the account ends the session and leads to sign-in.
-        open("Заблокировать учетную запись", "Вход в приложение станет недоступен.");
+        await open("Заблокировать учетную запись", "Вход в приложение станет недоступен.");
         shell.Find(_shown + "button:contains('Заблокировать')").Click();
-        shell.WaitForAssertion(() => Assert.EndsWith("/login", Services.GetRequiredService<NavigationManager>().Uri), _wait);
+        await _until(shell, () => Assert.EndsWith("/login", Services.GetRequiredService<NavigationManager>().Uri));
         Assert.Contains(1, ServerState.BlockedEmployees);
         Assert.DoesNotContain(1, ServerState.Tokens.Values);
         Assert.False(StateManager.IsUserAuthenticated);
