@@ -24,10 +24,10 @@ public static class VideoLessonRoutes
         api.MapPost("GetItemInfo", (GetVideoLessonInfoQuery q, StubState s) =>
             s.VideoLessons.FirstOrDefault(v => v.Id == q.Id) ?? new VideoLessonInfo().Error("Видеоурок не найден"));
 
-        // The lesson page plays {base}Application/GetFileVideo/{id}.mp4; every seeded lesson plays the same
-        // blank one-second clip.
+        // The lesson page plays {base}Application/GetFileVideo/{VideoFileId}.mp4; every seeded lesson plays
+        // the same blank one-second clip.
         app.MapGet("Application/GetFileVideo/{id:int}.mp4", (int id, StubState s) =>
-            s.VideoLessons.Any(v => v.Id == id)
+            s.VideoLessons.Any(v => v.VideoFileId == id)
                 ? Results.File(Path.Combine(AppContext.BaseDirectory, "blank.mp4"), "video/mp4", enableRangeProcessing: true)
                 : Results.NotFound());
     }
