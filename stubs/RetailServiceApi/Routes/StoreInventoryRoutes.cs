@@ -36,10 +36,15 @@ public static class StoreInventoryRoutes
             var date = (q.Date ?? DateTime.Today).Date;
             var book = s.Inventories.GetValueOrDefault(q.StoreConsCode)?.FirstOrDefault(b => b.DateOperation.Date == date)
                        ?? new InventoryBookHeadItem { DateOperation = date, Groups = new(), GroupsJewl = new() };
-            foreach (var group in book.Groups.Concat(book.GroupsJewl).Where(g => g.Items?.Count > 0))
+            foreach (var group in book.Groups.Concat(book.GroupsJewl))
             {
-                group.Data = _sum(group.Items.Select(i => i.Data));
-                group.DataSap = _sum(group.Items.Select(i => i.DataSap));
+                // A group kept without class lines goes out with an empty list, as the book page reads it.
+                group.Items ??= new();
+                if (group.Items.Count > 0)
+                {
+                    group.Data = _sum(group.Items.Select(i => i.Data));
+                    group.DataSap = _sum(group.Items.Select(i => i.DataSap));
+                }
             }
             book.DataUI = _sum(book.GroupsJewl.Select(g => g.Data));
             book.DataSapUI = _sum(book.GroupsJewl.Select(g => g.DataSap));
