@@ -15,7 +15,7 @@ public class LearningAndSurveysJobsTests : NetworkTestContext
         var page = Render<VideoLessonsPage>(p => p.Add(x => x.InitPurposeType, StoreType.Retail));
         string[] lessons() => page.FindAll(".separate_bottom_light.touch").Select(l => l.TextContent).ToArray();
 
-        page.WaitForAssertion(() => Assert.Equal(2, lessons().Length));
+        page.Eventually(() => Assert.Equal(2, lessons().Length));
         Assert.Contains("Техника продаж", lessons()[0]);
 
         await page.ChangeAsync("input[placeholder='Строка поиска']", "нет такого урока");
@@ -23,7 +23,7 @@ public class LearningAndSurveysJobsTests : NetworkTestContext
 
         // The pawn tab clears the search.
         await page.ClickAsync("ul.tab .touch:contains('Ломбард')");
-        page.WaitForAssertion(() => Assert.Equal(2, lessons().Length));
+        page.Eventually(() => Assert.Equal(2, lessons().Length));
         Assert.Equal("", page.Find("input[placeholder='Строка поиска']").GetAttribute("value"));
         await page.ChangeAsync("input[placeholder='Строка поиска']", "документы");
         Assert.Contains("Залоговый билет", Assert.Single(lessons()));

@@ -23,12 +23,12 @@ public class PhotoReportJobsTests : NetworkTestContext
         var page = Render<PhotoReportsPage>();
 
         // The seeded newest report is from last month: "Создать" is offered.
-        page.WaitForElement("button:contains('Создать')");
+        page.Eventually(() => page.Find("button:contains('Создать')"));
         await page.ClickAsync("button:contains('Создать')");
 
         // An empty report goes to the server, which answers in the summary.
         await page.ClickAsync($"{Sheet} button:contains('Сохранить')");
-        page.WaitForAssertion(() => Assert.Contains("Добавьте хотя бы одну фотографию", page.Find(Sheet).TextContent));
+        page.Eventually(() => Assert.Contains("Добавьте хотя бы одну фотографию", page.Find(Sheet).TextContent));
         Assert.Equal(2, reports.Count);
 
         await page.ClickAsync($"{Sheet} button:has(.la-image)");
@@ -38,7 +38,7 @@ public class PhotoReportJobsTests : NetworkTestContext
         await page.ChangeAsync($"{Sheet} input[type=text]", "Витрины к лету");
         await page.ClickAsync($"{Sheet} button:contains('Сохранить')");
 
-        page.WaitForAssertion(() => Assert.Contains("В этом месяце фотоотчёт уже загружен", page.Markup), TimeSpan.FromSeconds(10));
+        page.Eventually(() => Assert.Contains("В этом месяце фотоотчёт уже загружен", page.Markup));
         Assert.Empty(page.FindAll("button:contains('Создать')"));
         var created = reports.OrderByDescending(r => r.CreateDate).First();
         Assert.Equal(("Витрины к лету", StorePhotoReportStateEnum.Draft), (created.Comment, created.State));
@@ -62,18 +62,18 @@ public class PhotoReportJobsTests : NetworkTestContext
         IElement card(string comment) => page.FindAll(".separate_bottom_light").Single(c => c.TextContent.Contains(comment) && c.QuerySelector(".dialog_overlay") != null);
 
         // Review: two of three photos first, "Ещё" brings the third.
-        page.WaitForAssertion(() => Assert.Equal(2, card("Отчёт за май").QuerySelectorAll("img.photoreport_card_image").Length));
+        page.Eventually(() => Assert.Equal(2, card("Отчёт за май").QuerySelectorAll("img.photoreport_card_image").Length));
         await page.ClickAsync(() => card("Отчёт за май").QuerySelector("button:contains('Ещё')"));
         Assert.Equal(3, card("Отчёт за май").QuerySelectorAll("img.photoreport_card_image").Length);
 
         // Edit: remove the first photo, add one from the gallery, change the comment.
         await page.ClickAsync(() => card("Отчёт за май").QuerySelector("button:contains('Редактировать')"));
-        page.WaitForAssertion(() => Assert.Equal(3, page.FindAll($"{Sheet} i.la-trash").Count));
+        page.Eventually(() => Assert.Equal(3, page.FindAll($"{Sheet} i.la-trash").Count));
         await page.ClickAsync($"{Sheet} i.la-trash");
         await page.ClickAsync($"{Sheet} button:has(.la-image)");
         await page.ChangeAsync($"{Sheet} input[type=text]", "Отчёт за май, исправлен");
         await page.ClickAsync($"{Sheet} button:contains('Сохранить')");
-        page.WaitForAssertion(() => Assert.Contains("Отчёт за май, исправлен", page.Markup), TimeSpan.FromSeconds(10));
+        page.Eventually(() => Assert.Contains("Отчёт за май, исправлен", page.Markup));
         Assert.Equal([12, 13], draft.ImageFileInfos.Take(2).Select(i => i.FileId));
         Assert.Equal(_galleryPhoto.Data, ServerState.GetFile(draft.ImageFileInfos.Last().FileId).Bytes);
 
@@ -81,14 +81,14 @@ public class PhotoReportJobsTests : NetworkTestContext
         await page.ClickAsync(() => card("исправлен").QuerySelector("span:contains('Отправить')"));
         Assert.Contains("Вы уверены, что хотите отправить отчет?", page.Find(Sheet).TextContent);
         await page.ClickAsync($"{Sheet} button:contains('Отправить')");
-        page.WaitForAssertion(() => Assert.Null(card("исправлен").QuerySelector("button:contains('Редактировать')")), TimeSpan.FromSeconds(10));
+        page.Eventually(() => Assert.Null(card("исправлен").QuerySelector("button:contains('Редактировать')")));
         Assert.NotEqual(StorePhotoReportStateEnum.Draft, draft.State);
 
         // Delete after the confirmation.
         await page.ClickAsync(() => card("Черновик на удаление").QuerySelector("span:contains('Удалить')"));
         Assert.Contains("Вы уверены, что хотите удалить отчет?", page.Find(Sheet).TextContent);
         await page.ClickAsync($"{Sheet} button:contains('Удалить')");
-        page.WaitForAssertion(() => Assert.DoesNotContain("Черновик на удаление", page.Markup), TimeSpan.FromSeconds(10));
+        page.Eventually(() => Assert.DoesNotContain("Черновик на удаление", page.Markup));
         Assert.DoesNotContain(reports, r => r.Id == 403);
     }
 }

@@ -65,6 +65,12 @@ internal static class T2Steps
         await element().ClickAsync(new MouseEventArgs());
     }
 
+    /// <summary>
+    /// Waits up to ten seconds (a page may call the server more than once before it settles).
+    /// </summary>
+    public static void Eventually<T>(this IRenderedComponent<T> page, Action assertion) where T : IComponent =>
+        page.WaitForAssertion(assertion, TimeSpan.FromSeconds(10));
+
     public static async Task ChangeAsync<T>(this IRenderedComponent<T> page, string selector, string value) where T : IComponent
     {
         await page.InvokeAsync(() => { });

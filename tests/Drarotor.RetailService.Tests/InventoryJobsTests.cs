@@ -1,0 +1,72 @@
+using Bunit;
+using Drarotor.RetailService.Mobile.Components.Shared.Components;
+
+namespace Drarotor.RetailService.Tests;
+
+public class InventoryJobsTests : NetworkTestContext
+{
+    private const string Page = ".shell_page:not(.shell_page_hidden)";
+    private const string Sheet = Page + " .dialog_overlay_show";
+
+    /// <summary>
+    /// Signs in as the store director (groups 1 and 3), opens Work → "ТМЦ" (the store list) and
+    /// returns the shell.
+    /// </summary>
+    private async Task<IRenderedComponent<ShellPage>> _openStoreListAsync()
+    {
+        await SignInAsync();
+        var shell = Render<ShellPage>();
+        await shell.ClickAsync("li .touch:has(.la-tools)");
+        await shell.ClickAsync($"{Page} .touch:contains('ТМЦ')");
+        shell.Eventually(() => Assert.Equal(3, shell.FindAll($"{Page} .touch.separate_nested, {Page} .touch:has(.separate_nested)").Count));
+        return shell;
+    }
+
+    [Fact]
+    public async Task Job20_CheckStoreGoodsInventory()
+    {
+        var shell = await _openStoreListAsync();
+        string[] stores() => shell.FindAll($"{Page} .touch:has(.separate_nested)").Select(s => s.TextContent.Trim()).ToArray();
+
+        await shell.ChangeAsync($"{Page} input[placeholder='Поиск по группам и объектам']", "Юг");
+        shell.Eventually(() => Assert.Equal(["г. Москва, Ленинский пр-т, д. 45"], stores()));
+        await shell.ChangeAsync($"{Page} input[placeholder='Поиск по группам и объектам']", "");
+        Assert.Equal(3, stores().Length);
+
+        await shell.ClickAsync($"{Page} .touch:has(.separate_nested):contains('Тверская')");
+        shell.Eventually(() => Assert.Contains("ЮИ, всего:", shell.Find(Page).TextContent));
+        Assert.Contains("ТМЦ, всего:", shell.Find(Page).TextContent);
+        Assert.Contains("Не утверждено!", shell.Find(Page).TextContent);
+
+        // Yesterday's book was approved.
+        var yesterday = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
+        shell.Find($"{Page} input[type=date]").Input(yesterday);
+        await shell.ChangeAsync($"{Page} input[type=date]", yesterday);
+        shell.Eventually(() => Assert.Contains("Утверждено: ", shell.Find(Page).TextContent));
+
+        // A group row whose stock changed opens its sales.
+        await shell.ClickAsync($"{Page} .touch.separate_top_light:contains('Кольца')");
+        shell.Eventually(() => Assert.Contains("Кольцо золотое 585 с фианитом", shell.Find(Sheet).TextContent));
+    }
+
+    [Fact]
+    public async Task Job21_RefreshSapCashAndPledgeBalance()
+    {
+        var shell = await _openStoreListAsync();
+        await shell.ClickAsync($"{Page} .touch:has(.separate_nested):contains('Арбат')");
+        shell.Eventually(() => Assert.Contains("Успешно", shell.Find($"{Page} table.detail").TextContent));
+        Assert.Contains(12500m.ToString("N2"), shell.Find($"{Page} table.detail").TextContent);
+        Assert.Equal("318", shell.Find($"{Page} table.detail tr:contains('Количество ПЗ юв. изд.') td.align_right").TextContent.Trim());
+
+        // SAP takes a few seconds: the request stays in process, the counts are hidden.
+        await shell.ClickAsync($"{Page} table.detail button:has(.la-sync)");
+        shell.Eventually(() => Assert.Contains("Запрос в обработке", shell.Find($"{Page} table.detail").TextContent));
+        Assert.Empty(shell.FindAll($"{Page} table.detail button:has(.la-sync)"));
+        Assert.Equal("-", shell.Find($"{Page} table.detail tr:contains('Количество ПЗ юв. изд.') td.align_right").TextContent.Trim());
+        Assert.NotNull(ServerState.Store("4201").BalanceRequested);
+
+        // Going back stops the polling.
+        await shell.ClickAsync($"{Page} .la-arrow-left");
+        Assert.Contains("Объекты", shell.Find(Page).TextContent);
+    }
+}
