@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using Bunit;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
@@ -34,14 +32,10 @@ public abstract class AppTestContext : BunitContext, IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-
-        ApiBaseAddress = $"http://127.0.0.1:{port}/";
-        Server = RetailServiceApi.Program.Build($"http://127.0.0.1:{port}");
+        // Port 0: the server takes a free port as it binds, so classes started side by side never race for one.
+        Server = RetailServiceApi.Program.Build("http://127.0.0.1:0");
         await Server.StartAsync();
+        ApiBaseAddress = Server.Urls.First() + "/";
 
         JSInterop.Mode = JSRuntimeMode.Loose;
         JSInterop.AddInvocationHandler(new LocalStorageReader(LocalStorage));
