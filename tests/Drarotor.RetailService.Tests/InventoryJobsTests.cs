@@ -40,7 +40,7 @@ public class InventoryJobsTests : NetworkTestContext
 
         // Yesterday's book was approved.
         var yesterday = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
-        shell.Find($"{Page} input[type=date]").Input(yesterday);
+        await shell.InputAsync(() => shell.Find($"{Page} input[type=date]"), yesterday);
         await shell.ChangeAsync($"{Page} input[type=date]", yesterday);
         shell.Eventually(() => Assert.Contains("Утверждено: ", shell.Find(Page).TextContent));
 

@@ -70,7 +70,7 @@ public class NewsContestsTasksJobsTests : NetworkTestContext
         page.Eventually(() => Assert.Equal(2, captions().Length));
         await page.ClickAsync(".separate_bottom_light.touch:contains('Обновить ценники на серебро')");
         page.Eventually(() => Assert.Contains("До начала распродажи", page.Find(Sheet).TextContent));
-        page.Find($"{Sheet} textarea").Input("Ценники заменены");
+        await page.InputAsync(() => page.Find($"{Sheet} textarea"), "Ценники заменены");
         await page.ClickAsync($"{Sheet} button:contains('из галереи')");
         await page.ClickAsync($"{Sheet} button:contains('Выполнить')");
 

@@ -71,9 +71,18 @@ internal static class T2Steps
     public static void Eventually<T>(this IRenderedComponent<T> page, Action assertion) where T : IComponent =>
         page.WaitForAssertion(assertion, TimeSpan.FromSeconds(10));
 
-    public static async Task ChangeAsync<T>(this IRenderedComponent<T> page, string selector, string value) where T : IComponent
+    public static Task ChangeAsync<T>(this IRenderedComponent<T> page, string selector, object value) where T : IComponent =>
+        page.ChangeAsync(() => page.Find(selector), value);
+
+    public static async Task ChangeAsync<T>(this IRenderedComponent<T> page, Func<IElement> element, object value) where T : IComponent
     {
         await page.InvokeAsync(() => { });
-        await page.Find(selector).ChangeAsync(new ChangeEventArgs { Value = value });
+        await element().ChangeAsync(new ChangeEventArgs { Value = value });
+    }
+
+    public static async Task InputAsync<T>(this IRenderedComponent<T> page, Func<IElement> element, string value) where T : IComponent
+    {
+        await page.InvokeAsync(() => { });
+        await element().InputAsync(new ChangeEventArgs { Value = value });
     }
 }
