@@ -47,6 +47,16 @@ public class PhotoReportJobsTests : NetworkTestContext
     }
 
     [Fact]
+    public async Task Job13_NoStore_NoReportsFound()
+    {
+        ServerState.Employees.Single(e => e.Profile.EmployeeCode == "00012345").Profile.ShopCode = null;
+        await SignInAsync();
+        var page = Render<PhotoReportsPage>();
+
+        page.Eventually(() => Assert.Contains("Не найдено отчетов", page.Markup));
+    }
+
+    [Fact]
     public async Task Job14_ReviewEditSendOrDeleteDraftPhotoReport()
     {
         await SignInAsync();
