@@ -143,7 +143,7 @@ public partial class Index : ShellNavigationPageBase
         // the allowed list; otherwise the form opens with name and date but no image.
         if (result.Bytes != null && Constants.AllowedFileExtension.Contains(result.GetExtension().TrimStart('.')))
         {
-            _selectedFileImage = "data:image/" + result.GetExtension() + ";base64," + Convert.ToBase64String(result.Bytes);
+            _selectedFileImage = "data:image/" + result.GetExtension().TrimStart('.') + ";base64," + Convert.ToBase64String(result.Bytes);
         }
 
         OpenForm();
