@@ -226,7 +226,7 @@ public static class RtomRoutes
         OfferName = p.OfferName,
         ExtraOfferName = p.ExtraOfferName,
         SapCodeInfo = p.SapCodeInfo ?? new RtomSapCodeInfo { SapCode = p.SapCode, StoreType = StoreType.Retail },
-        Variants = p.Variants?.Select(v => new RtomProductVariant
+        Variants = (p.Variants ?? []).Select(v => new RtomProductVariant
         {
             SapCode = v.SapCode,
             Variation = v.Variation,
