@@ -5,6 +5,7 @@ using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
+using Drarotor.RetailService.Mobile.Components.Shared.Components;
 using RtomPage = Drarotor.RetailService.Mobile.Components.Pages.Rtom.Index;
 
 namespace Drarotor.RetailService.Tests;
@@ -14,6 +15,8 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class RtomJobsTests : AppTestContext
 {
+    const string Shown = ".shell_page:not(.shell_page_hidden)";
+
     string _scan;
 
     [Fact]
@@ -185,6 +188,52 @@ public class RtomJobsTests : AppTestContext
         page.Until(() => Assert.Contains("Корзина (0)", page.Markup));
     }
 
+    [Fact]
+    public async Task Job30_TakePaymentBySbpQrCode()
+    {
+        await SignInAsync();
+        NotifierService.BarcodeScanerShowed += (_, onScan) => onScan(_scan);
+        var shell = Render<ShellPage>();
+        shell.Tap(".tab_navigation .la-tools");
+        shell.Tap(".touch:contains('RTOM')");
+        shell.Tap("button:contains('Добавьте клиента')");
+        shell.Get("input[type=number]").Change("9031234567");
+        shell.Get("button:contains('Сменить')");
+        // Other tabs' pages stay rendered (hidden), with their own dialogs.
+        _addToBasket(shell, "2000001045671", Shown);
+        _tab(shell, "Корзина");
+        shell.Tap("button:contains('Оформить заказ')");
+        shell.Tap("button:contains('Оплатить СБП')");
+
+        shell.Until(() => Assert.Equal("maria.k@example.com", shell.Find(Shown + " input[type=text]").GetAttribute("value")));
+        shell.Find("input[type=checkbox]").Change(false);
+        shell.Until(() => Assert.True(shell.Find("button:contains('Подтвердить')").HasAttribute("disabled")));
+        shell.Find("input[type=checkbox]").Change(true);
+        shell.Tap("button:contains('Подтвердить'):not([disabled])");
+
+        shell.Until(() => Assert.Contains("Перед оплатой чека необходимо сверить УИНы на бирке и в заказе", shell.Markup));
+        Assert.True(shell.Find("button:contains('Оплата')").HasAttribute("disabled"));
+        shell.Get("input[placeholder='УИН: 2 посл. цифры']").Change("99");
+        shell.Find("input[placeholder='УИН: 2 посл. цифры']").Blur();
+        shell.Until(() => Assert.Contains("УИН не найден в магазине", shell.Find("div.error").TextContent));
+        shell.Find("input[placeholder='УИН: 2 посл. цифры']").Change("05");
+        shell.Find("input[placeholder='УИН: 2 посл. цифры']").Blur();
+        shell.Tap("button:contains('Оплата'):not([disabled])");
+
+        shell.Until(() => Assert.Contains("Дождитесь оплаты клиента!", shell.Markup));
+        var reserve = ServerState.RtomReserves.Single(r => r.ReserveId.StartsWith("DP"));
+        Assert.Equal("2101000456000005", reserve.Uins["1000456"]);
+        var payment = ServerState.Payments.Single(p => p.PaymentNum == reserve.ReserveId);
+        Assert.Equal(3591m, payment.Sum);
+        Assert.StartsWith("data:image/svg+xml;base64,", shell.Find("img[src^='data:image/svg']").GetAttribute("src"));
+
+        // The client's bank: the QR code's link pays; the page sees it on its next check.
+        using var bank = new HttpClient();
+        (await bank.GetAsync($"{ApiBaseAddress}sbp/{payment.Id}/pay")).EnsureSuccessStatusCode();
+        shell.Until(() => Assert.Contains("Оплата СБП прошла успешно!", shell.Find(Shown).TextContent));
+        Assert.DoesNotContain("Дождитесь оплаты клиента!", shell.Markup);
+    }
+
     /// <summary>
     /// Opens RTOM and selects the client found by the phone; the scanner then reads _scan.
     /// </summary>
@@ -201,16 +250,16 @@ public class RtomJobsTests : AppTestContext
     /// <summary>
     /// Scans the product's barcode in the product search (header button) and puts the product into the basket.
     /// </summary>
-    void _addToBasket(IRenderedComponent<RtomPage> page, string barcode)
+    void _addToBasket<T>(IRenderedComponent<T> page, string barcode, string scope = "") where T : IComponent
     {
         _scan = barcode;
         page.Tap(".header_button .la-barcode");
-        page.Tap(".dialog_overlay_show button.button_active");
+        page.Tap(scope + " .dialog_overlay_show button.button_active");
         page.Tap("button:contains('В корзину')");
         page.Get("button:contains('В корзине: 1 шт.')");
     }
 
-    static void _tab(IRenderedComponent<RtomPage> page, string caption) =>
+    static void _tab<T>(IRenderedComponent<T> page, string caption) where T : IComponent =>
         page.Until(() => page.FindAll(".tab_selector_item .touch").First(t => t.TextContent.Contains(caption)).Click());
 
     static string _total(IRenderedComponent<RtomPage> page) =>
