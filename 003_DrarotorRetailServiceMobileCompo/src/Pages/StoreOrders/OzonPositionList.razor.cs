@@ -334,6 +334,8 @@ public class OzonPositionList: ShellNavigationPageBase
             // The DefectRequests of the response are shown by the OrderProcessed form, so this
             // assignment has to come before _openFormOrderProcessed.
             _defectRequests = resp.DefectRequests;
+            // The processed text follows the saved status, so it is read back before the form opens.
+            _item.Status = resp.OzonStoreOrderDto?.Status ?? _item.Status;
             _openFormOrderProcessed();
         });
         // This runs whether or not HandleResponse took the success path, so the local status
