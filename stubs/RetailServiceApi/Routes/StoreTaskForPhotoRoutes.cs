@@ -157,7 +157,7 @@ namespace RetailServiceApi.Routes
             s.GetFile(fileId) ?? s.StoreTaskForPhotoFiles.FirstOrDefault(f => f.Id == fileId);
 
         static string _image(StubState s, int? fileId) =>
-            _file(s, fileId) is { } file ? "data:image/png;base64," + file.Bytes.ToBase64() : null;
+            _file(s, fileId)?.Bytes.ToBase64();
 
         static StoreTaskForPhotoRecord _withPhotos(StubState s, StoreTaskForPhotoRecord item)
         {
