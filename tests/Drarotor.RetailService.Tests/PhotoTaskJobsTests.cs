@@ -28,17 +28,17 @@ public class PhotoTaskJobsTests : AppTestContext
         Assert.Contains("Отклонено", _card(page, "2000001012352").TextContent);
         Assert.Contains("Уже загружено на сайт", _card(page, "2000001078907").TextContent);
 
-        _card(page, "2000001012345").QuerySelector(".la-image").ParentElement.Click();
+        page.Do(() => _card(page, "2000001012345").QuerySelector(".la-image").ParentElement.Click());
         page.Until(() => Assert.NotNull(_card(page, "2000001012345").QuerySelector("button.button_active:not([disabled])")));
         var task = ServerState.StoreTaskForPhotos.Single(t => t.MaterialId == 1001);
         Assert.True(task.IsPreview);
         Assert.StartsWith("data:image/jpeg;base64,", _card(page, "2000001012345").QuerySelector("img").GetAttribute("src"));
 
         var preview = ServerState.StoreTaskForPhotoFiles.Single(f => f.Id == 901);
-        _card(page, "2000001045671").QuerySelectorAll("button").Single(b => b.TextContent.Contains("вправо")).Click();
+        page.Do(() => _card(page, "2000001045671").QuerySelectorAll("button").Single(b => b.TextContent.Contains("вправо")).Click());
         page.Until(() => Assert.Equal((6, 8), _size(preview.Bytes)));
 
-        _card(page, "2000001012345").QuerySelector("button.button_active").Click();
+        page.Do(() => _card(page, "2000001012345").QuerySelector("button.button_active").Click());
         page.Until(() => Assert.Equal(4, page.FindAll("div.content_body.separate_bottom_light").Count));
         Assert.True(task.Done && task.HasCatalogPhoto);
     }
@@ -55,21 +55,21 @@ public class PhotoTaskJobsTests : AppTestContext
         page.Until(() => _card(page, "2000001078907").QuerySelector(".la-camera").ParentElement.Click());
         page.Until(() => Assert.Equal(2, _card(page, "2000001078907").QuerySelectorAll(".la-trash").Length));
         Assert.Equal(2, client.ClientPhotoTaskImages.Count);
-        _card(page, "2000001078907").QuerySelector(".la-trash").ParentElement.Click();
+        page.Do(() => _card(page, "2000001078907").QuerySelector(".la-trash").ParentElement.Click());
         page.Until(() => Assert.Single(_card(page, "2000001078907").QuerySelectorAll(".la-trash")));
         Assert.Equal(client.ClientPhotoTaskImages[0].FileId, ServerState.Files.Last().Id);
 
         page.Tap("button:contains('Отказаться')");
         var reject = Sheet + " button:contains('Отказаться от задания')";
         Assert.True(page.Get(reject).HasAttribute("disabled"));
-        page.FindAll(Sheet + " input[type=radio]")[3].Change(true);
+        page.Do(() => page.FindAll(Sheet + " input[type=radio]")[3].Change(true));
         page.Until(() => Assert.True(page.Find(reject).HasAttribute("disabled")));
         page.Get(Sheet + " textarea").Input("Клиент отменил заказ");
         page.Tap(reject + ":not([disabled])");
         page.Until(() => Assert.Equal(4, page.FindAll("div.content_body.separate_bottom_light").Count));
         Assert.Equal((true, RejectReasonTypeEnum.AnotherReason, "Клиент отменил заказ"), (client.Done, client.ClientPhotoTaskRejectReasonType, client.ClientPhotoTaskRejectReason));
 
-        _card(page, "4600000305552").QuerySelector(".touch:has(img)").Click();
+        page.Do(() => _card(page, "4600000305552").QuerySelector(".touch:has(img)").Click());
         page.Tap(Sheet + " button:contains('вправо')");
         var photo = ServerState.StoreTaskForPhotoFiles.Single(f => f.Id == 905);
         page.Until(() => Assert.Equal((6, 8), _size(photo.Bytes)));

@@ -1,10 +1,7 @@
-using System.Diagnostics;
 using System.Globalization;
 using AngleSharp.Dom;
 using Bunit;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Http;
-using Microsoft.Extensions.DependencyInjection;
 using Drarotor.RetailService.Mobile.Components.Shared.Components;
 using RtomPage = Drarotor.RetailService.Mobile.Components.Pages.Rtom.Index;
 
@@ -23,7 +20,7 @@ public class RtomJobsTests : AppTestContext
     public async Task Job25_FindLoyaltyClient()
     {
         await SignInAsync();
-        var requests = new RequestLog(Server.Services);
+        var requests = new T3RequestLog(Server.Services);
         var page = Render<RtomPage>();
         page.Tap("button:contains('Добавьте клиента')");
 
@@ -71,7 +68,7 @@ public class RtomJobsTests : AppTestContext
         _type(page, "Имя", "Ольга");
         _type(page, "Фамилия", "Петрова");
         page.Tap("div.col_6 div:contains('Женский')");
-        page.FindAll("select")[2].Change("1990");
+        page.Do(() => page.FindAll("select")[2].Change("1990"));
         page.Tap("button.fit_width:contains('Подтвердить'):not([disabled])");
 
         page.Until(() => Assert.Contains("Петрова Ольга", page.Markup));
@@ -99,7 +96,7 @@ public class RtomJobsTests : AppTestContext
         await SignInAsync();
         // The size-18 ring is sold out here; one is left in another store.
         ServerState.RtomProducts.Single(p => p.SapCode == "1000124").Stock = new() { ["4102"] = 1 };
-        var requests = new RequestLog(Server.Services);
+        var requests = new T3RequestLog(Server.Services);
         var page = _selectClient("9031234567");
         _scan = "2000001012345";
 
@@ -206,18 +203,18 @@ public class RtomJobsTests : AppTestContext
         shell.Tap("button:contains('Оплатить СБП')");
 
         shell.Until(() => Assert.Equal("maria.k@example.com", shell.Find(Shown + " input[type=text]").GetAttribute("value")));
-        shell.Find("input[type=checkbox]").Change(false);
+        shell.Do(() => shell.Find("input[type=checkbox]").Change(false));
         shell.Until(() => Assert.True(shell.Find("button:contains('Подтвердить')").HasAttribute("disabled")));
-        shell.Find("input[type=checkbox]").Change(true);
+        shell.Do(() => shell.Find("input[type=checkbox]").Change(true));
         shell.Tap("button:contains('Подтвердить'):not([disabled])");
 
         shell.Until(() => Assert.Contains("Перед оплатой чека необходимо сверить УИНы на бирке и в заказе", shell.Markup));
         Assert.True(shell.Find("button:contains('Оплата')").HasAttribute("disabled"));
         shell.Get("input[placeholder='УИН: 2 посл. цифры']").Change("99");
-        shell.Find("input[placeholder='УИН: 2 посл. цифры']").Blur();
+        shell.Do(() => shell.Find("input[placeholder='УИН: 2 посл. цифры']").Blur());
         shell.Until(() => Assert.Contains("УИН не найден в магазине", shell.Find("div.error").TextContent));
-        shell.Find("input[placeholder='УИН: 2 посл. цифры']").Change("05");
-        shell.Find("input[placeholder='УИН: 2 посл. цифры']").Blur();
+        shell.Do(() => shell.Find("input[placeholder='УИН: 2 посл. цифры']").Change("05"));
+        shell.Do(() => shell.Find("input[placeholder='УИН: 2 посл. цифры']").Blur());
         shell.Tap("button:contains('Оплата'):not([disabled])");
 
         shell.Until(() => Assert.Contains("Дождитесь оплаты клиента!", shell.Markup));
@@ -274,49 +271,4 @@ public class RtomJobsTests : AppTestContext
         page.Until(() => _field(page, title).Input(value));
         page.Until(() => _field(page, title).KeyUp());
     }
-}
-
-/// <summary>
-/// Finding and tapping that wait for the app: an event runs when the renderer is free, so its
-/// result may show after the tap returns.
-/// </summary>
-static class Ui
-{
-    public static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
-    public static IElement Get<T>(this IRenderedComponent<T> page, string selector) where T : IComponent =>
-        page.WaitForElement(selector, Wait);
-
-    public static void Tap<T>(this IRenderedComponent<T> page, string selector) where T : IComponent =>
-        page.WaitForAssertion(() => page.Find(selector).Click(), Wait);
-
-    public static void Until<T>(this IRenderedComponent<T> page, Action assertion) where T : IComponent =>
-        page.WaitForAssertion(assertion, Wait);
-}
-
-/// <summary>
-/// The paths of the requests the server stand-in receives, from ASP.NET Core's diagnostic events.
-/// </summary>
-sealed class RequestLog : IObserver<KeyValuePair<string, object>>
-{
-    readonly List<string> _paths = new();
-
-    public RequestLog(IServiceProvider services) => services.GetRequiredService<DiagnosticListener>().Subscribe(this, _ => true);
-
-    public List<string> Paths
-    {
-        get { lock (_paths) return _paths.ToList(); }
-    }
-
-    public void OnNext(KeyValuePair<string, object> e)
-    {
-        if (e.Key.EndsWith("HttpRequestIn.Start") && e.Value is HttpContext context)
-        {
-            lock (_paths) _paths.Add(context.Request.Path);
-        }
-    }
-
-    public void OnCompleted() { }
-
-    public void OnError(Exception error) { }
 }

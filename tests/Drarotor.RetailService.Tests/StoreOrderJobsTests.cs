@@ -48,7 +48,7 @@ public class StoreOrderJobsTests : AppTestContext
         shell.Until(() => Assert.NotNull(shell.Find(Shown + " .la-check.text_success")));
         Assert.True(shell.Find(save).HasAttribute("disabled"));
 
-        shell.FindAll(Shown + " .col_6 > div.form_control:contains('Отменить позицию')")[1].Click();
+        shell.Do(() => shell.FindAll(Shown + " .col_6 > div.form_control:contains('Отменить позицию')")[1].Click());
         Assert.True(shell.Get(sheet + " button:contains('Применить')").HasAttribute("disabled"));
         shell.Tap(sheet + " div.form_control:contains('Нет в наличии')");
         shell.Get(sheet + " input[type=text]").Change("Продан с витрины");
@@ -69,7 +69,7 @@ public class StoreOrderJobsTests : AppTestContext
     public async Task Job33_AssignUinOfMarkedPosition()
     {
         await SignInAsync();
-        var requests = new RequestLog(Server.Services);
+        var requests = new T3RequestLog(Server.Services);
         var page = Render<PositionList>(p => p.Add(x => x.Param, 100501));
         page.Tap(".col_6 > div.form_control:contains('В наличии')");
 
@@ -77,11 +77,11 @@ public class StoreOrderJobsTests : AppTestContext
         page.Until(() => Assert.Contains("УИН должен состоять из 16 символов", page.Markup));
         Assert.DoesNotContain("/api/StoreOrders/ValidateUin", requests.Paths);
 
-        page.Find("input[placeholder='Введите УИН']").Change("2101000456000004");
+        page.Do(() => page.Find("input[placeholder='Введите УИН']").Change("2101000456000004"));
         page.Until(() => Assert.Contains("УИН принадлежит другому товару", page.Markup));
         Assert.NotNull(page.Find(".la-times.text_error"));
 
-        page.Find("input[placeholder='Введите УИН']").Change("2101000123000002");
+        page.Do(() => page.Find("input[placeholder='Введите УИН']").Change("2101000123000002"));
         page.Until(() => Assert.NotNull(page.Find(".la-check.text_success")));
         Assert.DoesNotContain("УИН принадлежит другому товару", page.Markup);
         Assert.Contains("/api/StoreOrders/ValidateUin", requests.Paths);
@@ -102,7 +102,7 @@ public class StoreOrderJobsTests : AppTestContext
         page.Get(".la-check.text_success");
         for (var i = 0; i < 2; i++)
         {
-            page.FindAll(".col_6 > div.form_control:contains('Отменить позицию')")[i].Click();
+            page.Do(() => page.FindAll(".col_6 > div.form_control:contains('Отменить позицию')")[i].Click());
             page.Tap(Sheet + " div.form_control:contains('Передан курьеру')");
             page.Tap(Sheet + " button:contains('Применить')");
             page.Until(() => Assert.Empty(page.FindAll(Sheet)));
@@ -111,9 +111,9 @@ public class StoreOrderJobsTests : AppTestContext
 
         page.Until(() => Assert.Contains("Укажите № сейф-пакета для СДЭК", page.Find(Sheet).TextContent));
         Assert.Equal(StoreOrderStateEnum.Processing, ServerState.StoreOrders.Single(o => o.Number == "100501").Status);
-        page.Find(Sheet + " input[type=text]").Change("сейф 1");
+        page.Do(() => page.Find(Sheet + " input[type=text]").Change("сейф 1"));
         page.Until(() => Assert.Contains("Штрихкод должен содержать только цифры, латиницу и спец символы", page.Find(Sheet).TextContent));
-        page.Find(Sheet + " input[type=text]").Change("12345");
+        page.Do(() => page.Find(Sheet + " input[type=text]").Change("12345"));
         page.Until(() => Assert.Contains("Сосканируйте штрихкод сейфпакета для СДЭК", page.Find(Sheet).TextContent));
         Assert.True(page.Find(Sheet + " button:contains('Применить')").HasAttribute("disabled"));
 
@@ -138,7 +138,7 @@ public class StoreOrderJobsTests : AppTestContext
         page.Tap("button:contains('Сохранить'):not([disabled])");
 
         page.Until(() => Assert.Contains("Укажите № сейф-пакета для OZON", page.Find(Sheet).TextContent));
-        page.Find(Sheet + " input[type=text]").Change("OZ1234567");
+        page.Do(() => page.Find(Sheet + " input[type=text]").Change("OZ1234567"));
         page.Tap(Sheet + " button:contains('Применить'):not([disabled])");
         page.Until(() => Assert.Contains("Заказ отправлен!", page.Find(Sheet).TextContent));
         var order = ServerState.OzonOrders.Single(o => o.Id == 7001);
@@ -147,7 +147,7 @@ public class StoreOrderJobsTests : AppTestContext
 
         var warehouse = Render<OzonPositionList>(p => p.Add(x => x.Param, 7002));
         warehouse.Tap(".col_6 > div.form_control:contains('В наличии')");
-        warehouse.FindAll(".col_6 > div.form_control:contains('Отменить позицию')")[1].Click();
+        warehouse.Do(() => warehouse.FindAll(".col_6 > div.form_control:contains('Отменить позицию')")[1].Click());
         warehouse.Tap(Sheet + " div.form_control:contains('Брак')");
         warehouse.Get(Sheet + " input[type=text]").Change("Царапина на стекле");
         warehouse.Tap(Sheet + " button:contains('Применить')");
