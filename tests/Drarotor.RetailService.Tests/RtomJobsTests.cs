@@ -57,6 +57,7 @@ public class RtomJobsTests : AppTestContext
         Assert.Contains("Регистрация клиента", page.Markup);
         _type(page, "Телефон", "900123");
         page.Until(() => Assert.True(page.Find("button:contains('Отправить код')").HasAttribute("disabled")));
+        Assert.Empty(ServerState.Codes);
         _type(page, "Телефон", "9001234567");
         page.Tap("button:contains('Отправить код'):not([disabled])");
         page.Until(() => _field(page, "Проверочный код"));

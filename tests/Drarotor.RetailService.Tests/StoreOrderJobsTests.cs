@@ -96,6 +96,7 @@ public class StoreOrderJobsTests : AppTestContext
     {
         await SignInAsync();
         NotifierService.BarcodeScanerShowed += (_, onScan) => onScan("1234567890");
+        var requests = new T3RequestLog(Server.Services);
         var page = Render<PositionList>(p => p.Add(x => x.Param, 100501));
         page.Tap(".col_6 > div.form_control:contains('В наличии')");
         page.Get("input[placeholder='Введите УИН']").Change("2101000123000001");
@@ -116,6 +117,7 @@ public class StoreOrderJobsTests : AppTestContext
         page.Do(() => page.Find(Sheet + " input[type=text]").Change("12345"));
         page.Until(() => Assert.Contains("Сосканируйте штрихкод сейфпакета для СДЭК", page.Find(Sheet).TextContent));
         Assert.True(page.Find(Sheet + " button:contains('Применить')").HasAttribute("disabled"));
+        Assert.DoesNotContain("/api/StoreOrders/SendPacket", requests.Paths);
 
         page.Tap(Sheet + " button[title='Сканировать ШК']");
         page.Until(() => Assert.Contains("Заказ отправлен!", page.Find(Sheet).TextContent));
