@@ -7,6 +7,8 @@ namespace Drarotor.RetailService.Tests;
 
 public class LoginJobsTests : AppTestContext
 {
+    private static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
+
     [Fact]
     public async Task Job01_LogInByPhoneAndSmsCode()
     {
@@ -19,24 +21,22 @@ public class LoginJobsTests : AppTestContext
         Assert.Equal("+7 (916) 123-45-67", page.Find("input[type=tel]").GetAttribute("value"));
         page.Find("form").Submit();
 
-        page.WaitForAssertion(() => Assert.Contains("Проверочный код", page.Markup), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.Contains("Проверочный код", page.Markup), _wait);
         var sent = Assert.Single(ServerState.Codes);
         Assert.Equal("9161234567", sent.Phone);
 
-        page.Find("input[type=number]").Input(sent.Code == "0000" ? "1111" : "0000");
-        page.FindAll("form")[1].Submit();
-        page.WaitForAssertion(() => Assert.Contains("Неверный код подтверждения", page.Markup), TimeSpan.FromSeconds(10));
+        await _enterCode(page, sent.Code == "0000" ? "1111" : "0000");
+        page.WaitForAssertion(() => Assert.Contains("Неверный код подтверждения", page.Markup), _wait);
         Assert.Empty(ServerState.Tokens);
 
-        page.Find("input[type=number]").Input(sent.Code);
-        page.FindAll("form")[1].Submit();
+        await _enterCode(page, sent.Code);
 
-        page.WaitForAssertion(() => Assert.True(StateManager.IsUserAuthenticated, page.Markup), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.True(StateManager.IsUserAuthenticated, page.Markup), _wait);
         Assert.Equal("00012345", StateManager.Employee.EmployeeCode);
         Assert.True(sent.Used);
         Assert.Equal(1, Assert.Single(ServerState.Tokens).Value);
         var navigation = Services.GetRequiredService<NavigationManager>();
-        Assert.Equal(navigation.BaseUri, navigation.Uri);
+        Assert.True(SpinWait.SpinUntil(() => navigation.Uri == navigation.BaseUri, _wait), navigation.Uri);
     }
 
     [Fact]
@@ -48,7 +48,7 @@ public class LoginJobsTests : AppTestContext
         page.Find("input[type=tel]").Input("9990000000");
         page.Find("form").Submit();
 
-        page.WaitForAssertion(() => Assert.Contains("Сотрудник по данному номеру не найден", page.Markup), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.Contains("Сотрудник по данному номеру не найден", page.Markup), _wait);
         Assert.Empty(ServerState.Codes);
         Assert.DoesNotContain("Проверочный код", page.Markup);
     }
@@ -60,19 +60,29 @@ public class LoginJobsTests : AppTestContext
         var page = Render<LoginPage>();
         page.Find("span:contains('Телефон не подходит?')").Click();
 
-        Assert.True(page.Find("button[type=submit]").HasAttribute("disabled"));
-        _typeStoreCredentials(page, "shop101", "wrong", "1234");
-        page.Find("form").Submit();
-        page.WaitForAssertion(() => Assert.Contains("Неверный логин или пароль магазина", page.Markup), TimeSpan.FromSeconds(10));
-        Assert.False(StateManager.IsUserAuthenticated);
-        Assert.Empty(ServerState.Tokens);
-
         _typeStoreCredentials(page, "shop101", "Shop101!", "1234");
         Assert.False(page.Find("button[type=submit]").HasAttribute("disabled"));
         page.Find("form").Submit();
 
-        page.WaitForAssertion(() => Assert.True(StateManager.IsUserAuthenticated, page.Markup), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.True(StateManager.IsUserAuthenticated, page.Markup), _wait);
         Assert.Equal("00012345", StateManager.Employee.EmployeeCode);
+    }
+
+    [Fact]
+    public async Task Job02_WrongStorePassword_ShowsServerMessage()
+    {
+        await StateManager.Initialize();
+        var page = Render<LoginPage>();
+        page.Find("span:contains('Телефон не подходит?')").Click();
+
+        _typeStoreCredentials(page, "shop101", "wrong");
+        Assert.True(page.Find("button[type=submit]").HasAttribute("disabled"));
+        _typeStoreCredentials(page, "shop101", "wrong", "1234");
+        page.Find("form").Submit();
+
+        page.WaitForAssertion(() => Assert.Contains("Неверный логин или пароль магазина", page.Markup), _wait);
+        Assert.False(StateManager.IsUserAuthenticated);
+        Assert.Empty(ServerState.Tokens);
     }
 
     private static void _typeStoreCredentials(IRenderedComponent<LoginPage> page, params string[] values)
@@ -83,4 +93,13 @@ public class LoginJobsTests : AppTestContext
             page.FindAll("form input")[i].KeyUp();
         }
     }
+
+    /// <summary>
+    /// Types the code into the sheet and presses "Войти", in one go on the renderer's thread.
+    /// </summary>
+    private static Task _enterCode(IRenderedComponent<LoginPage> page, string code) => page.InvokeAsync(() =>
+    {
+        page.Find("input[type=number]").Input(code);
+        page.FindAll("form")[1].Submit();
+    });
 }
