@@ -1,0 +1,145 @@
+using Bunit;
+using Microsoft.Extensions.DependencyInjection;
+using SixLabors.ImageSharp;
+using SixLabors.ImageSharp.PixelFormats;
+using ZXing;
+using ZXing.Common;
+using Drarotor.RetailService.Api.Client;
+using Drarotor.RetailService.Common.Domain.Files;
+using Drarotor.RetailService.Mobile.Components.Classes;
+using Drarotor.RetailService.Mobile.Components.Interfaces.Platform;
+using Drarotor.RetailService.Mobile.Components.Shared.Components;
+using Drarotor.RetailService.Mobile.Domain.MobileId;
+using AccountsInfoPage = Drarotor.RetailService.Mobile.Components.Pages.AccountsInfo.Index;
+using MaterialSearchPage = Drarotor.RetailService.Mobile.Components.Pages.MaterialSearch.Index;
+using StorePhotoReportCreate = Drarotor.RetailService.Mobile.Components.Pages.StorePhotoReports.Components.StorePhotoReportCreate;
+
+namespace Drarotor.RetailService.Tests;
+
+/// <summary>
+/// The device's parts as the browser host gives them: the in-page scanner and camera, the file
+/// picker and external links. Each is driven from a page that uses it.
+/// </summary>
+public class DeviceJobsTests : AppTestContext
+{
+    private static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
+
+    [Fact]
+    public async Task Job08_ScanABarcode()
+    {
+        await SignInAsync();
+        var view = Render(b =>
+        {
+            b.OpenComponent<MaterialSearchPage>(0);
+            b.CloseComponent();
+            b.OpenComponent<BarcodeReader>(1);
+            b.AddAttribute(2, nameof(BarcodeReader.DecodeAllFormats), true);
+            b.CloseComponent();
+        });
+
+        // Closed without a code: the page gets null and looks nothing up.
+        view.Find("button[title='Сканировать ШК']").Click();
+        view.WaitForAssertion(() => Assert.True(StateManager.BarcodeShowed), _wait);
+        view.Find(".camera_overlay button:contains('Закрыть')").Click();
+        view.WaitForAssertion(() => Assert.False(StateManager.BarcodeShowed), _wait);
+        Assert.DoesNotContain("Кольцо золотое", view.Markup);
+
+        // A camera frame showing the product's EAN-13 code.
+        var pixels = new BarcodeWriterPixelData
+        {
+            Format = BarcodeFormat.EAN_13,
+            Options = new EncodingOptions { Width = 400, Height = 150 }
+        }.Write("2000001012345");
+        JSInterop.Setup<CameraFrame>("BlazorExtension.getCameraFrame", _ => true)
+            .SetResult(new CameraFrame { Width = pixels.Width, Height = pixels.Height, Data = pixels.Pixels });
+        view.Find("button[title='Сканировать ШК']").Click();
+
+        view.WaitForAssertion(() => Assert.Contains("Кольцо золотое 585 с фианитом", view.Markup), _wait);
+        Assert.False(StateManager.BarcodeShowed);
+        Assert.Empty(view.FindAll(".camera_overlay.dialog_overlay_show"));
+    }
+
+    [Fact]
+    public async Task Job09_TakeOrPickAPhoto()
+    {
+        await SignInAsync();
+        var shot = _png(2);
+        var picked = _png(3);
+        JSInterop.Setup<byte[]>("BlazorExtension.capturePhoto", _ => true).SetResult(shot);
+        var picker = JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true);
+        picker.SetResult(new FileItem { Name = "shelf.png", ContentType = "image/png", Data = picked });
+        var view = Render(b =>
+        {
+            b.OpenComponent<StorePhotoReportCreate>(0);
+            b.CloseComponent();
+            b.OpenComponent<CapturePhoto>(1);
+            b.CloseComponent();
+        });
+
+        // The camera closed without a shot adds nothing.
+        view.Find(":has(> i.la-camera)").Click();
+        view.WaitForAssertion(() => Assert.True(StateManager.CapturePhotoShowed), _wait);
+        view.Find(".camera_overlay button:contains('Закрыть')").Click();
+        view.WaitForAssertion(() => Assert.False(StateManager.CapturePhotoShowed), _wait);
+        Assert.Empty(view.FindAll("img.photoreport_card_image"));
+
+        view.Find(":has(> i.la-camera)").Click();
+        view.WaitForAssertion(() => view.Find(".camera_overlay button:contains('Снять')").Click(), _wait);
+        view.Find(":has(> i.la-image)").Click();
+
+        view.WaitForAssertion(() => Assert.Equal(2, view.FindAll("img.photoreport_card_image").Count), _wait);
+        Assert.Equal(
+            [Convert.ToBase64String(shot), Convert.ToBase64String(picked)],
+            view.FindAll("img.photoreport_card_image").Select(i => i.GetAttribute("src").Split(',')[1]));
+        Assert.Single(view.FindAll(".inside_image_container_bottom"));
+        Assert.Equal("image/*", picker.Invocations.Single().Arguments[0]);
+        Assert.False(StateManager.CapturePhotoShowed);
+    }
+
+    [Fact]
+    public async Task Job10_OpenTheExternalPage()
+    {
+        await _signInByPhoneAsync("9167654321", "00054321");
+        var links = Services.GetRequiredService<IPlatformExternalLinksService>();
+        ExternalLink opened = null;
+        var closed = false;
+        links.OnOpenUrl += (_, link) => opened = link;
+        links.OnCloseView += (_, _) => closed = true;
+        var page = Render<AccountsInfoPage>();
+
+        page.Find("button:contains('Сбросить пароль')").Click();
+        page.WaitForElement(".dialog_overlay_show input", _wait).Input("s.petrov");
+        page.Find(".dialog_overlay_show button:contains('Продолжить')").Click();
+        page.WaitForAssertion(() => page.Find(".dialog_overlay_show button:contains('Сбросить')").Click(), _wait);
+
+        page.WaitForAssertion(() => Assert.NotNull(opened), _wait);
+        Assert.StartsWith(ApiBaseAddress + "multifactor/", opened.Url);
+        Assert.Equal("s.petrov", Assert.Single(ServerState.PasswordResets).Value);
+        var tab = JSInterop.VerifyInvoke("open");
+        Assert.Equal([opened.Url, "_blank"], tab.Arguments);
+        Assert.Empty(page.FindAll(".dialog_overlay_show"));
+
+        links.CloseView();
+        Assert.True(closed);
+    }
+
+    /// <summary>
+    /// Signs in by phone as the login page does, with the code the server sent.
+    /// </summary>
+    private async Task _signInByPhoneAsync(string phone, string employeeCode)
+    {
+        await StateManager.Initialize();
+        var sent = await new AccountClient(new HttpClient { BaseAddress = new Uri(ApiBaseAddress) })
+            .GetMobileIdAuthorizeCodeAsync(new MobileIdAuthorizeCodeCommand { Phone = phone });
+        var token = await StateManager.Login(sent.Guid, phone, employeeCode, ServerState.Codes.Single().Code);
+        Assert.False(token.HasError, token.Message);
+    }
+
+    private static byte[] _png(int size)
+    {
+        using var image = new Image<Rgba32>(size, size);
+        using var stream = new MemoryStream();
+        image.SaveAsPng(stream);
+        return stream.ToArray();
+    }
+}
