@@ -168,13 +168,13 @@ public partial class ShellComponent
 	}
 
 	/// <summary>
-	/// The replace argument is not forwarded to _pushPage here.
+	/// With replace set, the new page takes the place of the current one in the stack.
 	/// </summary>
 	private void _goto(string pageRouteName, object param, bool replace = false)
 	{
 		if (!_currentTab._isCurrent(pageRouteName))
 		{
-			_currentTab._pushPage(pageRouteName, param);
+			_currentTab._pushPage(pageRouteName, param, replace);
 		}
 		else
 		{
