@@ -24,6 +24,11 @@ public class LoginJobsTests : AppTestContext
         page.WaitForAssertion(() => Assert.Contains("Проверочный код", page.Markup), _wait);
         var sent = Assert.Single(ServerState.Codes);
         Assert.Equal("9161234567", sent.Phone);
+        await page.InvokeAsync(() =>
+        {
+            page.Find("input[type=number]").Input("12");
+            Assert.True(page.Find("button:contains('Войти')").HasAttribute("disabled"));
+        });
 
         await _enterCode(page, sent.Code == "0000" ? "1111" : "0000");
         page.WaitForAssertion(() => Assert.Contains("Неверный код подтверждения", page.Markup), _wait);
