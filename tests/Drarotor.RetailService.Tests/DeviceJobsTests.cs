@@ -84,7 +84,7 @@ public class DeviceJobsTests : AppTestContext
         Assert.Empty(view.FindAll("img.photoreport_card_image"));
 
         view.Find(":has(> i.la-camera)").Click();
-        view.WaitForAssertion(() => view.Find(".camera_overlay button:contains('Снять')").Click(), _wait);
+        view.WaitForElement(".camera_overlay button:contains('Снять')", _wait).Click();
         view.Find(":has(> i.la-image)").Click();
 
         view.WaitForAssertion(() => Assert.Equal(2, view.FindAll("img.photoreport_card_image").Count), _wait);
@@ -110,7 +110,7 @@ public class DeviceJobsTests : AppTestContext
         page.Find("button:contains('Сбросить пароль')").Click();
         page.WaitForElement(".dialog_overlay_show input", _wait).Input("s.petrov");
         page.Find(".dialog_overlay_show button:contains('Продолжить')").Click();
-        page.WaitForAssertion(() => page.Find(".dialog_overlay_show button:contains('Сбросить')").Click(), _wait);
+        page.WaitForElement(".dialog_overlay_show button:contains('Сбросить')", _wait).Click();
 
         page.WaitForAssertion(() => Assert.NotNull(opened), _wait);
         Assert.StartsWith(ApiBaseAddress + "multifactor/", opened.Url);

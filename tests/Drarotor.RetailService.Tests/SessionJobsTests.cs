@@ -52,6 +52,7 @@ public class SessionJobsTests : AppTestContext
         var layout = Render<MainLayout>();
 
         layout.WaitForAssertion(() => Assert.Contains("Нет связи с сервером", layout.Markup), _wait);
+        Assert.Equal("Ошибка сервера (500)", layout.FindComponent<ErrorForm>().Find(".dialog_overlay_show h5").TextContent);
         Assert.Empty(layout.FindAll("ul.tab_navigation"));
 
         ServerState.MinAppVersions.Remove(PlatformType.Universal);
