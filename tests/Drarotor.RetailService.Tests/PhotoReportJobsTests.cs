@@ -83,7 +83,7 @@ public class PhotoReportJobsTests : NetworkTestContext
         await page.ClickAsync($"{Sheet} button:has(.la-image)");
         await page.ChangeAsync($"{Sheet} input[type=text]", "Отчёт за май, исправлен");
         await page.ClickAsync($"{Sheet} button:contains('Сохранить')");
-        page.Eventually(() => Assert.Contains("Отчёт за май, исправлен", page.Markup));
+        page.Eventually(() => Assert.NotNull(card("Отчёт за май, исправлен")));
         Assert.Equal([12, 13], draft.ImageFileInfos.Take(2).Select(i => i.FileId));
         Assert.Equal(_galleryPhoto.Data, ServerState.GetFile(draft.ImageFileInfos.Last().FileId).Bytes);
 
