@@ -117,7 +117,7 @@ public class DeviceJobsTests : AppTestContext
         Assert.Equal("s.petrov", Assert.Single(ServerState.PasswordResets).Value);
         var tab = JSInterop.VerifyInvoke("open");
         Assert.Equal([opened.Url, "_blank"], tab.Arguments);
-        Assert.Empty(page.FindAll(".dialog_overlay_show"));
+        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".dialog_overlay_show")), _wait);
 
         links.CloseView();
         Assert.True(closed);
