@@ -49,8 +49,9 @@ public class PhotoReportJobsTests : NetworkTestContext
     [Fact]
     public async Task Job13_NoStore_NoReportsFound()
     {
-        ServerState.Employees.Single(e => e.Profile.EmployeeCode == "00012345").Profile.ShopCode = null;
         await SignInAsync();
+        ServerState.Employees.Single(e => e.Profile.EmployeeCode == "00012345").Profile.ShopCode = null;
+        await StateManager.RefreshState();
         var page = Render<PhotoReportsPage>();
 
         page.Eventually(() => Assert.Contains("Не найдено отчетов", page.Markup));

@@ -48,8 +48,9 @@ public class StoreDocumentsJobsTests : NetworkTestContext
     [Fact]
     public async Task Job23_NoStore_DocumentsAreNotShown()
     {
-        ServerState.Employees.Single(e => e.Profile.EmployeeCode == "00012345").Profile.ShopCode = null;
         await SignInAsync();
+        ServerState.Employees.Single(e => e.Profile.EmployeeCode == "00012345").Profile.ShopCode = null;
+        await StateManager.RefreshState();
         var page = Render<StoreFilePage>();
 
         Assert.Contains("У Вас нет возможности просмотра документов магазина, т.к. Вы не привязаны к магазину", page.Markup);

@@ -50,11 +50,14 @@ public static class AccountRoutes
 
         api.MapPost("GetTokenByPassword", (GetTokenByPasswordQuery q, StubState s) =>
         {
-            if (!s.Stores.Any(st => st.Login == q.Login && st.Password == q.Password))
+            var store = s.Stores.FirstOrDefault(st => st.Login == q.Login && st.Password == q.Password);
+            if (store == null)
             {
                 return new UserToken { Message = "Неверный логин или пароль магазина" };
             }
-            var employee = s.Employees.FirstOrDefault(e => !string.IsNullOrEmpty(q.EmployeeLogin) && e.Profile.CashierPassword == q.EmployeeLogin);
+            // The cashier code is looked up among the employees of the store signed in to.
+            var employee = s.Employees.FirstOrDefault(e => !string.IsNullOrEmpty(q.EmployeeLogin) && e.Profile.CashierPassword == q.EmployeeLogin
+                && "4" + e.Profile.ShopCode == store.ConsCode);
             return employee == null
                 ? new UserToken { Message = "Кассир с таким кодом не найден" }
                 : _issueToken(s, employee);
