@@ -1,7 +1,8 @@
 // Stand-in for the chain's API server: the RtomClient routes of the sale check (the Rtom loyalty system:
 // basket calculation with the client's discount, a coupon from the client's promo codes and gifts for an
 // e-mail, personal offers, reserving the order at the cash desk, registering and editing a client, stock
-// in other stores, and whether the order can be paid by SBP).
+// in other stores, and whether the order can be paid by SBP). Part of RtomRoutes, whose lookups and
+// discount rule it shares.
 using System.Globalization;
 using System.Net.Mail;
 using Drarotor.RetailService.Common.Domain;
@@ -23,7 +24,7 @@ namespace RetailServiceApi
 
 namespace RetailServiceApi.Routes
 {
-    public static class RtomCheckRoutes
+    public static partial class RtomRoutes
     {
         public static void MapRtomCheck(this WebApplication app)
         {
@@ -204,11 +205,11 @@ namespace RetailServiceApi.Routes
                 }
                 var isGift = !string.IsNullOrEmpty(client?.Email) && s.RtomServerConfig.RtomBasketFastAddItems?.Any(i => i.SapCode == product.SapCode) == true;
                 var price = product.Price ?? 0;
-                var discount = isGift ? price : decimal.TryParse(client?.Status?.DiscountPercent, out var percent) ? Math.Round(price * percent / 100) : 0;
+                var discount = isGift ? price : _discount(product, client);
                 result.Data.Add(new RtomCalcBasketItem
                 {
                     Name = product.Name,
-                    SapCodeInfo = product.SapCodeInfo ?? new RtomSapCodeInfo { SapCode = product.SapCode, StoreType = StoreType.Retail },
+                    SapCodeInfo = _sapCodeInfo(product),
                     Barcode = product.BarCode,
                     Price = price,
                     Discount = discount,
@@ -285,11 +286,5 @@ namespace RetailServiceApi.Routes
             client.Email = string.IsNullOrWhiteSpace(c.Email) ? null : c.Email.Trim();
             client.MobilePhone = c.MobilePhone.GetNormalizePhone();
         }
-
-        static RtomClientInfo _client(StubState s, string clientId) =>
-            string.IsNullOrEmpty(clientId) ? null : s.RtomClients.FirstOrDefault(c => c.ClientId == clientId);
-
-        static RtomProductRecord _product(StubState s, string sapCode) =>
-            s.RtomProducts.FirstOrDefault(p => p.SapCode == sapCode);
     }
 }

@@ -17,7 +17,7 @@ using ZXing.QrCode;
 
 namespace RetailServiceApi.Routes;
 
-public static class RtomRoutes
+public static partial class RtomRoutes
 {
     public static void MapRtom(this WebApplication app)
     {
@@ -78,7 +78,7 @@ public static class RtomRoutes
                 .Where(p => text.All(char.IsDigit)
                     ? p.SapCode.TrimStart('0').StartsWith(text.TrimStart('0')) || (p.BarCode ?? string.Empty).StartsWith(text)
                     : p.Name.Contains(text, StringComparison.OrdinalIgnoreCase))
-                .Select(p => _product(s, p, client, q.StoreConsCode))
+                .Select(p => _productFor(s, p, client, q.StoreConsCode))
                 .ToList();
             return new RtomProductItems { TotalCount = items.Count, Items = items };
         });
@@ -209,10 +209,19 @@ public static class RtomRoutes
     static RtomClientInfo _client(StubState s, string clientId) =>
         string.IsNullOrEmpty(clientId) ? null : s.RtomClients.FirstOrDefault(c => c.ClientId == clientId);
 
+    static RtomProductRecord _product(StubState s, string sapCode) =>
+        s.RtomProducts.FirstOrDefault(p => p.SapCode == sapCode);
+
     static decimal _discount(RtomProductBase product, RtomClientInfo client) =>
         decimal.TryParse(client?.Status?.DiscountPercent, out var percent) ? Math.Round((product.Price ?? 0) * percent / 100) : 0;
 
-    static RtomProduct _product(StubState s, RtomProductRecord p, RtomClientInfo client, string storeConsCode) => new()
+    /// <summary>
+    /// A product without SAP code info is a retail one.
+    /// </summary>
+    static RtomSapCodeInfo _sapCodeInfo(RtomProduct p) =>
+        p.SapCodeInfo ?? new RtomSapCodeInfo { SapCode = p.SapCode, StoreType = StoreType.Retail };
+
+    static RtomProduct _productFor(StubState s, RtomProductRecord p, RtomClientInfo client, string storeConsCode) => new()
     {
         Name = p.Name,
         BarCode = p.BarCode,
@@ -225,12 +234,12 @@ public static class RtomRoutes
         Characteristics = p.Characteristics,
         OfferName = p.OfferName,
         ExtraOfferName = p.ExtraOfferName,
-        SapCodeInfo = p.SapCodeInfo ?? new RtomSapCodeInfo { SapCode = p.SapCode, StoreType = StoreType.Retail },
+        SapCodeInfo = _sapCodeInfo(p),
         Variants = (p.Variants ?? []).Select(v => new RtomProductVariant
         {
             SapCode = v.SapCode,
             Variation = v.Variation,
-            WarehouseAmount = s.RtomProducts.FirstOrDefault(x => x.SapCode == v.SapCode)?.Stock.GetValueOrDefault(storeConsCode ?? string.Empty) ?? 0
+            WarehouseAmount = _product(s, v.SapCode)?.Stock.GetValueOrDefault(storeConsCode ?? string.Empty) ?? 0
         }).ToList()
     };
 
