@@ -26,11 +26,6 @@ public static class Helpers
         pageSize <= 0 ? items.ToList() : items.Skip((Math.Max(pageIndex, 1) - 1) * pageSize).Take(pageSize).ToList();
 
     /// <summary>
-    /// An image as the app shows it: a data URL (the app puts it straight into img src).
-    /// </summary>
-    public static string ToBase64(this byte[] bytes) => bytes == null ? null : "data:image/jpeg;base64," + Convert.ToBase64String(bytes);
-
-    /// <summary>
     /// The bytes of an image sent or kept as a data URL (or as bare base64); null when it isn't base64.
     /// </summary>
     public static byte[] FromDataUrl(string image)

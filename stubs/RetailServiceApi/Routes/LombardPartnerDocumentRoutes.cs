@@ -1,5 +1,6 @@
 // Stand-in for the chain's API server: LombardPartnerDocumentClient routes (photos of a pawn client's
 // documents by document type: add, replace, delete while not yet in SAP, send to SAP).
+using Drarotor.RetailService.Common.Domain.Extensions;
 using Drarotor.RetailService.Mobile.Domain;
 using Drarotor.RetailService.Mobile.Domain.LombardPartnerDocuments.Constants;
 using Drarotor.RetailService.Mobile.Domain.LombardPartnerDocuments.Models;
@@ -19,7 +20,7 @@ public static class LombardPartnerDocumentRoutes
             {
                 return new PartnerFileResponse().Error("Клиент не найден");
             }
-            partner.Documents.ForEach(d => d.PhotoFileString = s.GetFile(d.FileId)?.Bytes.ToBase64());
+            partner.Documents.ForEach(d => d.PhotoFileString = s.GetFile(d.FileId)?.Bytes.ToBase64String());
             return new PartnerFileResponse
             {
                 PartnerFullCode = partner.PartnerFullCode,

@@ -1,5 +1,6 @@
 // Stand-in for the chain's API server: PawnPzForPhotoClient routes (SAP pledge tickets: the pledged items
 // of a ticket get their photos; rotation is done here).
+using Drarotor.RetailService.Common.Domain.Extensions;
 using Drarotor.RetailService.Mobile.Domain;
 using Drarotor.RetailService.Mobile.Domain.PawnPzForPhotos;
 using Drarotor.RetailService.Mobile.Domain.PawnPzForPhotos.Commands;
@@ -21,7 +22,7 @@ public static class PawnPzForPhotoRoutes
             {
                 return new PawnPzForPhotoPzItems().Error($"Залоговый билет {q.ZbCode} не найден");
             }
-            ticket.Items.ForEach(i => i.PhotoFileString = s.GetFile(i.FileId)?.Bytes.ToBase64());
+            ticket.Items.ForEach(i => i.PhotoFileString = s.GetFile(i.FileId)?.Bytes.ToBase64String());
             return new PawnPzForPhotoPzItems { ZbCode = ticket.ZbCode, Items = ticket.Items };
         });
 

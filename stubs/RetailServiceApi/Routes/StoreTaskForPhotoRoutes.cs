@@ -1,6 +1,7 @@
 // Stand-in for the chain's API server: StoreTaskForPhotoClient routes (photo tasks of a store: a product
 // photo for the site catalogue, photos a client asked for and photos a catalogue manager asked for; the
 // photos are kept and turned here, and a task sent, confirmed or refused leaves the list).
+using Drarotor.RetailService.Common.Domain.Extensions;
 using Drarotor.RetailService.Mobile.Domain;
 using Drarotor.RetailService.Mobile.Domain.StoreTaskForPhotos.Commands;
 using Drarotor.RetailService.Mobile.Domain.StoreTaskForPhotos.Models;
@@ -157,7 +158,7 @@ namespace RetailServiceApi.Routes
             s.GetFile(fileId) ?? s.StoreTaskForPhotoFiles.FirstOrDefault(f => f.Id == fileId);
 
         static string _image(StubState s, int? fileId) =>
-            _file(s, fileId)?.Bytes.ToBase64();
+            _file(s, fileId)?.Bytes.ToBase64String();
 
         static StoreTaskForPhotoRecord _withPhotos(StubState s, StoreTaskForPhotoRecord item)
         {
