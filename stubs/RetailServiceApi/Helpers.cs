@@ -1,5 +1,6 @@
 // Stand-in for the chain's API server: small helpers the route files share (current employee, errors
 // in BaseError.Errors, paging, image rotation and thumbnails).
+using Drarotor.RetailService.Common.Domain.Extensions;
 using Drarotor.RetailService.Mobile.Domain;
 using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.Processing;
@@ -61,6 +62,11 @@ public static class Helpers
         image.Save(stream, format);
         return stream.ToArray();
     }
+
+    /// <summary>
+    /// A kept photo as the app asks for it: a data URL, in low quality no larger than 300 on its longer side.
+    /// </summary>
+    public static string PhotoString(byte[] bytes, bool lowQuality) => (lowQuality ? Shrink(bytes, 300) : bytes).ToBase64String();
 
     /// <summary>
     /// A copy no larger than maxSize on its longer side, keeping its format.

@@ -1,6 +1,5 @@
 // Stand-in for the chain's API server: PromoMaterialRateClient routes (the store's promo-material photo
 // task with hints, and the service-desk tickets linked to a photo).
-using Drarotor.RetailService.Common.Domain.Extensions;
 using Drarotor.RetailService.Mobile.Domain;
 using Drarotor.RetailService.Mobile.Domain.PromoMaterialRates.Commands;
 using Drarotor.RetailService.Mobile.Domain.PromoMaterialRates.Enums;
@@ -27,7 +26,7 @@ public static class PromoMaterialRateRoutes
             var file = s.GetFile(q.FileId);
             return file == null
                 ? new PromoMaterialRatePhoto().Error("Фотография не найдена")
-                : new PromoMaterialRatePhoto { PhotoFileString = (q.LowQuality ? Helpers.Shrink(file.Bytes, 300) : file.Bytes).ToBase64String() };
+                : new PromoMaterialRatePhoto { PhotoFileString = Helpers.PhotoString(file.Bytes, q.LowQuality) };
         });
 
         api.MapPost("SendFile", (SendFilePromoMaterialRateCommand c, StubState s) =>
@@ -57,7 +56,7 @@ public static class PromoMaterialRateRoutes
             if (file != null)
             {
                 file.Bytes = Helpers.Rotate(file.Bytes, c.IsClockwise);
-                result.FileString = (c.ResponsePhotoInLowQuality ? Helpers.Shrink(file.Bytes, 300) : file.Bytes).ToBase64String();
+                result.FileString = Helpers.PhotoString(file.Bytes, c.ResponsePhotoInLowQuality);
             }
             else if (result.IsSuccess)
             {

@@ -1,6 +1,5 @@
 // Stand-in for the chain's API server: ShowcaseRateClient routes (the store's showcase photo task: a
 // photo per showcase, turned on request, then handed to the merchandiser).
-using Drarotor.RetailService.Common.Domain.Extensions;
 using Drarotor.RetailService.Mobile.Domain;
 using Drarotor.RetailService.Mobile.Domain.ShowcaseRates.Commands;
 using Drarotor.RetailService.Mobile.Domain.ShowcaseRates.Enums;
@@ -24,7 +23,7 @@ public static class ShowcaseRateRoutes
             var file = s.GetFile(q.FileId);
             return file == null
                 ? new ShowcaseRatePhoto().Error("Фотография не найдена")
-                : new ShowcaseRatePhoto { PhotoFileString = (q.LowQuality ? Helpers.Shrink(file.Bytes, 300) : file.Bytes).ToBase64String() };
+                : new ShowcaseRatePhoto { PhotoFileString = Helpers.PhotoString(file.Bytes, q.LowQuality) };
         });
 
         api.MapPost("SendFile", (SendFileShowcaseRateCommand c, StubState s) =>
@@ -53,7 +52,7 @@ public static class ShowcaseRateRoutes
             if (file != null)
             {
                 file.Bytes = Helpers.Rotate(file.Bytes, c.IsClockwise);
-                result.FileString = (c.ResponsePhotoInLowQuality ? Helpers.Shrink(file.Bytes, 300) : file.Bytes).ToBase64String();
+                result.FileString = Helpers.PhotoString(file.Bytes, c.ResponsePhotoInLowQuality);
             }
             else if (result.IsSuccess)
             {
