@@ -1,5 +1,6 @@
 // Stand-in for the chain's API server: small helpers the route files share (current employee, errors
 // in BaseError.Errors, paging, image rotation and thumbnails).
+using Drarotor.RetailService.Common.Domain.Extensions;
 using Drarotor.RetailService.Mobile.Domain;
 using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.Processing;
@@ -24,11 +25,6 @@ public static class Helpers
     /// </summary>
     public static List<T> Page<T>(this IEnumerable<T> items, int pageIndex, int pageSize) =>
         pageSize <= 0 ? items.ToList() : items.Skip((Math.Max(pageIndex, 1) - 1) * pageSize).Take(pageSize).ToList();
-
-    /// <summary>
-    /// An image as the app shows it: a data URL (the app puts it straight into img src).
-    /// </summary>
-    public static string ToBase64(this byte[] bytes) => bytes == null ? null : "data:image/jpeg;base64," + Convert.ToBase64String(bytes);
 
     /// <summary>
     /// The bytes of an image sent or kept as a data URL (or as bare base64); null when it isn't base64.
@@ -66,6 +62,11 @@ public static class Helpers
         image.Save(stream, format);
         return stream.ToArray();
     }
+
+    /// <summary>
+    /// A kept photo as the app asks for it: a data URL, in low quality no larger than 300 on its longer side.
+    /// </summary>
+    public static string PhotoString(byte[] bytes, bool lowQuality) => (lowQuality ? Shrink(bytes, 300) : bytes).ToBase64String();
 
     /// <summary>
     /// A copy no larger than maxSize on its longer side, keeping its format.

@@ -26,7 +26,7 @@ public static class PromoMaterialRateRoutes
             var file = s.GetFile(q.FileId);
             return file == null
                 ? new PromoMaterialRatePhoto().Error("Фотография не найдена")
-                : new PromoMaterialRatePhoto { PhotoFileString = (q.LowQuality ? Helpers.Shrink(file.Bytes, 300) : file.Bytes).ToBase64() };
+                : new PromoMaterialRatePhoto { PhotoFileString = Helpers.PhotoString(file.Bytes, q.LowQuality) };
         });
 
         api.MapPost("SendFile", (SendFilePromoMaterialRateCommand c, StubState s) =>
@@ -56,7 +56,7 @@ public static class PromoMaterialRateRoutes
             if (file != null)
             {
                 file.Bytes = Helpers.Rotate(file.Bytes, c.IsClockwise);
-                result.FileString = (c.ResponsePhotoInLowQuality ? Helpers.Shrink(file.Bytes, 300) : file.Bytes).ToBase64();
+                result.FileString = Helpers.PhotoString(file.Bytes, c.ResponsePhotoInLowQuality);
             }
             else if (result.IsSuccess)
             {

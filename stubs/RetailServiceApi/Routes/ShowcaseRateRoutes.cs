@@ -23,7 +23,7 @@ public static class ShowcaseRateRoutes
             var file = s.GetFile(q.FileId);
             return file == null
                 ? new ShowcaseRatePhoto().Error("Фотография не найдена")
-                : new ShowcaseRatePhoto { PhotoFileString = (q.LowQuality ? Helpers.Shrink(file.Bytes, 300) : file.Bytes).ToBase64() };
+                : new ShowcaseRatePhoto { PhotoFileString = Helpers.PhotoString(file.Bytes, q.LowQuality) };
         });
 
         api.MapPost("SendFile", (SendFileShowcaseRateCommand c, StubState s) =>
@@ -52,7 +52,7 @@ public static class ShowcaseRateRoutes
             if (file != null)
             {
                 file.Bytes = Helpers.Rotate(file.Bytes, c.IsClockwise);
-                result.FileString = (c.ResponsePhotoInLowQuality ? Helpers.Shrink(file.Bytes, 300) : file.Bytes).ToBase64();
+                result.FileString = Helpers.PhotoString(file.Bytes, c.ResponsePhotoInLowQuality);
             }
             else if (result.IsSuccess)
             {
