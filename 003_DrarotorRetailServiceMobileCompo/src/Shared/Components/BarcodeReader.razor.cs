@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using ZXing;
 using Drarotor.RetailService.Mobile.Components.Classes;
-using Drarotor.RetailService.Mobile.Components.Interfaces;
 
 namespace Drarotor.RetailService.Mobile.Components.Shared.Components;
 
@@ -11,17 +10,8 @@ namespace Drarotor.RetailService.Mobile.Components.Shared.Components;
 /// Открывается INotifierService.ShowBarcodeScaner, закрывается HideBarcodeScaner или кнопкой;
 /// при закрытии без результата обработчик получает null.
 /// </summary>
-public partial class BarcodeReader : ComponentBase, IDisposable
+public partial class BarcodeReader : CameraComponentBase<string>
 {
-    [Inject]
-    private INotifierService NotifierService { get; set; }
-
-    [Inject]
-    private IStateManager StateManager { get; set; }
-
-    [Inject]
-    private IJSRuntime JsRuntime { get; set; }
-
     /// <summary>
     /// Распознавать только PDF417
     /// </summary>
@@ -34,11 +24,6 @@ public partial class BarcodeReader : ComponentBase, IDisposable
     [Parameter]
     public bool DecodeAllFormats { get; set; }
 
-    private ElementReference _video;
-    private bool _isShow;
-    private bool _isCameraStarting;
-    private string _error;
-    private Func<string, Task> _onScan;
     private CancellationTokenSource _scanning;
 
     protected override void OnInitialized()
@@ -47,23 +32,9 @@ public partial class BarcodeReader : ComponentBase, IDisposable
         NotifierService.BarcodeScanerHidden += _hidden;
     }
 
-    private async void _showed(object sender, Func<string, Task> onScan)
+    protected override void _setShowed(bool isShowed)
     {
-        await InvokeAsync(() =>
-        {
-            _hide();
-            _onScan = onScan;
-            _error = null;
-            _isShow = true;
-            _isCameraStarting = true;
-            StateManager.BarcodeShowed = true;
-            StateHasChanged();
-        });
-    }
-
-    private async void _hidden(object sender, EventArgs e)
-    {
-        await InvokeAsync(_close);
+        StateManager.BarcodeShowed = isShowed;
     }
 
     protected override void OnAfterRender(bool firstRender)
@@ -95,13 +66,7 @@ public partial class BarcodeReader : ComponentBase, IDisposable
                 var result = reader.Decode(new RGBLuminanceSource(frame.Data, frame.Width, frame.Height, RGBLuminanceSource.BitmapFormat.RGBA32));
                 if (!string.IsNullOrEmpty(result?.Text))
                 {
-                    var onScan = _onScan;
-                    _hide();
-                    StateHasChanged();
-                    if (onScan is not null)
-                    {
-                        await onScan(result.Text);
-                    }
+                    await _finish(result.Text);
                     return;
                 }
             }
@@ -133,49 +98,17 @@ public partial class BarcodeReader : ComponentBase, IDisposable
         return reader;
     }
 
-    /// <summary>
-    /// Закрыть без результата: обработчик получает null
-    /// </summary>
-    private async Task _close()
-    {
-        var onScan = _onScan;
-        _hide();
-        StateHasChanged();
-        if (onScan is not null)
-        {
-            await onScan(null);
-        }
-    }
-
-    private void _hide()
+    protected override void _hide()
     {
         _scanning?.Cancel();
         _scanning = null;
-        if (_isShow)
-        {
-            _ = _stopCamera();
-        }
-        _isShow = false;
-        _isCameraStarting = false;
-        _onScan = null;
-        StateManager.BarcodeShowed = false;
+        base._hide();
     }
 
-    private async Task _stopCamera()
-    {
-        try
-        {
-            await JsRuntime.InvokeVoidAsync("BlazorExtension.stopCamera");
-        }
-        catch (Exception)
-        {
-        }
-    }
-
-    public void Dispose()
+    public override void Dispose()
     {
         NotifierService.BarcodeScanerShowed -= _showed;
         NotifierService.BarcodeScanerHidden -= _hidden;
-        _hide();
+        base.Dispose();
     }
 }

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using Drarotor.RetailService.Common.Domain.Files;
-using Drarotor.RetailService.Mobile.Components.Interfaces;
 
 namespace Drarotor.RetailService.Mobile.Components.Shared.Components;
 
@@ -10,23 +9,9 @@ namespace Drarotor.RetailService.Mobile.Components.Shared.Components;
 /// закрывается HideCapturePhoto или кнопкой; снимок приходит обработчику как JPEG FileItem,
 /// при закрытии без снимка обработчик получает null.
 /// </summary>
-public partial class CapturePhoto : ComponentBase, IDisposable
+public partial class CapturePhoto : CameraComponentBase<FileItem>
 {
-    [Inject]
-    private INotifierService NotifierService { get; set; }
-
-    [Inject]
-    private IStateManager StateManager { get; set; }
-
-    [Inject]
-    private IJSRuntime JsRuntime { get; set; }
-
-    private ElementReference _video;
-    private bool _isShow;
-    private bool _isCameraStarting;
     private bool _isCapturing;
-    private string _error;
-    private Func<FileItem, Task> _onCapture;
 
     protected override void OnInitialized()
     {
@@ -34,23 +19,9 @@ public partial class CapturePhoto : ComponentBase, IDisposable
         NotifierService.CapturePhotoHidden += _hidden;
     }
 
-    private async void _showed(object sender, Func<FileItem, Task> onCapture)
+    protected override void _setShowed(bool isShowed)
     {
-        await InvokeAsync(() =>
-        {
-            _hide();
-            _onCapture = onCapture;
-            _error = null;
-            _isShow = true;
-            _isCameraStarting = true;
-            StateManager.CapturePhotoShowed = true;
-            StateHasChanged();
-        });
-    }
-
-    private async void _hidden(object sender, EventArgs e)
-    {
-        await InvokeAsync(_close);
+        StateManager.CapturePhotoShowed = isShowed;
     }
 
     protected override async Task OnAfterRenderAsync(bool firstRender)
@@ -77,7 +48,7 @@ public partial class CapturePhoto : ComponentBase, IDisposable
         try
         {
             var data = await JsRuntime.InvokeAsync<byte[]>("BlazorExtension.capturePhoto", _video);
-            var onCapture = _onCapture;
+            var onCapture = _onResult;
             _hide();
             if (onCapture is not null)
             {
@@ -99,47 +70,10 @@ public partial class CapturePhoto : ComponentBase, IDisposable
         }
     }
 
-    /// <summary>
-    /// Закрыть без снимка: обработчик получает null
-    /// </summary>
-    private async Task _close()
-    {
-        var onCapture = _onCapture;
-        _hide();
-        StateHasChanged();
-        if (onCapture is not null)
-        {
-            await onCapture(null);
-        }
-    }
-
-    private void _hide()
-    {
-        if (_isShow)
-        {
-            _ = _stopCamera();
-        }
-        _isShow = false;
-        _isCameraStarting = false;
-        _onCapture = null;
-        StateManager.CapturePhotoShowed = false;
-    }
-
-    private async Task _stopCamera()
-    {
-        try
-        {
-            await JsRuntime.InvokeVoidAsync("BlazorExtension.stopCamera");
-        }
-        catch (Exception)
-        {
-        }
-    }
-
-    public void Dispose()
+    public override void Dispose()
     {
         NotifierService.CapturePhotoShowed -= _showed;
         NotifierService.CapturePhotoHidden -= _hidden;
-        _hide();
+        base.Dispose();
     }
 }
