@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Drarotor.RetailService.Api.Client;
+using Drarotor.RetailService.Common.Domain.Extensions;
 using Drarotor.RetailService.Common.Domain.Files;
 using Drarotor.RetailService.Mobile.Components.Extensions;
 using Drarotor.RetailService.Mobile.Domain;
@@ -103,8 +104,6 @@ public partial class Index : ShellNavigationPageBase
     private static List<ClientPhotoTaskFile> _getFiles(StoreTaskForPhoto item) =>
         item.ClientPhotoTaskId != null ? item.ClientPhotoTaskImages : item.ManagerPhotoTaskImages;
 
-    private static string _getImageString(byte[] bytes) => "data:image/jpeg;base64," + Convert.ToBase64String(bytes);
-
     private async Task _pickPhoto(StoreTaskForPhoto item)
     {
         await _uploadPhoto(item, await MediaService.PickPhotoAsync());
@@ -167,7 +166,7 @@ public partial class Index : ShellNavigationPageBase
 
         if (response?.Data?.FileBytes != null)
         {
-            item.PhotoFileString = _getImageString(response.Data.FileBytes);
+            item.PhotoFileString = response.Data.FileBytes.ToBase64String();
         }
         NotifierService.HideLoader();
     }
@@ -186,7 +185,7 @@ public partial class Index : ShellNavigationPageBase
 
         if (response?.Data?.FileBytes != null)
         {
-            _fullPhoto.PhotoFileString = _getImageString(response.Data.FileBytes);
+            _fullPhoto.PhotoFileString = response.Data.FileBytes.ToBase64String();
         }
         NotifierService.HideLoader();
     }
