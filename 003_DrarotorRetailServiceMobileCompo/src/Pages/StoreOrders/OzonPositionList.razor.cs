@@ -335,17 +335,14 @@ public class OzonPositionList: ShellNavigationPageBase
             // assignment has to come before _openFormOrderProcessed.
             _defectRequests = resp.DefectRequests;
             // The processed text follows the saved status, so it is read back before the form opens.
-            _item.Status = resp.OzonStoreOrderDto?.Status ?? _item.Status;
+            // After the status changes away from NotProcessed or PendingContinuation, _newOrder
+            // turns false and the Save button gives way to the saved message.
+            if (resp.OzonStoreOrderDto is not null)
+            {
+                _item.Status = resp.OzonStoreOrderDto.Status;
+            }
             _openFormOrderProcessed();
         });
-        // This runs whether or not HandleResponse took the success path, so the local status
-        // follows the server whenever the response carries an order. After the status changes away
-        // from NotProcessed or PendingContinuation, _newOrder turns false and the Save button
-        // gives way to the saved message.
-        if (resp.OzonStoreOrderDto is not null)
-        {
-            _item.Status = resp.OzonStoreOrderDto.Status;
-        }
     }
 
     private bool _disableSave()
