@@ -89,3 +89,31 @@ public abstract class AppTestContext : BunitContext, IAsyncLifetime
         }
     }
 }
+
+/// <summary>
+/// The app over an HttpClient that answers as the browser's and the phone's do: never within the
+/// call that sends the request. The in-process stand-in on loopback sometimes answers at once, and a
+/// page's reload after a click would then run inside the click's render batch, which no device does.
+/// </summary>
+public abstract class NetworkTestContext : AppTestContext, IAsyncLifetime
+{
+    async Task IAsyncLifetime.InitializeAsync()
+    {
+        await InitializeAsync();
+        Services.AddSingleton(new HttpClient(new NetworkHandler()) { BaseAddress = new Uri(ApiBaseAddress) });
+    }
+
+    private sealed class NetworkHandler : DelegatingHandler
+    {
+        public NetworkHandler() : base(new HttpClientHandler())
+        {
+        }
+
+        protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+        {
+            var response = await base.SendAsync(request, cancellationToken);
+            await Task.Yield();
+            return response;
+        }
+    }
+}

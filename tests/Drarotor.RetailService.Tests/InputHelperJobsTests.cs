@@ -12,7 +12,7 @@ public class InputHelperJobsTests : NetworkTestContext
         await SignInAsync();
         Func<string, Task> scan = null;
         NotifierService.BarcodeScanerShowed += (_, callback) => scan = callback;
-        var photo = new FileItem { Name = "photo.png", ContentType = "image/png", Data = T2Files.Png() };
+        var photo = new FileItem { Name = "photo.png", ContentType = "image/png", Data = TestFiles.Png() };
         JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(photo);
         var page = Render<InputHelperPage>();
 

@@ -18,7 +18,7 @@ public class InventoryJobsTests : NetworkTestContext
         var shell = Render<ShellPage>();
         await shell.ClickAsync("li .touch:has(.la-tools)");
         await shell.ClickAsync($"{Page} .touch:contains('ТМЦ')");
-        shell.Eventually(() => Assert.Equal(3, shell.FindAll($"{Page} .touch.separate_nested, {Page} .touch:has(.separate_nested)").Count));
+        shell.Until(() => Assert.Equal(3, shell.FindAll($"{Page} .touch.separate_nested, {Page} .touch:has(.separate_nested)").Count));
         return shell;
     }
 
@@ -29,12 +29,12 @@ public class InventoryJobsTests : NetworkTestContext
         string[] stores() => shell.FindAll($"{Page} .touch:has(.separate_nested)").Select(s => s.TextContent.Trim()).ToArray();
 
         await shell.ChangeAsync($"{Page} input[placeholder='Поиск по группам и объектам']", "Юг");
-        shell.Eventually(() => Assert.Equal(["г. Москва, Ленинский пр-т, д. 45"], stores()));
+        shell.Until(() => Assert.Equal(["г. Москва, Ленинский пр-т, д. 45"], stores()));
         await shell.ChangeAsync($"{Page} input[placeholder='Поиск по группам и объектам']", "");
         Assert.Equal(3, stores().Length);
 
         await shell.ClickAsync($"{Page} .touch:has(.separate_nested):contains('Тверская')");
-        shell.Eventually(() => Assert.Contains("ЮИ, всего:", shell.Find(Page).TextContent));
+        shell.Until(() => Assert.Contains("ЮИ, всего:", shell.Find(Page).TextContent));
         Assert.Contains("ТМЦ, всего:", shell.Find(Page).TextContent);
         Assert.Contains("Не утверждено!", shell.Find(Page).TextContent);
 
@@ -42,11 +42,11 @@ public class InventoryJobsTests : NetworkTestContext
         var yesterday = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
         await shell.InputAsync(() => shell.Find($"{Page} input[type=date]"), yesterday);
         await shell.ChangeAsync($"{Page} input[type=date]", yesterday);
-        shell.Eventually(() => Assert.Contains("Утверждено: ", shell.Find(Page).TextContent));
+        shell.Until(() => Assert.Contains("Утверждено: ", shell.Find(Page).TextContent));
 
         // A group row whose stock changed opens its sales.
         await shell.ClickAsync($"{Page} .touch.separate_top_light:contains('Кольца')");
-        shell.Eventually(() => Assert.Contains("Кольцо золотое 585 с фианитом", shell.Find(Sheet).TextContent));
+        shell.Until(() => Assert.Contains("Кольцо золотое 585 с фианитом", shell.Find(Sheet).TextContent));
     }
 
     [Fact]
@@ -54,13 +54,13 @@ public class InventoryJobsTests : NetworkTestContext
     {
         var shell = await _openStoreListAsync();
         await shell.ClickAsync($"{Page} .touch:has(.separate_nested):contains('Арбат')");
-        shell.Eventually(() => Assert.Contains("Успешно", shell.Find($"{Page} table.detail").TextContent));
+        shell.Until(() => Assert.Contains("Успешно", shell.Find($"{Page} table.detail").TextContent));
         Assert.Contains(12500m.ToString("N2"), shell.Find($"{Page} table.detail").TextContent);
         Assert.Equal("318", shell.Find($"{Page} table.detail tr:contains('Количество ПЗ юв. изд.') td.align_right").TextContent.Trim());
 
         // SAP takes a few seconds: the request stays in process, the counts are hidden.
         await shell.ClickAsync($"{Page} table.detail button:has(.la-sync)");
-        shell.Eventually(() => Assert.Contains("Запрос в обработке", shell.Find($"{Page} table.detail").TextContent));
+        shell.Until(() => Assert.Contains("Запрос в обработке", shell.Find($"{Page} table.detail").TextContent));
         Assert.Empty(shell.FindAll($"{Page} table.detail button:has(.la-sync)"));
         Assert.Equal("-", shell.Find($"{Page} table.detail tr:contains('Количество ПЗ юв. изд.') td.align_right").TextContent.Trim());
         Assert.NotNull(ServerState.Store("4201").BalanceRequested);

@@ -18,7 +18,7 @@ public class LearningAndSurveysJobsTests : NetworkTestContext
         var page = Render<VideoLessonsPage>(p => p.Add(x => x.InitPurposeType, StoreType.Retail));
         string[] lessons() => page.FindAll(".separate_bottom_light.touch").Select(l => l.TextContent).ToArray();
 
-        page.Eventually(() => Assert.Equal(2, lessons().Length));
+        page.Until(() => Assert.Equal(2, lessons().Length));
         Assert.Contains("Техника продаж", lessons()[0]);
 
         await page.ChangeAsync("input[placeholder='Строка поиска']", "нет такого урока");
@@ -26,7 +26,7 @@ public class LearningAndSurveysJobsTests : NetworkTestContext
 
         // The pawn tab clears the search.
         await page.ClickAsync("ul.tab .touch:contains('Ломбард')");
-        page.Eventually(() => Assert.Equal(2, lessons().Length));
+        page.Until(() => Assert.Equal(2, lessons().Length));
         Assert.Equal("", page.Find("input[placeholder='Строка поиска']").GetAttribute("value"));
         await page.ChangeAsync("input[placeholder='Строка поиска']", "документы");
         Assert.Contains("Залоговый билет", Assert.Single(lessons()));
@@ -48,13 +48,13 @@ public class LearningAndSurveysJobsTests : NetworkTestContext
         const string form = ".dialog_overlay_show .dialog_panel_bottom";
         IElement question(string caption) => page.Find($"{form} .form_control:has(.input_header:contains('{caption}'))");
 
-        page.Eventually(() => Assert.Equal(3, page.FindAll(".separate_bottom_light.touch").Count));
+        page.Until(() => Assert.Equal(3, page.FindAll(".separate_bottom_light.touch").Count));
         await page.ClickAsync(".separate_bottom_light.touch:contains('Оценка работы склада')");
-        page.Eventually(() => Assert.Equal(6, page.FindAll($"{form} .form_control:has(.input_header)").Count));
+        page.Until(() => Assert.Equal(6, page.FindAll($"{form} .form_control:has(.input_header)").Count));
 
         // Unanswered mandatory questions: the server's field errors under them, the pop-up, nothing kept.
         await page.ClickAsync($"{form} button:contains('Сохранить')");
-        page.Eventually(() => Assert.Contains("Не удалось отправить результаты опроса!", page.Find(".dialog_overlay_show > .dialog").TextContent));
+        page.Until(() => Assert.Contains("Не удалось отправить результаты опроса!", page.Find(".dialog_overlay_show > .dialog").TextContent));
         Assert.Equal("Ответьте на вопрос", question("Как быстро приходят поставки?").QuerySelector(".error")?.TextContent);
         Assert.Equal("Ответьте на вопрос", question("Сколько коробок").QuerySelector(".error")?.TextContent);
         Assert.Null(question("Ваши предложения").QuerySelector(".error"));
@@ -70,7 +70,7 @@ public class LearningAndSurveysJobsTests : NetworkTestContext
         await page.ChangeAsync(() => question("Сколько коробок").QuerySelector("input[type=number]"), "3");
         await page.ClickAsync($"{form} button:contains('Сохранить')");
 
-        page.Eventually(() => Assert.Empty(page.FindAll(form)));
+        page.Until(() => Assert.Empty(page.FindAll(form)));
         Assert.Contains("Пройдено", page.Find(".separate_bottom_light.touch:contains('Оценка работы склада')").TextContent);
         var saved = ServerState.Questionnaires.Single(q => q.Id == 301);
         Assert.True(saved.HaveAnswers);
@@ -79,11 +79,11 @@ public class LearningAndSurveysJobsTests : NetworkTestContext
 
         // The auto-calculated order: the total follows the amounts typed.
         await page.ClickAsync(".separate_bottom_light.touch:contains('Заказ расходных материалов')");
-        page.Eventually(() => Assert.Equal(3, page.FindAll($"{form} .form_control:has(.input_header)").Count));
+        page.Until(() => Assert.Equal(3, page.FindAll($"{form} .form_control:has(.input_header)").Count));
         await page.InputAsync(() => question("Пакеты подарочные").QuerySelector("input"), "2");
         await page.InputAsync(() => question("Кассовая лента").QuerySelector("input"), "10");
         Assert.Contains($"{1300m:N2} / {5000m:N2} руб.", page.Find($"{form} .questionnaire_autocalculatable_result").TextContent);
         await page.ClickAsync($"{form} button:contains('Сохранить')");
-        page.Eventually(() => Assert.True(ServerState.Questionnaires.Single(q => q.Id == 302).HaveAnswers));
+        page.Until(() => Assert.True(ServerState.Questionnaires.Single(q => q.Id == 302).HaveAnswers));
     }
 }

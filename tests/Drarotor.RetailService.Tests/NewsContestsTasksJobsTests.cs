@@ -21,10 +21,10 @@ public class NewsContestsTasksJobsTests : NetworkTestContext
         }
         var page = Render<NewsPage>();
 
-        page.Eventually(() => Assert.Equal(10, page.FindAll(".separate_bottom_light.touch").Count));
+        page.Until(() => Assert.Equal(10, page.FindAll(".separate_bottom_light.touch").Count));
         Assert.Contains("Открытие нового магазина на Ленинском", page.FindAll(".separate_bottom_light.touch")[0].TextContent);
         await page.ClickAsync("span:contains('Загрузить ещё')");
-        page.Eventually(() => Assert.Equal(12, page.FindAll(".separate_bottom_light.touch").Count));
+        page.Until(() => Assert.Equal(12, page.FindAll(".separate_bottom_light.touch").Count));
         Assert.Empty(page.FindAll("span:contains('Загрузить ещё')"));
 
         await page.ClickAsync(".separate_bottom_light.touch");
@@ -39,10 +39,10 @@ public class NewsContestsTasksJobsTests : NetworkTestContext
         await SignInAsync();
         var page = Render<ContestsPage>();
 
-        page.Eventually(() => Assert.Equal(3, page.FindAll(".separate_bottom_light.touch").Count));
+        page.Until(() => Assert.Equal(3, page.FindAll(".separate_bottom_light.touch").Count));
         await page.ClickAsync(".separate_bottom_light.touch:contains('Максимальный чек мая')");
 
-        page.Eventually(() => Assert.Contains("Победители", page.Find(Sheet).TextContent));
+        page.Until(() => Assert.Contains("Победители", page.Find(Sheet).TextContent));
         var winners = page.FindAll($"{Sheet} h5:contains('Победители') ~ * tr").Select(r => r.TextContent).ToList();
         Assert.Equal(2, winners.Count);
         Assert.Contains("Орлова Мария Андреевна", winners[0]);
@@ -53,28 +53,28 @@ public class NewsContestsTasksJobsTests : NetworkTestContext
     public async Task Job18_WorkThroughAssignedTasks()
     {
         await SignInAsync();
-        var photo = new FileItem { Name = "done.png", ContentType = "image/png", Data = T2Files.Png() };
+        var photo = new FileItem { Name = "done.png", ContentType = "image/png", Data = TestFiles.Png() };
         JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(photo);
         var page = Render<WorkerTasksPage>();
         string[] captions() => page.FindAll(".separate_bottom_light.touch").Select(t => t.TextContent).ToArray();
 
-        page.Eventually(() => Assert.Equal(2, captions().Length));
+        page.Until(() => Assert.Equal(2, captions().Length));
         Assert.Contains("Активные задачи", page.Find("h2").TextContent);
         Assert.Contains("Обновить ценники на серебро", captions()[0]);
 
         await page.ChangeAsync("select", "Completed");
-        page.Eventually(() => Assert.Contains("Выполненные задачи", page.Find("h2").TextContent));
+        page.Until(() => Assert.Contains("Выполненные задачи", page.Find("h2").TextContent));
         Assert.Contains("Разместить баннер", Assert.Single(captions()));
 
         await page.ChangeAsync("select", "Active");
-        page.Eventually(() => Assert.Equal(2, captions().Length));
+        page.Until(() => Assert.Equal(2, captions().Length));
         await page.ClickAsync(".separate_bottom_light.touch:contains('Обновить ценники на серебро')");
-        page.Eventually(() => Assert.Contains("До начала распродажи", page.Find(Sheet).TextContent));
+        page.Until(() => Assert.Contains("До начала распродажи", page.Find(Sheet).TextContent));
         await page.InputAsync(() => page.Find($"{Sheet} textarea"), "Ценники заменены");
         await page.ClickAsync($"{Sheet} button:contains('из галереи')");
         await page.ClickAsync($"{Sheet} button:contains('Выполнить')");
 
-        page.Eventually(() => Assert.Contains("Дата выполнения", page.Find(Sheet).TextContent));
+        page.Until(() => Assert.Contains("Дата выполнения", page.Find(Sheet).TextContent));
         Assert.Contains("Ценники заменены", page.Find(Sheet).TextContent);
         Assert.Contains("выполнена", captions()[0]);
         var task = ServerState.WorkerTasks.Single(t => t.Id == 11);

@@ -10,7 +10,7 @@ namespace Drarotor.RetailService.Tests;
 public class PhotoReportJobsTests : NetworkTestContext
 {
     private const string Sheet = ".dialog_overlay_show";
-    private readonly FileItem _galleryPhoto = new() { Name = "gallery.png", ContentType = "image/png", Data = T2Files.Png(5, 4) };
+    private readonly FileItem _galleryPhoto = new() { Name = "gallery.png", ContentType = "image/png", Data = TestFiles.Png(5, 4) };
 
     [Fact]
     public async Task Job13_CreateMonthlyStorePhotoReport()
@@ -23,22 +23,22 @@ public class PhotoReportJobsTests : NetworkTestContext
         var page = Render<PhotoReportsPage>();
 
         // The seeded newest report is from last month: "Создать" is offered.
-        page.Eventually(() => page.Find("button:contains('Создать')"));
+        page.Until(() => page.Find("button:contains('Создать')"));
         await page.ClickAsync("button:contains('Создать')");
 
         // An empty report goes to the server, which answers in the summary.
         await page.ClickAsync($"{Sheet} button:contains('Сохранить')");
-        page.Eventually(() => Assert.Contains("Добавьте хотя бы одну фотографию", page.Find(Sheet).TextContent));
+        page.Until(() => Assert.Contains("Добавьте хотя бы одну фотографию", page.Find(Sheet).TextContent));
         Assert.Equal(2, reports.Count);
 
         await page.ClickAsync($"{Sheet} button:has(.la-image)");
         await page.ClickAsync($"{Sheet} button:has(.la-camera)");
-        await page.InvokeAsync(() => capture(new FileItem { Name = "camera.png", Data = T2Files.Png(6, 4) }));
+        await page.InvokeAsync(() => capture(new FileItem { Name = "camera.png", Data = TestFiles.Png(6, 4) }));
         Assert.Equal(2, page.FindAll($"{Sheet} img.photoreport_card_image").Count);
         await page.ChangeAsync($"{Sheet} input[type=text]", "Витрины к лету");
         await page.ClickAsync($"{Sheet} button:contains('Сохранить')");
 
-        page.Eventually(() => Assert.Contains("В этом месяце фотоотчёт уже загружен", page.Markup));
+        page.Until(() => Assert.Contains("В этом месяце фотоотчёт уже загружен", page.Markup));
         Assert.Empty(page.FindAll("button:contains('Создать')"));
         var created = reports.OrderByDescending(r => r.CreateDate).First();
         Assert.Equal(("Витрины к лету", StorePhotoReportStateEnum.Draft), (created.Comment, created.State));
@@ -54,7 +54,7 @@ public class PhotoReportJobsTests : NetworkTestContext
         await StateManager.RefreshState();
         var page = Render<PhotoReportsPage>();
 
-        page.Eventually(() => Assert.Contains("Не найдено отчетов", page.Markup));
+        page.Until(() => Assert.Contains("Не найдено отчетов", page.Markup));
     }
 
     [Fact]
@@ -73,18 +73,18 @@ public class PhotoReportJobsTests : NetworkTestContext
         IElement card(string comment) => page.FindAll(".separate_bottom_light").Single(c => c.TextContent.Contains(comment) && c.QuerySelector(".dialog_overlay") != null);
 
         // Review: two of three photos first, "Ещё" brings the third.
-        page.Eventually(() => Assert.Equal(2, card("Отчёт за май").QuerySelectorAll("img.photoreport_card_image").Length));
+        page.Until(() => Assert.Equal(2, card("Отчёт за май").QuerySelectorAll("img.photoreport_card_image").Length));
         await page.ClickAsync(() => card("Отчёт за май").QuerySelector("button:contains('Ещё')"));
         Assert.Equal(3, card("Отчёт за май").QuerySelectorAll("img.photoreport_card_image").Length);
 
         // Edit: remove the first photo, add one from the gallery, change the comment.
         await page.ClickAsync(() => card("Отчёт за май").QuerySelector("button:contains('Редактировать')"));
-        page.Eventually(() => Assert.Equal(3, page.FindAll($"{Sheet} i.la-trash").Count));
+        page.Until(() => Assert.Equal(3, page.FindAll($"{Sheet} i.la-trash").Count));
         await page.ClickAsync($"{Sheet} i.la-trash");
         await page.ClickAsync($"{Sheet} button:has(.la-image)");
         await page.ChangeAsync($"{Sheet} input[type=text]", "Отчёт за май, исправлен");
         await page.ClickAsync($"{Sheet} button:contains('Сохранить')");
-        page.Eventually(() => Assert.NotNull(card("Отчёт за май, исправлен")));
+        page.Until(() => Assert.NotNull(card("Отчёт за май, исправлен")));
         Assert.Equal([12, 13], draft.ImageFileInfos.Take(2).Select(i => i.FileId));
         Assert.Equal(_galleryPhoto.Data, ServerState.GetFile(draft.ImageFileInfos.Last().FileId).Bytes);
 
@@ -92,14 +92,14 @@ public class PhotoReportJobsTests : NetworkTestContext
         await page.ClickAsync(() => card("исправлен").QuerySelector("span:contains('Отправить')"));
         Assert.Contains("Вы уверены, что хотите отправить отчет?", page.Find(Sheet).TextContent);
         await page.ClickAsync($"{Sheet} button:contains('Отправить')");
-        page.Eventually(() => Assert.Null(card("исправлен").QuerySelector("button:contains('Редактировать')")));
+        page.Until(() => Assert.Null(card("исправлен").QuerySelector("button:contains('Редактировать')")));
         Assert.NotEqual(StorePhotoReportStateEnum.Draft, draft.State);
 
         // Delete after the confirmation.
         await page.ClickAsync(() => card("Черновик на удаление").QuerySelector("span:contains('Удалить')"));
         Assert.Contains("Вы уверены, что хотите удалить отчет?", page.Find(Sheet).TextContent);
         await page.ClickAsync($"{Sheet} button:contains('Удалить')");
-        page.Eventually(() => Assert.DoesNotContain("Черновик на удаление", page.Markup));
+        page.Until(() => Assert.DoesNotContain("Черновик на удаление", page.Markup));
         Assert.DoesNotContain(reports, r => r.Id == 403);
     }
 }

@@ -20,7 +20,7 @@ public class RtomJobsTests : AppTestContext
     public async Task Job25_FindLoyaltyClient()
     {
         await SignInAsync();
-        var requests = new T3RequestLog(Server.Services);
+        var requests = new RequestLog(Server.Services);
         var page = Render<RtomPage>();
         page.Tap("button:contains('Добавьте клиента')");
 
@@ -97,7 +97,7 @@ public class RtomJobsTests : AppTestContext
         await SignInAsync();
         // The size-18 ring is sold out here; one is left in another store.
         ServerState.RtomProducts.Single(p => p.SapCode == "1000124").Stock = new() { ["4102"] = 1 };
-        var requests = new T3RequestLog(Server.Services);
+        var requests = new RequestLog(Server.Services);
         var page = _selectClient("9031234567");
         _scan = "2000001012345";
 

@@ -19,9 +19,9 @@ public class StoreDocumentsJobsTests : NetworkTestContext
         var shell = Render<ShellPage>();
         await shell.ClickAsync("li .touch:has(.la-tools)");
         await shell.ClickAsync($"{Page} .touch:contains('Документы')");
-        shell.Eventually(() => Assert.Equal(["Приказы", "Инструкции", "Акты"], shell.FindAll($"{Page} .touch .text_overflow > span").Select(s => s.TextContent)));
+        shell.Until(() => Assert.Equal(["Приказы", "Инструкции", "Акты"], shell.FindAll($"{Page} .touch .text_overflow > span").Select(s => s.TextContent)));
         await shell.ClickAsync($"{Page} .touch:contains('{folder}')");
-        shell.Eventually(() => Assert.Equal(folder, shell.Find($"{Page} h4").TextContent));
+        shell.Until(() => Assert.Equal(folder, shell.Find($"{Page} h4").TextContent));
         return shell;
     }
 
@@ -32,7 +32,7 @@ public class StoreDocumentsJobsTests : NetworkTestContext
     public async Task Job23_BrowseAndPreviewStoreDocuments()
     {
         var shell = await _openFolderAsync("Приказы");
-        shell.Eventually(() => Assert.Equal(["График работы.png", "Приказ №15.png"], _files(shell)));
+        shell.Until(() => Assert.Equal(["График работы.png", "Приказ №15.png"], _files(shell)));
 
         // The search filters the folder by name, on the page.
         await shell.ChangeAsync($"{Page} input[placeholder='Строка поиска']", "приказ");
@@ -60,7 +60,7 @@ public class StoreDocumentsJobsTests : NetworkTestContext
     [Fact]
     public async Task Job24_UploadOrDeleteStoreDocument()
     {
-        JSInterop.Setup<FileItem>("WebPlatform.pickFile", "image/*").SetResult(new FileItem { Name = "scan.png", ContentType = "image/png", Data = T2Files.Png() });
+        JSInterop.Setup<FileItem>("WebPlatform.pickFile", "image/*").SetResult(new FileItem { Name = "scan.png", ContentType = "image/png", Data = TestFiles.Png() });
         JSInterop.Setup<FileItem>("WebPlatform.pickFile", "").SetResult(new FileItem { Name = "act.pdf", ContentType = "application/pdf", Data = "%PDF-1.4"u8.ToArray() });
         var shell = await _openFolderAsync("Акты");
         var folder = ServerState.StoreFolders["4101"].Single(f => f.Name == "Акты");
@@ -70,20 +70,20 @@ public class StoreDocumentsJobsTests : NetworkTestContext
         Assert.Equal("00012345", shell.Find($"{Sheet} input[type=text]").GetAttribute("value"));
         await shell.ChangeAsync($"{Sheet} input[type=text]", "Акт приёмки");
         await shell.ClickAsync($"{Sheet} button:contains('Отправить файл')");
-        shell.Eventually(() => Assert.Equal(["Акт приёмки.jpg"], _files(shell)));
+        shell.Until(() => Assert.Equal(["Акт приёмки.jpg"], _files(shell)));
 
         // A document keeps its own extension; the name counts the files already there.
         await shell.ClickAsync($"{Page} button:has(.la-file)");
         Assert.Equal("00012345 (1)", shell.Find($"{Sheet} input[type=text]").GetAttribute("value"));
         await shell.ClickAsync($"{Sheet} button:contains('Отправить файл')");
-        shell.Eventually(() => Assert.Contains("00012345 (1).pdf", _files(shell)));
+        shell.Until(() => Assert.Contains("00012345 (1).pdf", _files(shell)));
         Assert.Equal("%PDF-1.4"u8.ToArray(), ServerState.GetFile(folder.Files.Single(f => f.Name == "00012345 (1).pdf").FileId).Bytes);
 
         // An empty name goes to the server: its message on the page, the sheet closed, nothing added.
         await shell.ClickAsync($"{Page} button:has(.la-image)");
         await shell.ChangeAsync($"{Sheet} input[type=text]", "");
         await shell.ClickAsync($"{Sheet} button:contains('Отправить файл')");
-        shell.Eventually(() => Assert.Contains("Укажите имя файла", shell.Find(Page).TextContent));
+        shell.Until(() => Assert.Contains("Укажите имя файла", shell.Find(Page).TextContent));
         Assert.Empty(shell.FindAll(Sheet));
         Assert.Equal(2, folder.Files.Count);
 
@@ -92,7 +92,7 @@ public class StoreDocumentsJobsTests : NetworkTestContext
         await shell.ClickAsync($"{Sheet} button:contains('Удалить')");
         Assert.Contains("Вы уверены, что хотите удалить файл?", shell.Find(Sheet).TextContent);
         await shell.ClickAsync($"{Sheet} button:contains('Да')");
-        shell.Eventually(() => Assert.Equal(["00012345 (1).pdf"], _files(shell)));
+        shell.Until(() => Assert.Equal(["00012345 (1).pdf"], _files(shell)));
         Assert.Equal(["00012345 (1).pdf"], folder.Files.Select(f => f.Name));
     }
 }

@@ -69,7 +69,7 @@ public class StoreOrderJobsTests : AppTestContext
     public async Task Job33_AssignUinOfMarkedPosition()
     {
         await SignInAsync();
-        var requests = new T3RequestLog(Server.Services);
+        var requests = new RequestLog(Server.Services);
         var page = Render<PositionList>(p => p.Add(x => x.Param, 100501));
         page.Tap(".col_6 > div.form_control:contains('В наличии')");
 
@@ -96,7 +96,7 @@ public class StoreOrderJobsTests : AppTestContext
     {
         await SignInAsync();
         NotifierService.BarcodeScanerShowed += (_, onScan) => onScan("1234567890");
-        var requests = new T3RequestLog(Server.Services);
+        var requests = new RequestLog(Server.Services);
         var page = Render<PositionList>(p => p.Add(x => x.Param, 100501));
         page.Tap(".col_6 > div.form_control:contains('В наличии')");
         page.Get("input[placeholder='Введите УИН']").Change("2101000123000001");

@@ -17,7 +17,7 @@ public class TimeSheetJobsTests : NetworkTestContext
         // Work → "Показатели": the director's own figures, the stores of her group (not 4102) and her store's employees.
         await shell.ClickAsync("li .touch:has(.la-tools)");
         await shell.ClickAsync($"{Page} .touch:contains('Показатели')");
-        shell.Eventually(() => Assert.Contains("Иванова Анна Сергеевна", visible()));
+        shell.Until(() => Assert.Contains("Иванова Анна Сергеевна", visible()));
         Assert.Contains("Сегодня", visible());
         var stores = shell.FindAll($"{Page} .separate_bottom_light.touch h5:has(strong)").Select(h => h.TextContent).ToList();
         Assert.Equal(2, stores.Count);
@@ -26,13 +26,13 @@ public class TimeSheetJobsTests : NetworkTestContext
 
         // timeSheets/store: the store's indicators and its employees.
         await shell.ClickAsync($"{Page} .separate_bottom_light.touch:contains('4101')");
-        shell.Eventually(() => Assert.Contains("Кузнецова Мария Игоревна", visible()));
+        shell.Until(() => Assert.Contains("Кузнецова Мария Игоревна", visible()));
         Assert.Contains("4101 - ", shell.Find($"{Page} h6").TextContent);
         Assert.DoesNotContain("Иванова Анна Сергеевна", visible());
 
         // timeSheets/personal: that employee's own figures.
         await shell.ClickAsync($"{Page} .separate_bottom_light.touch:contains('Кузнецова Мария Игоревна')");
-        shell.Eventually(() => Assert.Contains("Кузнецова Мария Игоревна", shell.Find($"{Page} .panel_light h5").TextContent));
+        shell.Until(() => Assert.Contains("Кузнецова Мария Игоревна", shell.Find($"{Page} .panel_light h5").TextContent));
         Assert.Empty(shell.FindAll($"{Page} .separate_bottom_light.touch"));
     }
 }
