@@ -15,17 +15,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class AccountsInfoJobsTests : AppTestContext
 {
-    static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
-    /// <summary>
-    /// Waits until the assertion passes, then until the renderer has finished the work that made it pass.
-    /// </summary>
-    static async Task _until<T>(IRenderedComponent<T> page, Action assertion) where T : Microsoft.AspNetCore.Components.IComponent
-    {
-        page.WaitForAssertion(assertion, _wait);
-        await page.InvokeAsync(() => { });
-    }
-
     /// <summary>
     /// The office employee has no store, so signs in by phone and SMS code (the code the stand-in sent).
     /// </summary>
@@ -38,7 +27,7 @@ public class AccountsInfoJobsTests : AppTestContext
         var token = await StateManager.Login(sent.Guid, phone, "00054321", ServerState.Codes.Last().Code);
         Assert.True(StateManager.IsUserAuthenticated, token.Message);
         var page = Render<AccountsInfoPage>();
-        await _until(page, () => Assert.Contains("PETROV_SN", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("PETROV_SN", page.Markup));
         return page;
     }
 
@@ -48,22 +37,22 @@ public class AccountsInfoJobsTests : AppTestContext
         await SignInAsync();
         var employee = ServerState.Employees[0];
         var page = Render<AccountsInfoPage>();
-        await _until(page, () => Assert.Contains("Sap-7Kq2", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Sap-7Kq2", page.Markup));
         Assert.Contains("IVANOVA_AS", page.Markup);
         Assert.DoesNotContain("Учетные данные компьютера", page.Markup);
 
         page.Find("button:contains('Сгенерировать новый')").Click();
         Assert.Contains("Cтарый пароль станет недействительным! Сгенерировать новый пароль?", page.Markup);
         page.Find("button:contains('Сгенерировать')").Click();
-        await _until(page, () => Assert.NotEqual("Sap-7Kq2", employee.SapPassword));
-        await _until(page, () => Assert.Contains(employee.SapPassword, page.Find(".sap_account__password").TextContent));
+        await page.UntilAsync(() => Assert.NotEqual("Sap-7Kq2", employee.SapPassword));
+        await page.UntilAsync(() => Assert.Contains(employee.SapPassword, page.Find(".sap_account__password").TextContent));
         Assert.True(LocalStorage.ContainsKey("nextChangeSapAccountPasswordDatetime"));
 
         // Again within the interval (5 minutes): a pop-up, and nothing is asked of SAP.
         var password = employee.SapPassword;
         page.Find("button:contains('Сгенерировать новый')").Click();
         page.Find("button:contains('Сгенерировать')").Click();
-        await _until(page, () => Assert.Contains("Пароль уже был недавно изменен", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Пароль уже был недавно изменен", page.Markup));
         Assert.Matches(@"<strong>4 минуты 5\d секунд", page.Markup);
         Assert.Equal(password, employee.SapPassword);
     }
@@ -84,12 +73,12 @@ public class AccountsInfoJobsTests : AppTestContext
 
         // A wrong old password: the server's message, the password stays.
         page.Find("button:contains('Сменить')").Click();
-        await _until(page, () => Assert.Contains("Неверный старый пароль", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Неверный старый пароль", page.Markup));
         Assert.Equal("Winter2025!", employee.DomainPassword);
 
         page.FindAll(".dialog_overlay_show input[type=password]")[0].Input("Winter2025!");
         page.Find("button:contains('Сменить')").Click();
-        await _until(page, () => Assert.Contains("Пароль пользователя был успешно изменен!", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Пароль пользователя был успешно изменен!", page.Markup));
         Assert.Equal("Spring2025!", employee.DomainPassword);
     }
 
@@ -104,11 +93,11 @@ public class AccountsInfoJobsTests : AppTestContext
 
         page.Find(".dialog_overlay_show input[type=text]").Input("s.petrov");
         page.Find("button:contains('Продолжить')").Click();
-        await _until(page, () => Assert.Contains("Пароль для логина s.petrov будет сброшен.", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Пароль для логина s.petrov будет сброшен.", page.Markup));
         page.Find(".dialog_overlay_show button:contains('Сбросить')").Click();
 
         // The Multifactor page opens in a new tab; confirming there resets the password.
-        await _until(page, () => Assert.NotNull(link));
+        await page.UntilAsync(() => Assert.NotNull(link));
         Assert.Equal(link.Url, JSInterop.VerifyInvoke("open").Arguments[0]);
         using var browser = new HttpClient();
         Assert.Contains("Пароль был успешно сброшен", await browser.GetStringAsync(link.Url));

@@ -22,8 +22,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class DeviceJobsTests : AppTestContext
 {
-    private static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
     [Fact]
     public async Task Job08_ScanABarcode()
     {
@@ -39,9 +37,9 @@ public class DeviceJobsTests : AppTestContext
 
         // Closed without a code: the page gets null and looks nothing up.
         view.Find("button[title='Сканировать ШК']").Click();
-        view.WaitForAssertion(() => Assert.True(StateManager.BarcodeShowed), _wait);
+        view.Until(() => Assert.True(StateManager.BarcodeShowed));
         view.Find(".camera_overlay button:contains('Закрыть')").Click();
-        view.WaitForAssertion(() => Assert.False(StateManager.BarcodeShowed), _wait);
+        view.Until(() => Assert.False(StateManager.BarcodeShowed));
         Assert.DoesNotContain("Кольцо золотое", view.Markup);
 
         // A camera frame showing the product's EAN-13 code.
@@ -54,7 +52,7 @@ public class DeviceJobsTests : AppTestContext
             .SetResult(new CameraFrame { Width = pixels.Width, Height = pixels.Height, Data = pixels.Pixels });
         view.Find("button[title='Сканировать ШК']").Click();
 
-        view.WaitForAssertion(() => Assert.Contains("Кольцо золотое 585 с фианитом", view.Markup), _wait);
+        view.Until(() => Assert.Contains("Кольцо золотое 585 с фианитом", view.Markup));
         Assert.False(StateManager.BarcodeShowed);
         Assert.Empty(view.FindAll(".camera_overlay.dialog_overlay_show"));
     }
@@ -78,16 +76,16 @@ public class DeviceJobsTests : AppTestContext
 
         // The camera closed without a shot adds nothing.
         view.Find(":has(> i.la-camera)").Click();
-        view.WaitForAssertion(() => Assert.True(StateManager.CapturePhotoShowed), _wait);
+        view.Until(() => Assert.True(StateManager.CapturePhotoShowed));
         view.Find(".camera_overlay button:contains('Закрыть')").Click();
-        view.WaitForAssertion(() => Assert.False(StateManager.CapturePhotoShowed), _wait);
+        view.Until(() => Assert.False(StateManager.CapturePhotoShowed));
         Assert.Empty(view.FindAll("img.photoreport_card_image"));
 
         view.Find(":has(> i.la-camera)").Click();
-        view.WaitForElement(".camera_overlay button:contains('Снять')", _wait).Click();
+        view.Get(".camera_overlay button:contains('Снять')").Click();
         view.Find(":has(> i.la-image)").Click();
 
-        view.WaitForAssertion(() => Assert.Equal(2, view.FindAll("img.photoreport_card_image").Count), _wait);
+        view.Until(() => Assert.Equal(2, view.FindAll("img.photoreport_card_image").Count));
         Assert.Equal(
             [Convert.ToBase64String(shot), Convert.ToBase64String(picked)],
             view.FindAll("img.photoreport_card_image").Select(i => i.GetAttribute("src").Split(',')[1]));
@@ -108,16 +106,16 @@ public class DeviceJobsTests : AppTestContext
         var page = Render<AccountsInfoPage>();
 
         page.Find("button:contains('Сбросить пароль')").Click();
-        page.WaitForElement(".dialog_overlay_show input", _wait).Input("s.petrov");
+        page.Get(".dialog_overlay_show input").Input("s.petrov");
         page.Find(".dialog_overlay_show button:contains('Продолжить')").Click();
-        page.WaitForElement(".dialog_overlay_show button:contains('Сбросить')", _wait).Click();
+        page.Get(".dialog_overlay_show button:contains('Сбросить')").Click();
 
-        page.WaitForAssertion(() => Assert.NotNull(opened), _wait);
+        page.Until(() => Assert.NotNull(opened));
         Assert.StartsWith(ApiBaseAddress + "multifactor/", opened.Url);
         Assert.Equal("s.petrov", Assert.Single(ServerState.PasswordResets).Value);
         var tab = JSInterop.VerifyInvoke("open");
         Assert.Equal([opened.Url, "_blank"], tab.Arguments);
-        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".dialog_overlay_show")), _wait);
+        page.Until(() => Assert.Empty(page.FindAll(".dialog_overlay_show")));
 
         links.CloseView();
         Assert.True(closed);

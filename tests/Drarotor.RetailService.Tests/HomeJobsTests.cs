@@ -5,15 +5,13 @@ namespace Drarotor.RetailService.Tests;
 
 public class HomeJobsTests : AppTestContext
 {
-    private static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
     [Fact]
     public async Task Job11_SeeTheHomeDashboardAndPopUp()
     {
         await SignInAsync();
         var page = Render<HomePage>();
 
-        page.WaitForAssertion(() =>
+        page.Until(() =>
         {
             Assert.Contains("С 20 июня в магазинах меняется график инкассации", page.Markup);
             Assert.Contains("ANNA-2025", page.Markup);
@@ -22,11 +20,11 @@ public class HomeJobsTests : AppTestContext
             Assert.Contains("Пройти обучение по кассе", page.Markup);
             Assert.Contains("Выполнено задач: 25 %", page.Markup);
             Assert.Contains("Новый конкурс «Лучший продавец месяца»", page.Find(".dialog_overlay_show").TextContent);
-        }, _wait);
+        });
 
         page.Find(".dialog_overlay_show button:contains('Закрыть')").Click();
 
-        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".dialog_overlay_show")), _wait);
-        Assert.True(SpinWait.SpinUntil(() => !ServerState.PopUpMessages.ContainsKey("00012345"), _wait));
+        page.Until(() => Assert.Empty(page.FindAll(".dialog_overlay_show")));
+        Assert.True(SpinWait.SpinUntil(() => !ServerState.PopUpMessages.ContainsKey("00012345"), Steps.Wait));
     }
 }

@@ -7,8 +7,6 @@ namespace Drarotor.RetailService.Tests;
 
 public class LoginJobsTests : AppTestContext
 {
-    private static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
     [Fact]
     public async Task Job01_LogInByPhoneAndSmsCode()
     {
@@ -21,7 +19,7 @@ public class LoginJobsTests : AppTestContext
         Assert.Equal("+7 (916) 123-45-67", page.Find("input[type=tel]").GetAttribute("value"));
         page.Find("form").Submit();
 
-        page.WaitForAssertion(() => Assert.Contains("Проверочный код", page.Markup), _wait);
+        page.Until(() => Assert.Contains("Проверочный код", page.Markup));
         var sent = Assert.Single(ServerState.Codes);
         Assert.Equal("9161234567", sent.Phone);
         await page.InvokeAsync(() =>
@@ -31,17 +29,17 @@ public class LoginJobsTests : AppTestContext
         });
 
         await _enterCode(page, sent.Code == "0000" ? "1111" : "0000");
-        page.WaitForAssertion(() => Assert.Contains("Неверный код подтверждения", page.Markup), _wait);
+        page.Until(() => Assert.Contains("Неверный код подтверждения", page.Markup));
         Assert.Empty(ServerState.Tokens);
 
         await _enterCode(page, sent.Code);
 
-        page.WaitForAssertion(() => Assert.True(StateManager.IsUserAuthenticated, page.Markup), _wait);
+        page.Until(() => Assert.True(StateManager.IsUserAuthenticated, page.Markup));
         Assert.Equal("00012345", StateManager.Employee.EmployeeCode);
         Assert.True(sent.Used);
         Assert.Equal(1, Assert.Single(ServerState.Tokens).Value);
         var navigation = Services.GetRequiredService<NavigationManager>();
-        Assert.True(SpinWait.SpinUntil(() => navigation.Uri == navigation.BaseUri, _wait), navigation.Uri);
+        Assert.True(SpinWait.SpinUntil(() => navigation.Uri == navigation.BaseUri, Steps.Wait), navigation.Uri);
     }
 
     [Fact]
@@ -53,7 +51,7 @@ public class LoginJobsTests : AppTestContext
         page.Find("input[type=tel]").Input("9990000000");
         page.Find("form").Submit();
 
-        page.WaitForAssertion(() => Assert.Contains("Сотрудник по данному номеру не найден", page.Markup), _wait);
+        page.Until(() => Assert.Contains("Сотрудник по данному номеру не найден", page.Markup));
         Assert.Empty(ServerState.Codes);
         Assert.DoesNotContain("Проверочный код", page.Markup);
     }
@@ -69,7 +67,7 @@ public class LoginJobsTests : AppTestContext
         Assert.False(page.Find("button[type=submit]").HasAttribute("disabled"));
         page.Find("form").Submit();
 
-        page.WaitForAssertion(() => Assert.True(StateManager.IsUserAuthenticated, page.Markup), _wait);
+        page.Until(() => Assert.True(StateManager.IsUserAuthenticated, page.Markup));
         Assert.Equal("00012345", StateManager.Employee.EmployeeCode);
     }
 
@@ -85,7 +83,7 @@ public class LoginJobsTests : AppTestContext
         _typeStoreCredentials(page, "shop101", "wrong", "1234");
         page.Find("form").Submit();
 
-        page.WaitForAssertion(() => Assert.Contains("Неверный логин или пароль магазина", page.Markup), _wait);
+        page.Until(() => Assert.Contains("Неверный логин или пароль магазина", page.Markup));
         Assert.False(StateManager.IsUserAuthenticated);
         Assert.Empty(ServerState.Tokens);
     }

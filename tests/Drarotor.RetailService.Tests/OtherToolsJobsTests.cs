@@ -15,17 +15,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class OtherToolsJobsTests : AppTestContext
 {
-    static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
-    /// <summary>
-    /// Waits until the assertion passes, then until the renderer has finished the work that made it pass.
-    /// </summary>
-    static async Task _until<T>(IRenderedComponent<T> page, Action assertion) where T : Microsoft.AspNetCore.Components.IComponent
-    {
-        page.WaitForAssertion(assertion, _wait);
-        await page.InvokeAsync(() => { });
-    }
-
     Func<string, Task> _scanner;
 
     async Task<IRenderedComponent<T>> _open<T>() where T : Microsoft.AspNetCore.Components.IComponent
@@ -47,12 +36,12 @@ public class OtherToolsJobsTests : AppTestContext
 
         page.Find("button:contains('Сканировать')").Click();
         await page.InvokeAsync(() => _scanner("https://www.gosuslugi.ru/covid-cert/verify/9780000012345678?lang=ru"));
-        await _until(page, () => Assert.Contains("Сертификат действителен", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Сертификат действителен", page.Markup));
         Assert.Contains("И******** А*** С*********", page.Markup);
 
         page.Find("button:contains('Сканировать ещё')").Click();
         await page.InvokeAsync(() => _scanner("https://www.gosuslugi.ru/covid-cert/verify/9780000087654321"));
-        await _until(page, () => Assert.Contains("Сертификат недействителен", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Сертификат недействителен", page.Markup));
     }
 
     /// <summary>
@@ -105,7 +94,7 @@ public class OtherToolsJobsTests : AppTestContext
         page.Find("button:contains('Связаться с руководителем')").Click();
         Assert.Contains("Подтвердите отправку сообщения!", page.Markup);
         page.Find("button:contains('Отправить')").Click();
-        await _until(page, () => Assert.Contains("Сообщение успешно отправлено!", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Сообщение успешно отправлено!", page.Markup));
 
         var sent = Assert.IsType<ContactToManagerCommand>(Assert.Single(ServerState.Inbox));
         Assert.Equal(("Не работает кондиционер в торговом зале", 2), (sent.Message, sent.Images.Count));
@@ -123,13 +112,13 @@ public class OtherToolsJobsTests : AppTestContext
         Assert.Contains("Нет изделий", page.Markup);
 
         page.Find("input").Change(" 2000001012345 ");
-        await _until(page, () => Assert.Contains("Кольцо золотое 585 с фианитом", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Кольцо золотое 585 с фианитом", page.Markup));
         Assert.Equal("2000001012345", page.Find("input").GetAttribute("value"));
         Assert.Contains("КЛ-125", page.Markup);
 
         page.Find("button[title='Сканировать ШК']").Click();
         await page.InvokeAsync(() => _scanner("2101000456000004"));
-        await _until(page, () => Assert.Contains("Серьги серебряные 925 с топазом", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Серьги серебряные 925 с топазом", page.Markup));
     }
 
     [Fact]
@@ -141,20 +130,20 @@ public class OtherToolsJobsTests : AppTestContext
         Assert.Contains("Нет изделий", page.Markup);
 
         page.Find("input[placeholder='Строка поиска']").Change("2000001012345");
-        await _until(page, () => Assert.Contains("Введите вес изделия", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Введите вес изделия", page.Markup));
         Assert.True(page.Find("button:has(i.la-check)").HasAttribute("disabled"));
 
         // 3.5 g against 2.35 g: the server asks to confirm; "Изменить" returns to the weight.
         page.Find("input[type=number]").Input("3.5");
         page.Find("input[type=number]").KeyUp();
         page.Find("button:has(i.la-check)").Click();
-        await _until(page, () => Assert.Contains("Отправить вес?", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Отправить вес?", page.Markup));
         page.Find("button:contains('Изменить')").Click();
         page.Find("button:has(i.la-check)").Click();
-        await _until(page, () => Assert.Contains("Отправить вес?", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Отправить вес?", page.Markup));
         page.Find("button:contains('Отправить')").Click();
 
-        await _until(page, () => Assert.Contains("УИН: </strong>", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("УИН: </strong>", page.Markup));
         var uin = ServerState.Uins.Last();
         Assert.Equal((uins + 1, "1000123", "4101"), (ServerState.Uins.Count, uin.SapCode, uin.StoreConsCode));
         Assert.Contains(uin.Uin, page.Markup);
@@ -164,12 +153,12 @@ public class OtherToolsJobsTests : AppTestContext
     public async Task AssignSupplierWeight()
     {
         var page = await _open<ProviderWeightAssignPage>();
-        await _until(page, () => Assert.Contains("/ 4", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("/ 4", page.Markup));
         var piece = ServerState.Uins.First(u => u.Uin == "2101000123000001");
 
         page.Find("button:contains('Сканировать УИН')").Click();
         await page.InvokeAsync(() => _scanner(piece.Uin));
-        await _until(page, () => Assert.Contains("Отсканируйте код товара", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Отсканируйте код товара", page.Markup));
 
         // The product's own barcode is refused on the device.
         page.Find("button:contains('ШК производителя')").Click();
@@ -181,11 +170,11 @@ public class OtherToolsJobsTests : AppTestContext
         Assert.True(page.Find("button:contains('Сохранить')").HasAttribute("disabled"));
         page.Find("input[type=number]").Input("3.5");
         page.Find("button:contains('Сохранить')").Click();
-        await _until(page, () => Assert.Contains("Отличие от среднего веса более чем на", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Отличие от среднего веса более чем на", page.Markup));
         Assert.Null(piece.ProviderWeight);
 
         page.Find("button:contains('Сохранить')").Click();
-        await _until(page, () => Assert.Contains("Успешно! Для данного товара сохранён вес.", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Успешно! Для данного товара сохранён вес.", page.Markup));
         Assert.Equal((3.5m, "4607001234567"), (piece.ProviderWeight, piece.ProviderBarCode));
         Assert.Contains("/ 4", page.Markup);
         Assert.Matches(@">1</span>\s*<small class=""text_description"">/ 4", page.Markup);

@@ -11,17 +11,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class PawnJobsTests : AppTestContext
 {
-    static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
-    /// <summary>
-    /// Waits until the assertion passes, then until the renderer has finished the work that made it pass.
-    /// </summary>
-    static async Task _until<T>(IRenderedComponent<T> page, Action assertion) where T : Microsoft.AspNetCore.Components.IComponent
-    {
-        page.WaitForAssertion(assertion, _wait);
-        await page.InvokeAsync(() => { });
-    }
-
     // An 8×6 PNG, so a quarter turn shows in its size.
     static FileItem _photo(string name) => new()
     {
@@ -42,10 +31,6 @@ public class PawnJobsTests : AppTestContext
         return Render<T>();
     }
 
-    // A click right after a reload may meet handlers the next render replaces: try again after it.
-    static void _click(IRenderedComponent<PartnerDocumentsPage> page, string selector, int index = 0) =>
-        page.WaitForAssertion(() => page.FindAll(selector)[index].Click(), _wait);
-
     [Fact]
     public async Task Job40_PhotographPledgeItems()
     {
@@ -59,7 +44,7 @@ public class PawnJobsTests : AppTestContext
 
         page.Find("button[title='Сканировать']").Click();
         await page.InvokeAsync(() => _scanner("0012345678"));
-        await _until(page, () => Assert.Contains("Кольцо золотое 585", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Кольцо золотое 585", page.Markup));
         Assert.Contains("Общий вес:", page.Markup);
         // Two of the three items have no photo yet.
         Assert.True(page.Find("button:contains('Сохранить')").HasAttribute("disabled"));
@@ -67,15 +52,15 @@ public class PawnJobsTests : AppTestContext
         page.FindAll("button.block_info_alt")[0].Click();
         page.FindAll("button.block_info_alt_success")[1].Click();
         await page.InvokeAsync(() => _camera(_photo("camera.png")));
-        await _until(page, () => Assert.False(page.Find("button:contains('Сохранить')").HasAttribute("disabled")));
+        await page.UntilAsync(() => Assert.False(page.Find("button:contains('Сохранить')").HasAttribute("disabled")));
 
         // The server turns the first photo; the turned one is what gets saved.
         var before = page.FindAll("img")[0].GetAttribute("src");
         page.FindAll("button:contains('вправо')")[0].Click();
-        await _until(page, () => Assert.NotEqual(before, page.FindAll("img")[0].GetAttribute("src")));
+        await page.UntilAsync(() => Assert.NotEqual(before, page.FindAll("img")[0].GetAttribute("src")));
         page.Find("button:contains('Сохранить')").Click();
 
-        await _until(page, () => Assert.Contains("отсканировать QR-code или ввести номер ЗБ", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("отсканировать QR-code или ввести номер ЗБ", page.Markup));
         Assert.Equal(["gallery.png", "camera.png"], ticket.Items.Take(2).Select(i => ServerState.GetFile(i.FileId).Name));
         Assert.Equal(6, Image.Identify(ServerState.GetFile(ticket.Items[0].FileId).Bytes).Width);
         Assert.Equal(8, Image.Identify(ServerState.GetFile(ticket.Items[1].FileId).Bytes).Width);
@@ -88,39 +73,39 @@ public class PawnJobsTests : AppTestContext
         var documents = ServerState.Partners[0].Documents;
         page.Find("button:contains('Сканировать')").Click();
         await page.InvokeAsync(() => _scanner("20-0000012345"));
-        await _until(page, () => Assert.Contains("Смирнов Алексей Викторович", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Смирнов Алексей Викторович", page.Markup));
 
         // The consent is not in SAP yet: open it and send it.
         page.Find("div.touch:contains('Согласие клиента на ЭП')").Click();
         page.Find("div.align_center:has(img.photoreport_card_image)").Click();
         page.Find("button:contains('Отправить в SAP')").Click();
-        await _until(page, () => Assert.Contains("panel_success", page.Find("div.touch:contains('Согласие клиента на ЭП')").ClassName));
+        await page.UntilAsync(() => Assert.Contains("panel_success", page.Find("div.touch:contains('Согласие клиента на ЭП')").ClassName));
         Assert.True(documents.Single(d => d.Id == 802).IsSentToSap);
 
         // A new passport page from the gallery is uploaded at once.
-        _click(page, "div.touch:contains('Паспорт гражданина РФ')");
+        page.Do(() => page.Find("div.touch:contains('Паспорт гражданина РФ')").Click());
         page.Find("button:contains('Добавить документ')").Click();
         page.Find(".dialog_overlay_show button.block_info_alt").Click();
-        await _until(page, () => Assert.Empty(page.FindAll(".dialog_overlay_show")));
+        await page.UntilAsync(() => Assert.Empty(page.FindAll(".dialog_overlay_show")));
         Assert.Equal(3, documents.Count);
         var added = documents[2];
         Assert.Equal("Паспорт гражданина РФ.jpeg", ServerState.GetFile(added.FileId).Name);
 
         // Replace it with a camera shot, after the confirmation.
-        _click(page, "div.align_center:has(img.photoreport_card_image)", 1);
+        page.Do(() => page.FindAll("div.align_center:has(img.photoreport_card_image)")[1].Click());
         page.Find(".dialog_overlay_show button.block_info_alt_success").Click();
         await page.InvokeAsync(() => _camera(_photo("camera.png")));
-        await _until(page, () => Assert.Contains("Вы действительно хотите заменить файл?", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("Вы действительно хотите заменить файл?", page.Markup));
         var fileId = added.FileId;
         page.Find("button:contains('Заменить')").Click();
-        await _until(page, () => Assert.Empty(page.FindAll(".dialog_overlay_show")));
+        await page.UntilAsync(() => Assert.Empty(page.FindAll(".dialog_overlay_show")));
         Assert.NotEqual(fileId, added.FileId);
 
         // Delete it, after the confirmation.
-        _click(page, "div.align_center:has(img.photoreport_card_image)", 1);
+        page.Do(() => page.FindAll("div.align_center:has(img.photoreport_card_image)")[1].Click());
         page.Find(".dialog_overlay_show button.block_info_alt_error").Click();
         Assert.Contains("Вы действительно хотите удалить файл?", page.Markup);
         page.Find("button:contains('Удалить')").Click();
-        await _until(page, () => Assert.DoesNotContain(added, documents));
+        await page.UntilAsync(() => Assert.DoesNotContain(added, documents));
     }
 }

@@ -10,16 +10,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class ProfileJobsTests : AppTestContext
 {
-    static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
-    /// <summary>
-    /// Waits until the assertion passes, then until the renderer has finished the work that made it pass.
-    /// </summary>
-    static async Task _until<T>(IRenderedComponent<T> page, Action assertion) where T : Microsoft.AspNetCore.Components.IComponent
-    {
-        page.WaitForAssertion(assertion, _wait);
-        await page.InvokeAsync(() => { });
-    }
     const string _shown = ".shell_page:not(.shell_page_hidden) ";
 
     async Task<IRenderedComponent<ShellPage>> _openProfile()
@@ -27,7 +17,7 @@ public class ProfileJobsTests : AppTestContext
         await SignInAsync();
         var shell = Render<ShellPage>();
         shell.Find(".tab_navigation li:nth-child(3) div.touch").Click();
-        await _until(shell, () => Assert.Contains("Иванова Анна Сергеевна", shell.Find(_shown).TextContent));
+        await shell.UntilAsync(() => Assert.Contains("Иванова Анна Сергеевна", shell.Find(_shown).TextContent));
         return shell;
     }
 
@@ -36,16 +26,16 @@ public class ProfileJobsTests : AppTestContext
     {
         var shell = await _openProfile();
         shell.Find(_shown + "div.touch:contains('Магазин желаний')").Click();
-        await _until(shell, () => Assert.Contains("Подарочные сертификаты", shell.Find(_shown).TextContent));
+        await shell.UntilAsync(() => Assert.Contains("Подарочные сертификаты", shell.Find(_shown).TextContent));
         Assert.Contains("Категории", shell.Find(_shown).TextContent);
 
         // A category with sub-categories opens them; a last one opens its products with the price in coins.
         shell.Find(_shown + "div.touch:contains('Электроника')").Click();
-        await _until(shell, () => Assert.Contains("Наушники", shell.Find(_shown).TextContent));
+        await shell.UntilAsync(() => Assert.Contains("Наушники", shell.Find(_shown).TextContent));
         Assert.DoesNotContain("Подарочные сертификаты", shell.Find(_shown).TextContent);
 
         shell.Find(_shown + "div.touch:contains('Наушники')").Click();
-        await _until(shell, () => Assert.Contains("Беспроводные наушники", shell.Find(_shown).TextContent));
+        await shell.UntilAsync(() => Assert.Contains("Беспроводные наушники", shell.Find(_shown).TextContent));
         Assert.Matches(@"900\s*<i class=""las la-coins", shell.Find(_shown).InnerHtml);
         Assert.DoesNotContain("Фитнес-браслет", shell.Find(_shown).TextContent);
     }
@@ -59,7 +49,7 @@ public class ProfileJobsTests : AppTestContext
         async Task open(string entry, string form)
         {
             shell.Find(_shown + $"div.touch:contains('{entry}')").Click();
-            await _until(shell, () => Assert.Contains(form, shown()));
+            await shell.UntilAsync(() => Assert.Contains(form, shown()));
         }
 
         await open("Бонусы", "Бонусов: 1250");
@@ -72,24 +62,24 @@ public class ProfileJobsTests : AppTestContext
         await open("Настройки", "Вибрация при сканировании");
         shell.Find(_shown + "label:contains('Вибрация при сканировании') input").Change(true);
         shell.Find(_shown + "button:contains('Сохранить')").Click();
-        await _until(shell, () => Assert.True(StateManager.Employee.CustomSettings.ScanerWithVibration));
+        await shell.UntilAsync(() => Assert.True(StateManager.Employee.CustomSettings.ScanerWithVibration));
         Assert.True(employee.Profile.CustomSettings.ScanerWithVibration);
 
         // Logs go once; again within the interval only a pop-up tells when.
         var files = ServerState.Files.Count;
         await open("Отправить логи", "Отправить логи приложения разработчикам?");
         shell.Find(_shown + "button:contains('Отправить')").Click();
-        await _until(shell, () => Assert.Contains("Логи успешно отправлены", shown()));
+        await shell.UntilAsync(() => Assert.Contains("Логи успешно отправлены", shown()));
         Assert.StartsWith("log_00012345_", ServerState.Files.Last().Name);
         await open("Отправить логи", "Отправить логи приложения разработчикам?");
         shell.Find(_shown + "button:contains('Отправить')").Click();
-        await _until(shell, () => Assert.Contains("Логи уже были недавно отправлены", shown()));
+        await shell.UntilAsync(() => Assert.Contains("Логи уже были недавно отправлены", shown()));
         Assert.Equal(files + 1, ServerState.Files.Count);
 
         // Blocking the account ends the session and leads to sign-in.
         await open("Заблокировать учетную запись", "Вход в приложение станет недоступен.");
         shell.Find(_shown + "button:contains('Заблокировать')").Click();
-        await _until(shell, () => Assert.EndsWith("/login", Services.GetRequiredService<NavigationManager>().Uri));
+        await shell.UntilAsync(() => Assert.EndsWith("/login", Services.GetRequiredService<NavigationManager>().Uri));
         Assert.Contains(1, ServerState.BlockedEmployees);
         Assert.DoesNotContain(1, ServerState.Tokens.Values);
         Assert.False(StateManager.IsUserAuthenticated);

@@ -14,17 +14,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class RateJobsTests : AppTestContext
 {
-    static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
-    /// <summary>
-    /// Waits until the assertion passes, then until the renderer has finished the work that made it pass.
-    /// </summary>
-    static async Task _until<T>(IRenderedComponent<T> page, Action assertion) where T : Microsoft.AspNetCore.Components.IComponent
-    {
-        page.WaitForAssertion(assertion, _wait);
-        await page.InvokeAsync(() => { });
-    }
-
     // An 8×6 PNG, so a quarter turn shows in its size.
     static FileItem _photo(string name) => new()
     {
@@ -41,9 +30,9 @@ public class RateJobsTests : AppTestContext
         NotifierService.CapturePhotoShowed += (_, callback) => _camera = callback;
         JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(_photo("gallery.png"));
         var page = Render<T>();
-        await _until(page, () => Assert.Contains(loaded, page.Markup));
+        await page.UntilAsync(() => Assert.Contains(loaded, page.Markup));
         // The stored photos' previews are loaded.
-        await _until(page, () => Assert.DoesNotContain("loader_small_v2.svg", page.Markup));
+        await page.UntilAsync(() => Assert.DoesNotContain("loader_small_v2.svg", page.Markup));
         return page;
     }
 
@@ -64,18 +53,18 @@ public class RateJobsTests : AppTestContext
 
         // Showcase 1 from the gallery, the rejected showcase 2 and showcase 3 by camera.
         page.FindAll("button.block_info_alt")[0].Click();
-        await _until(page, () => Assert.NotNull(task.PhotoAnswers[0].PhotoId));
+        await page.UntilAsync(() => Assert.NotNull(task.PhotoAnswers[0].PhotoId));
         await _takePhoto(page, 1);
         await _takePhoto(page, 2);
-        await _until(page, () => Assert.All(task.PhotoAnswers, a => Assert.Equal(ShowcaseRatePhotoStatus.Draft, a.Status)));
+        await page.UntilAsync(() => Assert.All(task.PhotoAnswers, a => Assert.Equal(ShowcaseRatePhotoStatus.Draft, a.Status)));
         Assert.Equal(["gallery.png", "camera.png", "camera.png"], task.PhotoAnswers.Select(a => ServerState.GetFile(a.FileId).Name));
 
         // A quarter turn of showcase 1's photo is made on the server.
         page.FindAll("button:contains('вправо')")[0].Click();
-        await _until(page, () => Assert.Equal(6, Image.Identify(ServerState.GetFile(task.PhotoAnswers[0].FileId).Bytes).Width));
+        await page.UntilAsync(() => Assert.Equal(6, Image.Identify(ServerState.GetFile(task.PhotoAnswers[0].FileId).Bytes).Width));
 
         page.Find("button:contains('Сохранить')").Click();
-        await _until(page, () => Assert.Contains("На проверке", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("На проверке", page.Markup));
         Assert.Equal(ShowcaseRateTaskStatus.MerchandisingProcesses, task.Status);
         Assert.All(task.PhotoAnswers, a => Assert.Equal(ShowcaseRatePhotoStatus.Send, a.Status));
     }
@@ -91,22 +80,22 @@ public class RateJobsTests : AppTestContext
 
         // The hint of the banner.
         page.Find("span:has(i.la-question-circle)").Click();
-        await _until(page, () => Assert.Contains("нижний край на высоте 1,5 м", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("нижний край на высоте 1,5 м", page.Markup));
 
         // Only the rejected item, then a new photo for it from the gallery.
         page.Find("input[type=checkbox]").Change(true);
-        await _until(page, () => Assert.Single(page.FindAll("h5 > strong")));
+        await page.UntilAsync(() => Assert.Single(page.FindAll("h5 > strong")));
         page.FindAll("button.block_info_alt")[0].Click();
-        await _until(page, () => Assert.Equal(PromoMaterialRatePhotoStatus.Draft, task.PhotoAnswers[1].Status));
+        await page.UntilAsync(() => Assert.Equal(PromoMaterialRatePhotoStatus.Draft, task.PhotoAnswers[1].Status));
         page.Find("input[type=checkbox]").Change(false);
-        await _until(page, () => Assert.Equal(3, page.FindAll("h5 > strong").Count));
+        await page.UntilAsync(() => Assert.Equal(3, page.FindAll("h5 > strong").Count));
 
         await _takePhoto(page, 0);
-        await _until(page, () => Assert.False(page.Find("button:contains('Сохранить')").HasAttribute("disabled")));
+        await page.UntilAsync(() => Assert.False(page.Find("button:contains('Сохранить')").HasAttribute("disabled")));
         Assert.Equal("camera.png", ServerState.GetFile(task.PhotoAnswers[0].FileId).Name);
 
         page.Find("button:contains('Сохранить')").Click();
-        await _until(page, () => Assert.Contains("На проверке", page.Markup));
+        await page.UntilAsync(() => Assert.Contains("На проверке", page.Markup));
         Assert.Equal(PromoMaterialRateTaskStatus.MerchandisingProcesses, task.Status);
     }
 
@@ -116,7 +105,7 @@ public class RateJobsTests : AppTestContext
         var page = await _open<PromoMaterialRatesPage>("Подробнее");
         var answer = ServerState.PromoTasks["4101"].PhotoAnswers[1];
         page.Find("div.touch:contains('Подробнее(1)')").Click();
-        await _until(page, () => Assert.Contains("Актуально на", page.FindComponent<PromoMaterialRateDetailsItem>().Markup));
+        await page.UntilAsync(() => Assert.Contains("Актуально на", page.FindComponent<PromoMaterialRateDetailsItem>().Markup));
         var details = page.FindComponent<PromoMaterialRateDetailsItem>();
         Assert.Contains("[SR-1001] Заменить крепление воблера", details.Markup);
 
@@ -126,20 +115,20 @@ public class RateJobsTests : AppTestContext
         // An unknown ticket: the server's message in a pop-up, nothing linked.
         details.Find("input[placeholder='SR-XXXX']").Input("sr-9999");
         details.Find("button.button_active").Click();
-        await _until(details, () => Assert.Contains("Заявка SR-9999 не найдена", details.Markup));
+        await details.UntilAsync(() => Assert.Contains("Заявка SR-9999 не найдена", details.Markup));
         details.Find("button:contains('Закрыть')").Click();
         Assert.Single(answer.JiraTickets);
 
         // Spaces are dropped and the code upper-cased.
         details.Find("input[placeholder='SR-XXXX']").Input(" sr-1003 ");
         details.Find("button.button_active").Click();
-        await _until(details, () => Assert.Contains("[SR-1003] Нет штендера у входа", details.Markup));
+        await details.UntilAsync(() => Assert.Contains("[SR-1003] Нет штендера у входа", details.Markup));
         Assert.Equal(["SR-1001", "SR-1003"], answer.JiraTickets.Select(t => t.Code));
 
         // The refresh reads the tickets' current state; a tap copies a code.
         ServerState.ServiceDeskTickets.First(t => t.Code == "SR-1003").Status = "Выполнена";
         details.Find("button.button_link:has(i.la-redo-alt)").Click();
-        await _until(details, () => Assert.Contains("Выполнена", details.Markup));
+        await details.UntilAsync(() => Assert.Contains("Выполнена", details.Markup));
         details.Find("a:contains('SR-1001')").Click();
         Assert.Equal("SR-1001", JSInterop.VerifyInvoke("BlazorExtension.copyTextToClipboard").Arguments[0]);
     }

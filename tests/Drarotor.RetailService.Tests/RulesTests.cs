@@ -20,8 +20,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class RulesTests : AppTestContext
 {
-    private static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
     private BunitNavigationManager Navigation => Services.GetRequiredService<BunitNavigationManager>();
 
     [Fact]
@@ -99,7 +97,7 @@ public class RulesTests : AppTestContext
         Assert.False(result.IsSuccess);
         Assert.Null(result.Item);
         Assert.Equal([$"Ошибка сервера ({statusCode})"], shown);
-        Assert.Equal(toLogin, SpinWait.SpinUntil(() => Navigation.Uri == Navigation.BaseUri + "login", toLogin ? _wait : TimeSpan.FromMilliseconds(200)));
+        Assert.Equal(toLogin, SpinWait.SpinUntil(() => Navigation.Uri == Navigation.BaseUri + "login", toLogin ? Steps.Wait : TimeSpan.FromMilliseconds(200)));
     }
 
     [Fact]
@@ -142,5 +140,5 @@ public class RulesTests : AppTestContext
     }
 
     private static void _shows(IRenderedComponent<ShellPage> shell, string text) =>
-        shell.WaitForAssertion(() => Assert.Contains(text, shell.Find(".shell_page:not(.shell_page_hidden)").TextContent), _wait);
+        shell.Until(() => Assert.Contains(text, shell.Find(".shell_page:not(.shell_page_hidden)").TextContent));
 }

@@ -16,8 +16,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class SessionJobsTests : AppTestContext
 {
-    private static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
     private NavigationManager Navigation => Services.GetRequiredService<NavigationManager>();
 
     [Fact]
@@ -51,15 +49,15 @@ public class SessionJobsTests : AppTestContext
 
         var layout = Render<MainLayout>();
 
-        layout.WaitForAssertion(() => Assert.Contains("Нет связи с сервером", layout.Markup), _wait);
+        layout.Until(() => Assert.Contains("Нет связи с сервером", layout.Markup));
         Assert.Equal("Ошибка сервера (500)", layout.FindComponent<ErrorForm>().Find(".dialog_overlay_show h5").TextContent);
         Assert.Empty(layout.FindAll("ul.tab_navigation"));
 
         ServerState.MinAppVersions.Remove(PlatformType.Universal);
         layout.Find("button:contains('Обновить')").Click();
 
-        layout.WaitForAssertion(() => Assert.Single(layout.FindAll("ul.tab_navigation")), _wait);
-        layout.WaitForAssertion(() => Assert.Contains("Иванова Анна Сергеевна", layout.Markup), _wait);
+        layout.Until(() => Assert.Single(layout.FindAll("ul.tab_navigation")));
+        layout.Until(() => Assert.Contains("Иванова Анна Сергеевна", layout.Markup));
         var employee = ServerState.Employees.First(e => e.Profile.Id == 1);
         Assert.Contains(Services.GetRequiredService<IPlatformDeviceService>().GetDeviceGuid(), employee.Devices);
         _waitUntil(() => employee.IsActive && employee.LastActivity != null);
@@ -71,7 +69,7 @@ public class SessionJobsTests : AppTestContext
         ServerState.Config.AutoUpdateInterval = TimeSpan.FromMilliseconds(200);
         await SignInAsync();
         var layout = Render<MainLayout>();
-        layout.WaitForAssertion(() => Assert.Single(layout.FindAll("ul.tab_navigation")), _wait);
+        layout.Until(() => Assert.Single(layout.FindAll("ul.tab_navigation")));
 
         // The profile is refreshed on every round.
         ServerState.Employees.First(e => e.Profile.Id == 1).Profile.Position = "Управляющий магазином";
@@ -82,7 +80,7 @@ public class SessionJobsTests : AppTestContext
 
         _waitUntil(() => Navigation.Uri == Navigation.BaseUri + "login");
         var errorForm = layout.FindComponent<ErrorForm>();
-        errorForm.WaitForAssertion(() => Assert.Equal("Ошибка сервера (401)", errorForm.Find(".dialog_overlay_show h5").TextContent), _wait);
+        errorForm.Until(() => Assert.Equal("Ошибка сервера (401)", errorForm.Find(".dialog_overlay_show h5").TextContent));
     }
 
     [Fact]
@@ -91,7 +89,7 @@ public class SessionJobsTests : AppTestContext
         ServerState.Config.AutoUpdateInterval = TimeSpan.FromMilliseconds(200);
         await SignInAsync();
         var layout = Render<MainLayout>();
-        layout.WaitForAssertion(() => Assert.Single(layout.FindAll("ul.tab_navigation")), _wait);
+        layout.Until(() => Assert.Single(layout.FindAll("ul.tab_navigation")));
 
         // The token now stands for another employee, so the server refuses the signed-in one's profile.
         var token = ServerState.Tokens.Keys.Single();
@@ -106,5 +104,5 @@ public class SessionJobsTests : AppTestContext
     /// <summary>
     /// Waits for what no render announces: the address, the app's state, the server's state.
     /// </summary>
-    private static void _waitUntil(Func<bool> condition) => Assert.True(SpinWait.SpinUntil(condition, _wait));
+    private static void _waitUntil(Func<bool> condition) => Assert.True(SpinWait.SpinUntil(condition, Steps.Wait));
 }

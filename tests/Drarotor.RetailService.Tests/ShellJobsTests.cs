@@ -13,8 +13,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class ShellJobsTests : AppTestContext
 {
-    private static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
     [Fact]
     public async Task Job06_NavigateBetweenTabsAndBack()
     {
@@ -31,7 +29,7 @@ public class ShellJobsTests : AppTestContext
 
         // Back closes the open sheet first, then leaves the page.
         _page(shell).QuerySelector("div.touch:contains('Летняя распродажа')").Click();
-        shell.WaitForAssertion(() => Assert.Single(_page(shell).QuerySelectorAll(".dialog_overlay_show")), _wait);
+        shell.Until(() => Assert.Single(_page(shell).QuerySelectorAll(".dialog_overlay_show")));
         Assert.True(await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked));
         Assert.Empty(_page(shell).QuerySelectorAll(".dialog_overlay_show"));
         _shows(shell, "Новости компании");
@@ -43,7 +41,7 @@ public class ShellJobsTests : AppTestContext
         // left to the platform.
         Assert.True(await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked));
         _shows(shell, "Главная");
-        shell.WaitForAssertion(() => Assert.Contains("Новый конкурс", shell.Find(".dialog_overlay_show").TextContent), _wait);
+        shell.Until(() => Assert.Contains("Новый конкурс", shell.Find(".dialog_overlay_show").TextContent));
         Assert.True(await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked));
         Assert.Empty(shell.FindAll(".dialog_overlay_show"));
         Assert.False(await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked));
@@ -54,16 +52,16 @@ public class ShellJobsTests : AppTestContext
     {
         await SignInAsync();
         var layout = Render<MainLayout>();
-        layout.WaitForAssertion(() => Assert.Single(layout.FindAll("ul.tab_navigation")), _wait);
+        layout.Until(() => Assert.Single(layout.FindAll("ul.tab_navigation")));
 
         await layout.InvokeAsync(() => Services.GetRequiredService<IPlatformDeviceService>()
             .RiseNewNotificationClicked(new NotificationInfo { Id = 2, Type = NotificationFieldType.News }));
 
-        layout.WaitForAssertion(() =>
+        layout.Until(() =>
         {
             Assert.Contains("Новости компании", _page(layout).TextContent);
             Assert.Contains("С 20 июня скидки до 30% на серебро", _page(layout).QuerySelector(".dialog_overlay_show").TextContent);
-        }, _wait);
+        });
         Assert.Equal("selected", layout.FindAll("ul.tab_navigation li div")[0].ClassList.Last());
     }
 
@@ -71,7 +69,7 @@ public class ShellJobsTests : AppTestContext
     /// Waits until the page the shell shows holds the text (a tap may wait for a load in progress).
     /// </summary>
     private static void _shows(IRenderedComponent<Microsoft.AspNetCore.Components.IComponent> shell, string text) =>
-        shell.WaitForAssertion(() => Assert.Contains(text, _page(shell).TextContent), _wait);
+        shell.Until(() => Assert.Contains(text, _page(shell).TextContent));
 
     /// <summary>
     /// The page the shell shows now.

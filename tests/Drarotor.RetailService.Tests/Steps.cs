@@ -51,6 +51,15 @@ internal static class Steps
     public static void Until<T>(this IRenderedComponent<T> page, Action assertion) where T : IComponent =>
         page.WaitForAssertion(assertion, Wait);
 
+    /// <summary>
+    /// Waits until the assertion passes, then until the renderer has finished the work that made it pass.
+    /// </summary>
+    public static async Task UntilAsync<T>(this IRenderedComponent<T> page, Action assertion) where T : IComponent
+    {
+        page.Until(assertion);
+        await page.InvokeAsync(() => { });
+    }
+
     // The steps below wait first for the work the renderer is doing (a render that follows a loaded
     // answer gives its buttons new handlers), then for the step's own handler.
 
