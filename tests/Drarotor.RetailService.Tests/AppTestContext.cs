@@ -4,6 +4,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Drarotor.RetailService.Client;
+using Drarotor.RetailService.Common.Domain.Files;
 using Drarotor.RetailService.Mobile.Components.Interfaces;
 using Drarotor.RetailService.Mobile.Components.Interfaces.Platform;
 using Drarotor.RetailService.Mobile.Web.Services;
@@ -29,6 +30,14 @@ public abstract class AppTestContext : BunitContext, IAsyncLifetime
     protected IStateManager StateManager => Services.GetRequiredService<IStateManager>();
 
     protected INotifierService NotifierService => Services.GetRequiredService<INotifierService>();
+
+    /// <summary>
+    /// The last callbacks the pages handed the scanner and the camera, once CatchScannerAndCamera
+    /// is called; a test answers for the device by calling them.
+    /// </summary>
+    protected Func<string, Task> Scanner { get; private set; }
+
+    protected Func<FileItem, Task> Camera { get; private set; }
 
     public async Task InitializeAsync()
     {
@@ -59,6 +68,12 @@ public abstract class AppTestContext : BunitContext, IAsyncLifetime
         await StateManager.Initialize();
         var token = await StateManager.LoginByPassword(login, password, cashierCode);
         Assert.True(StateManager.IsUserAuthenticated, token?.Message);
+    }
+
+    protected void CatchScannerAndCamera()
+    {
+        NotifierService.BarcodeScanerShowed += (_, callback) => Scanner = callback;
+        NotifierService.CapturePhotoShowed += (_, callback) => Camera = callback;
     }
 
     public new async Task DisposeAsync()

@@ -10,25 +10,24 @@ public class InputHelperJobsTests : NetworkTestContext
     public async Task Job12_SendScannedTextOrPhotoToDesktopSession()
     {
         await SignInAsync();
-        Func<string, Task> scan = null;
-        NotifierService.BarcodeScanerShowed += (_, callback) => scan = callback;
+        CatchScannerAndCamera();
         var photo = new FileItem { Name = "photo.png", ContentType = "image/png", Data = TestFiles.Png() };
         JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(photo);
         var page = Render<InputHelperPage>();
 
         // A QR that is not a GUID leaves the scan prompt, and nothing is sent.
         await page.ClickAsync("button:contains('Сканировать')");
-        await page.InvokeAsync(() => scan("not-a-session"));
+        await page.InvokeAsync(() => Scanner("not-a-session"));
         Assert.Contains("Для начала работы Вам необходимо отсканировать QR-code", page.Markup);
         Assert.Empty(ServerState.Sessions);
 
         var session = Guid.NewGuid();
         await page.ClickAsync("button:contains('Сканировать')");
-        await page.InvokeAsync(() => scan(session.ToString()));
+        await page.InvokeAsync(() => Scanner(session.ToString()));
         Assert.Contains("Код сессии: " + session.ToString()[^5..], page.Markup);
 
         await page.ClickAsync("button:has(.la-barcode)");
-        await page.InvokeAsync(() => scan("4607001234567"));
+        await page.InvokeAsync(() => Scanner("4607001234567"));
         Assert.Contains("4607001234567", page.Find("h5:contains('Отправлено:')").ParentElement.ParentElement.TextContent);
         Assert.Equal("4607001234567", ServerState.Sessions[session].Text);
 

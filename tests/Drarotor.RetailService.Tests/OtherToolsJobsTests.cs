@@ -15,12 +15,10 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class OtherToolsJobsTests : AppTestContext
 {
-    Func<string, Task> _scanner;
-
     async Task<IRenderedComponent<T>> _open<T>() where T : Microsoft.AspNetCore.Components.IComponent
     {
         await SignInAsync();
-        NotifierService.BarcodeScanerShowed += (_, callback) => _scanner = callback;
+        CatchScannerAndCamera();
         return Render<T>();
     }
 
@@ -31,16 +29,16 @@ public class OtherToolsJobsTests : AppTestContext
 
         // A cancelled (empty) scan asks nothing and stays on the prompt.
         page.Find("button:contains('Сканировать')").Click();
-        await page.InvokeAsync(() => _scanner(""));
+        await page.InvokeAsync(() => Scanner(""));
         Assert.Contains("просканируйте камерой qr-код", page.Markup);
 
         page.Find("button:contains('Сканировать')").Click();
-        await page.InvokeAsync(() => _scanner("https://www.gosuslugi.ru/covid-cert/verify/9780000012345678?lang=ru"));
+        await page.InvokeAsync(() => Scanner("https://www.gosuslugi.ru/covid-cert/verify/9780000012345678?lang=ru"));
         await page.UntilAsync(() => Assert.Contains("Сертификат действителен", page.Markup));
         Assert.Contains("И******** А*** С*********", page.Markup);
 
         page.Find("button:contains('Сканировать ещё')").Click();
-        await page.InvokeAsync(() => _scanner("https://www.gosuslugi.ru/covid-cert/verify/9780000087654321"));
+        await page.InvokeAsync(() => Scanner("https://www.gosuslugi.ru/covid-cert/verify/9780000087654321"));
         await page.UntilAsync(() => Assert.Contains("Сертификат недействителен", page.Markup));
     }
 
@@ -76,16 +74,14 @@ public class OtherToolsJobsTests : AppTestContext
     [Fact]
     public async Task Job44_WriteToCompanyManagement()
     {
-        Func<FileItem, Task> camera = null;
         var page = await _open<ContactToManagerPage>();
-        NotifierService.CapturePhotoShowed += (_, callback) => camera = callback;
         Assert.True(page.Find("button:contains('Связаться с руководителем')").HasAttribute("disabled"));
 
         page.Find("textarea").Input("Не работает кондиционер в торговом зале");
         for (var i = 0; i < 3; i++)
         {
             page.Find("button:contains('добавить фото')").Click();
-            await page.InvokeAsync(() => camera(new FileItem { Name = "p.png", ContentType = "image/png", Data = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==") }));
+            await page.InvokeAsync(() => Camera(new FileItem { Name = "p.png", ContentType = "image/png", Data = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==") }));
         }
         // Three photos at most; one is taken away again.
         Assert.Empty(page.FindAll("button:contains('добавить фото')"));
@@ -117,7 +113,7 @@ public class OtherToolsJobsTests : AppTestContext
         Assert.Contains("КЛ-125", page.Markup);
 
         page.Find("button[title='Сканировать ШК']").Click();
-        await page.InvokeAsync(() => _scanner("2101000456000004"));
+        await page.InvokeAsync(() => Scanner("2101000456000004"));
         await page.UntilAsync(() => Assert.Contains("Серьги серебряные 925 с топазом", page.Markup));
     }
 
@@ -157,16 +153,16 @@ public class OtherToolsJobsTests : AppTestContext
         var piece = ServerState.Uins.First(u => u.Uin == "2101000123000001");
 
         page.Find("button:contains('Сканировать УИН')").Click();
-        await page.InvokeAsync(() => _scanner(piece.Uin));
+        await page.InvokeAsync(() => Scanner(piece.Uin));
         await page.UntilAsync(() => Assert.Contains("Отсканируйте код товара", page.Markup));
 
         // The product's own barcode is refused on the device.
         page.Find("button:contains('ШК производителя')").Click();
-        await page.InvokeAsync(() => _scanner("2000001012345"));
+        await page.InvokeAsync(() => Scanner("2000001012345"));
         Assert.Contains("Просканирован неверный ШК!", page.Markup);
 
         page.Find("button:contains('ШК производителя')").Click();
-        await page.InvokeAsync(() => _scanner("4607001234567"));
+        await page.InvokeAsync(() => Scanner("4607001234567"));
         Assert.True(page.Find("button:contains('Сохранить')").HasAttribute("disabled"));
         page.Find("input[type=number]").Input("3.5");
         page.Find("button:contains('Сохранить')").Click();

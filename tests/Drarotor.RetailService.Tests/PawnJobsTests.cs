@@ -19,14 +19,10 @@ public class PawnJobsTests : AppTestContext
         Data = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAG0lEQVR42mN4ts8Gjn59OAFHDKRLVOAApEsAAN0GWJnsO6yoAAAAAElFTkSuQmCC")
     };
 
-    Func<string, Task> _scanner;
-    Func<FileItem, Task> _camera;
-
     async Task<IRenderedComponent<T>> _open<T>() where T : Microsoft.AspNetCore.Components.IComponent
     {
         await SignInAsync("pawn201", "Pawn201!");
-        NotifierService.BarcodeScanerShowed += (_, callback) => _scanner = callback;
-        NotifierService.CapturePhotoShowed += (_, callback) => _camera = callback;
+        CatchScannerAndCamera();
         JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(_photo("gallery.png"));
         return Render<T>();
     }
@@ -43,7 +39,7 @@ public class PawnJobsTests : AppTestContext
         Assert.DoesNotContain("не найден", page.Markup);
 
         page.Find("button[title='Сканировать']").Click();
-        await page.InvokeAsync(() => _scanner("0012345678"));
+        await page.InvokeAsync(() => Scanner("0012345678"));
         await page.UntilAsync(() => Assert.Contains("Кольцо золотое 585", page.Markup));
         Assert.Contains("Общий вес:", page.Markup);
         // Two of the three items have no photo yet.
@@ -51,7 +47,7 @@ public class PawnJobsTests : AppTestContext
 
         page.FindAll("button.block_info_alt")[0].Click();
         page.FindAll("button.block_info_alt_success")[1].Click();
-        await page.InvokeAsync(() => _camera(_photo("camera.png")));
+        await page.InvokeAsync(() => Camera(_photo("camera.png")));
         await page.UntilAsync(() => Assert.False(page.Find("button:contains('Сохранить')").HasAttribute("disabled")));
 
         // The server turns the first photo; the turned one is what gets saved.
@@ -72,7 +68,7 @@ public class PawnJobsTests : AppTestContext
         var page = await _open<PartnerDocumentsPage>();
         var documents = ServerState.Partners[0].Documents;
         page.Find("button:contains('Сканировать')").Click();
-        await page.InvokeAsync(() => _scanner("20-0000012345"));
+        await page.InvokeAsync(() => Scanner("20-0000012345"));
         await page.UntilAsync(() => Assert.Contains("Смирнов Алексей Викторович", page.Markup));
 
         // The consent is not in SAP yet: open it and send it.
@@ -94,7 +90,7 @@ public class PawnJobsTests : AppTestContext
         // Replace it with a camera shot, after the confirmation.
         page.Do(() => page.FindAll("div.align_center:has(img.photoreport_card_image)")[1].Click());
         page.Find(".dialog_overlay_show button.block_info_alt_success").Click();
-        await page.InvokeAsync(() => _camera(_photo("camera.png")));
+        await page.InvokeAsync(() => Camera(_photo("camera.png")));
         await page.UntilAsync(() => Assert.Contains("Вы действительно хотите заменить файл?", page.Markup));
         var fileId = added.FileId;
         page.Find("button:contains('Заменить')").Click();

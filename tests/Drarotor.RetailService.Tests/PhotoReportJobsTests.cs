@@ -16,8 +16,7 @@ public class PhotoReportJobsTests : NetworkTestContext
     public async Task Job13_CreateMonthlyStorePhotoReport()
     {
         await SignInAsync();
-        Func<FileItem, Task> capture = null;
-        NotifierService.CapturePhotoShowed += (_, callback) => capture = callback;
+        CatchScannerAndCamera();
         JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(_galleryPhoto);
         var reports = ServerState.PhotoReports["4101"];
         var page = Render<PhotoReportsPage>();
@@ -33,7 +32,7 @@ public class PhotoReportJobsTests : NetworkTestContext
 
         await page.ClickAsync($"{Sheet} button:has(.la-image)");
         await page.ClickAsync($"{Sheet} button:has(.la-camera)");
-        await page.InvokeAsync(() => capture(new FileItem { Name = "camera.png", Data = TestFiles.Png(6, 4) }));
+        await page.InvokeAsync(() => Camera(new FileItem { Name = "camera.png", Data = TestFiles.Png(6, 4) }));
         Assert.Equal(2, page.FindAll($"{Sheet} img.photoreport_card_image").Count);
         await page.ChangeAsync($"{Sheet} input[type=text]", "Витрины к лету");
         await page.ClickAsync($"{Sheet} button:contains('Сохранить')");

@@ -22,12 +22,10 @@ public class RateJobsTests : AppTestContext
         Data = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAG0lEQVR42mN4ts8Gjn59OAFHDKRLVOAApEsAAN0GWJnsO6yoAAAAAElFTkSuQmCC")
     };
 
-    Func<FileItem, Task> _camera;
-
     async Task<IRenderedComponent<T>> _open<T>(string loaded) where T : Microsoft.AspNetCore.Components.IComponent
     {
         await SignInAsync();
-        NotifierService.CapturePhotoShowed += (_, callback) => _camera = callback;
+        CatchScannerAndCamera();
         JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(_photo("gallery.png"));
         var page = Render<T>();
         await page.UntilAsync(() => Assert.Contains(loaded, page.Markup));
@@ -39,7 +37,7 @@ public class RateJobsTests : AppTestContext
     async Task _takePhoto<T>(IRenderedComponent<T> page, int item) where T : Microsoft.AspNetCore.Components.IComponent
     {
         page.FindAll("button.block_info_alt_success")[item].Click();
-        await page.InvokeAsync(() => _camera(_photo("camera.png")));
+        await page.InvokeAsync(() => Camera(_photo("camera.png")));
     }
 
     [Fact]
