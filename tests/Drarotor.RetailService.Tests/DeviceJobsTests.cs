@@ -1,7 +1,5 @@
 using Bunit;
 using Microsoft.Extensions.DependencyInjection;
-using SixLabors.ImageSharp;
-using SixLabors.ImageSharp.PixelFormats;
 using ZXing;
 using ZXing.Common;
 using Drarotor.RetailService.Api.Client;
@@ -61,8 +59,8 @@ public class DeviceJobsTests : AppTestContext
     public async Task Job09_TakeOrPickAPhoto()
     {
         await SignInAsync();
-        var shot = _png(2);
-        var picked = _png(3);
+        var shot = TestFiles.Png(2, 2);
+        var picked = TestFiles.Png(3, 3);
         JSInterop.Setup<byte[]>("BlazorExtension.capturePhoto", _ => true).SetResult(shot);
         var picker = JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true);
         picker.SetResult(new FileItem { Name = "shelf.png", ContentType = "image/png", Data = picked });
@@ -131,13 +129,5 @@ public class DeviceJobsTests : AppTestContext
             .GetMobileIdAuthorizeCodeAsync(new MobileIdAuthorizeCodeCommand { Phone = phone });
         var token = await StateManager.Login(sent.Guid, phone, employeeCode, ServerState.Codes.Single().Code);
         Assert.False(token.HasError, token.Message);
-    }
-
-    private static byte[] _png(int size)
-    {
-        using var image = new Image<Rgba32>(size, size);
-        using var stream = new MemoryStream();
-        image.SaveAsPng(stream);
-        return stream.ToArray();
     }
 }

@@ -81,7 +81,7 @@ public class OtherToolsJobsTests : AppTestContext
         for (var i = 0; i < 3; i++)
         {
             page.Find("button:contains('добавить фото')").Click();
-            await page.InvokeAsync(() => Camera(new FileItem { Name = "p.png", ContentType = "image/png", Data = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==") }));
+            await page.InvokeAsync(() => Camera(new FileItem { Name = "p.png", ContentType = "image/png", Data = TestFiles.Png(1, 1) }));
         }
         // Three photos at most; one is taken away again.
         Assert.Empty(page.FindAll("button:contains('добавить фото')"));

@@ -11,19 +11,11 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class PawnJobsTests : AppTestContext
 {
-    // An 8×6 PNG, so a quarter turn shows in its size.
-    static FileItem _photo(string name) => new()
-    {
-        Name = name,
-        ContentType = "image/png",
-        Data = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAG0lEQVR42mN4ts8Gjn59OAFHDKRLVOAApEsAAN0GWJnsO6yoAAAAAElFTkSuQmCC")
-    };
-
     async Task<IRenderedComponent<T>> _open<T>() where T : Microsoft.AspNetCore.Components.IComponent
     {
         await SignInAsync("pawn201", "Pawn201!");
         CatchScannerAndCamera();
-        JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(_photo("gallery.png"));
+        JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(TestFiles.Photo("gallery.png"));
         return Render<T>();
     }
 
@@ -47,7 +39,7 @@ public class PawnJobsTests : AppTestContext
 
         page.FindAll("button.block_info_alt")[0].Click();
         page.FindAll("button.block_info_alt_success")[1].Click();
-        await page.InvokeAsync(() => Camera(_photo("camera.png")));
+        await page.InvokeAsync(() => Camera(TestFiles.Photo("camera.png")));
         await page.UntilAsync(() => Assert.False(page.Find("button:contains('Сохранить')").HasAttribute("disabled")));
 
         // The server turns the first photo; the turned one is what gets saved.
@@ -90,7 +82,7 @@ public class PawnJobsTests : AppTestContext
         // Replace it with a camera shot, after the confirmation.
         page.Do(() => page.FindAll("div.align_center:has(img.photoreport_card_image)")[1].Click());
         page.Find(".dialog_overlay_show button.block_info_alt_success").Click();
-        await page.InvokeAsync(() => Camera(_photo("camera.png")));
+        await page.InvokeAsync(() => Camera(TestFiles.Photo("camera.png")));
         await page.UntilAsync(() => Assert.Contains("Вы действительно хотите заменить файл?", page.Markup));
         var fileId = added.FileId;
         page.Find("button:contains('Заменить')").Click();

@@ -13,16 +13,11 @@ public class PhotoTaskJobsTests : AppTestContext
 {
     const string Sheet = ".dialog_overlay_show";
 
-    /// <summary>
-    /// An 8×6 PNG, as a phone's photo would come (smaller).
-    /// </summary>
-    static readonly byte[] Photo = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAG0lEQVR42mN4ts8Gjn59OAFHDKRLVOAApEsAAN0GWJnsO6yoAAAAAElFTkSuQmCC");
-
     [Fact]
     public async Task Job36_PhotoTasks_CatalogPhotoUploadRotateConfirm()
     {
         await SignInAsync();
-        JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(new FileItem { Name = "ring.png", ContentType = "image/png", Data = Photo });
+        JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(TestFiles.Photo("ring.png"));
         var page = Render<PhotoTasksPage>();
         page.Until(() => Assert.Equal(5, page.FindAll("div.content_body.separate_bottom_light").Count));
         Assert.Contains("Отклонено", _card(page, "2000001012352").TextContent);
@@ -47,7 +42,7 @@ public class PhotoTaskJobsTests : AppTestContext
     public async Task Job36_PhotoTasks_ClientAndManagerTasks()
     {
         await SignInAsync();
-        NotifierService.CapturePhotoShowed += (_, onPhoto) => onPhoto(new FileItem { Name = "lock.png", ContentType = "image/png", Data = Photo });
+        NotifierService.CapturePhotoShowed += (_, onPhoto) => onPhoto(TestFiles.Photo("lock.png"));
         var page = Render<PhotoTasksPage>();
         var client = ServerState.StoreTaskForPhotos.Single(t => t.ClientPhotoTaskId == 4001);
         var manager = ServerState.StoreTaskForPhotos.Single(t => t.ManagerTaskId == 4101);

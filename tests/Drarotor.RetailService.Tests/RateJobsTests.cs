@@ -14,19 +14,11 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class RateJobsTests : AppTestContext
 {
-    // An 8×6 PNG, so a quarter turn shows in its size.
-    static FileItem _photo(string name) => new()
-    {
-        Name = name,
-        ContentType = "image/png",
-        Data = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAG0lEQVR42mN4ts8Gjn59OAFHDKRLVOAApEsAAN0GWJnsO6yoAAAAAElFTkSuQmCC")
-    };
-
     async Task<IRenderedComponent<T>> _open<T>(string loaded) where T : Microsoft.AspNetCore.Components.IComponent
     {
         await SignInAsync();
         CatchScannerAndCamera();
-        JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(_photo("gallery.png"));
+        JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true).SetResult(TestFiles.Photo("gallery.png"));
         var page = Render<T>();
         await page.UntilAsync(() => Assert.Contains(loaded, page.Markup));
         // The stored photos' previews are loaded.
@@ -37,7 +29,7 @@ public class RateJobsTests : AppTestContext
     async Task _takePhoto<T>(IRenderedComponent<T> page, int item) where T : Microsoft.AspNetCore.Components.IComponent
     {
         page.FindAll("button.block_info_alt_success")[item].Click();
-        await page.InvokeAsync(() => Camera(_photo("camera.png")));
+        await page.InvokeAsync(() => Camera(TestFiles.Photo("camera.png")));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using AngleSharp.Dom;
 using Bunit;
+using Drarotor.RetailService.Common.Domain.Files;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Http;
@@ -11,10 +12,15 @@ using SixLabors.ImageSharp.PixelFormats;
 namespace Drarotor.RetailService.Tests;
 
 /// <summary>
-/// A small valid picture for the photo and file jobs.
+/// Small valid pictures for the photo and file jobs.
 /// </summary>
 internal static class TestFiles
 {
+    /// <summary>
+    /// An 8×6 PNG under the name, so a quarter turn shows in its size.
+    /// </summary>
+    public static FileItem Photo(string name) => new() { Name = name, ContentType = "image/png", Data = Png(8, 6) };
+
     public static byte[] Png(int width = 4, int height = 3)
     {
         using var image = new Image<Rgba32>(width, height);
