@@ -1,10 +1,8 @@
 using Bunit;
 using Microsoft.Extensions.DependencyInjection;
-using Drarotor.RetailService.Api.Client;
 using Drarotor.RetailService.Mobile.Components.Classes;
 using Drarotor.RetailService.Mobile.Components.Interfaces.Platform;
 using Drarotor.RetailService.Mobile.Domain;
-using Drarotor.RetailService.Mobile.Domain.MobileId;
 using Drarotor.RetailService.Mobile.Web.Services;
 using AccountsInfoPage = Drarotor.RetailService.Mobile.Components.Pages.AccountsInfo.Index;
 
@@ -16,16 +14,11 @@ namespace Drarotor.RetailService.Tests;
 public class AccountsInfoJobsTests : AppTestContext
 {
     /// <summary>
-    /// The office employee has no store, so signs in by phone and SMS code (the code the stand-in sent).
+    /// The office employee has no store, so signs in by phone and SMS code.
     /// </summary>
     async Task<IRenderedComponent<AccountsInfoPage>> _openAsOfficeEmployee()
     {
-        const string phone = "+7 (916) 765-43-21";
-        await StateManager.Initialize();
-        var sent = await new AccountClient(Services.GetRequiredService<HttpClient>())
-            .GetMobileIdAuthorizeCodeAsync(new MobileIdAuthorizeCodeCommand { Phone = phone });
-        var token = await StateManager.Login(sent.Guid, phone, "00054321", ServerState.Codes.Last().Code);
-        Assert.True(StateManager.IsUserAuthenticated, token.Message);
+        await SignInByPhoneAsync("+7 (916) 765-43-21", "00054321");
         var page = Render<AccountsInfoPage>();
         await page.UntilAsync(() => Assert.Contains("PETROV_SN", page.Markup));
         return page;

@@ -3,10 +3,12 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
+using Drarotor.RetailService.Api.Client;
 using Drarotor.RetailService.Client;
 using Drarotor.RetailService.Common.Domain.Files;
 using Drarotor.RetailService.Mobile.Components.Interfaces;
 using Drarotor.RetailService.Mobile.Components.Interfaces.Platform;
+using Drarotor.RetailService.Mobile.Domain.MobileId;
 using Drarotor.RetailService.Mobile.Web.Services;
 using RetailServiceApi;
 
@@ -68,6 +70,20 @@ public abstract class AppTestContext : BunitContext, IAsyncLifetime
         await StateManager.Initialize();
         var token = await StateManager.LoginByPassword(login, password, cashierCode);
         Assert.True(StateManager.IsUserAuthenticated, token?.Message);
+    }
+
+    /// <summary>
+    /// Signs in by phone as the login page does, with the SMS code the server stand-in sent (the way
+    /// in for an employee with no store).
+    /// </summary>
+    protected async Task SignInByPhoneAsync(string phone, string employeeCode)
+    {
+        await StateManager.Initialize();
+        var sent = await new AccountClient(Services.GetRequiredService<HttpClient>())
+            .GetMobileIdAuthorizeCodeAsync(new MobileIdAuthorizeCodeCommand { Phone = phone });
+        var token = await StateManager.Login(sent.Guid, phone, employeeCode, ServerState.Codes.Single().Code);
+        Assert.False(token.HasError, token.Message);
+        Assert.True(StateManager.IsUserAuthenticated, token.Message);
     }
 
     protected void CatchScannerAndCamera()

@@ -2,12 +2,10 @@ using Bunit;
 using Microsoft.Extensions.DependencyInjection;
 using ZXing;
 using ZXing.Common;
-using Drarotor.RetailService.Api.Client;
 using Drarotor.RetailService.Common.Domain.Files;
 using Drarotor.RetailService.Mobile.Components.Classes;
 using Drarotor.RetailService.Mobile.Components.Interfaces.Platform;
 using Drarotor.RetailService.Mobile.Components.Shared.Components;
-using Drarotor.RetailService.Mobile.Domain.MobileId;
 using AccountsInfoPage = Drarotor.RetailService.Mobile.Components.Pages.AccountsInfo.Index;
 using MaterialSearchPage = Drarotor.RetailService.Mobile.Components.Pages.MaterialSearch.Index;
 using StorePhotoReportCreate = Drarotor.RetailService.Mobile.Components.Pages.StorePhotoReports.Components.StorePhotoReportCreate;
@@ -95,7 +93,7 @@ public class DeviceJobsTests : AppTestContext
     [Fact]
     public async Task Job10_OpenTheExternalPage()
     {
-        await _signInByPhoneAsync("9167654321", "00054321");
+        await SignInByPhoneAsync("9167654321", "00054321");
         var links = Services.GetRequiredService<IPlatformExternalLinksService>();
         ExternalLink opened = null;
         var closed = false;
@@ -117,17 +115,5 @@ public class DeviceJobsTests : AppTestContext
 
         links.CloseView();
         Assert.True(closed);
-    }
-
-    /// <summary>
-    /// Signs in by phone as the login page does, with the code the server sent.
-    /// </summary>
-    private async Task _signInByPhoneAsync(string phone, string employeeCode)
-    {
-        await StateManager.Initialize();
-        var sent = await new AccountClient(new HttpClient { BaseAddress = new Uri(ApiBaseAddress) })
-            .GetMobileIdAuthorizeCodeAsync(new MobileIdAuthorizeCodeCommand { Phone = phone });
-        var token = await StateManager.Login(sent.Guid, phone, employeeCode, ServerState.Codes.Single().Code);
-        Assert.False(token.HasError, token.Message);
     }
 }
