@@ -21,6 +21,11 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public abstract class AppTestContext : BunitContext, IAsyncLifetime
 {
+    /// <summary>
+    /// The page the shell shows now (the other tabs' pages stay rendered, hidden).
+    /// </summary>
+    public const string Shown = ".shell_page:not(.shell_page_hidden)";
+
     protected WebApplication Server { get; private set; }
 
     protected string ApiBaseAddress { get; private set; }

@@ -5,8 +5,7 @@ namespace Drarotor.RetailService.Tests;
 
 public class InventoryJobsTests : NetworkTestContext
 {
-    private const string Page = ".shell_page:not(.shell_page_hidden)";
-    private const string Sheet = Page + " .dialog_overlay_show";
+    private const string Sheet = Shown + " .dialog_overlay_show";
 
     /// <summary>
     /// Signs in as the store director (groups 1 and 3), opens Work → "ТМЦ" (the store list) and
@@ -17,8 +16,8 @@ public class InventoryJobsTests : NetworkTestContext
         await SignInAsync();
         var shell = Render<ShellPage>();
         await shell.ClickAsync("li .touch:has(.la-tools)");
-        await shell.ClickAsync($"{Page} .touch:contains('ТМЦ')");
-        shell.Until(() => Assert.Equal(3, shell.FindAll($"{Page} .touch.separate_nested, {Page} .touch:has(.separate_nested)").Count));
+        await shell.ClickAsync($"{Shown} .touch:contains('ТМЦ')");
+        shell.Until(() => Assert.Equal(3, shell.FindAll($"{Shown} .touch.separate_nested, {Shown} .touch:has(.separate_nested)").Count));
         return shell;
     }
 
@@ -26,26 +25,26 @@ public class InventoryJobsTests : NetworkTestContext
     public async Task Job20_CheckStoreGoodsInventory()
     {
         var shell = await _openStoreListAsync();
-        string[] stores() => shell.FindAll($"{Page} .touch:has(.separate_nested)").Select(s => s.TextContent.Trim()).ToArray();
+        string[] stores() => shell.FindAll($"{Shown} .touch:has(.separate_nested)").Select(s => s.TextContent.Trim()).ToArray();
 
-        await shell.ChangeAsync($"{Page} input[placeholder='Поиск по группам и объектам']", "Юг");
+        await shell.ChangeAsync($"{Shown} input[placeholder='Поиск по группам и объектам']", "Юг");
         shell.Until(() => Assert.Equal(["г. Москва, Ленинский пр-т, д. 45"], stores()));
-        await shell.ChangeAsync($"{Page} input[placeholder='Поиск по группам и объектам']", "");
+        await shell.ChangeAsync($"{Shown} input[placeholder='Поиск по группам и объектам']", "");
         Assert.Equal(3, stores().Length);
 
-        await shell.ClickAsync($"{Page} .touch:has(.separate_nested):contains('Тверская')");
-        shell.Until(() => Assert.Contains("ЮИ, всего:", shell.Find(Page).TextContent));
-        Assert.Contains("ТМЦ, всего:", shell.Find(Page).TextContent);
-        Assert.Contains("Не утверждено!", shell.Find(Page).TextContent);
+        await shell.ClickAsync($"{Shown} .touch:has(.separate_nested):contains('Тверская')");
+        shell.Until(() => Assert.Contains("ЮИ, всего:", shell.Find(Shown).TextContent));
+        Assert.Contains("ТМЦ, всего:", shell.Find(Shown).TextContent);
+        Assert.Contains("Не утверждено!", shell.Find(Shown).TextContent);
 
         // Yesterday's book was approved.
         var yesterday = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
-        await shell.InputAsync(() => shell.Find($"{Page} input[type=date]"), yesterday);
-        await shell.ChangeAsync($"{Page} input[type=date]", yesterday);
-        shell.Until(() => Assert.Contains("Утверждено: ", shell.Find(Page).TextContent));
+        await shell.InputAsync(() => shell.Find($"{Shown} input[type=date]"), yesterday);
+        await shell.ChangeAsync($"{Shown} input[type=date]", yesterday);
+        shell.Until(() => Assert.Contains("Утверждено: ", shell.Find(Shown).TextContent));
 
         // A group row whose stock changed opens its sales.
-        await shell.ClickAsync($"{Page} .touch.separate_top_light:contains('Кольца')");
+        await shell.ClickAsync($"{Shown} .touch.separate_top_light:contains('Кольца')");
         shell.Until(() => Assert.Contains("Кольцо золотое 585 с фианитом", shell.Find(Sheet).TextContent));
     }
 
@@ -53,20 +52,20 @@ public class InventoryJobsTests : NetworkTestContext
     public async Task Job21_RefreshSapCashAndPledgeBalance()
     {
         var shell = await _openStoreListAsync();
-        await shell.ClickAsync($"{Page} .touch:has(.separate_nested):contains('Арбат')");
-        shell.Until(() => Assert.Contains("Успешно", shell.Find($"{Page} table.detail").TextContent));
-        Assert.Contains(12500m.ToString("N2"), shell.Find($"{Page} table.detail").TextContent);
-        Assert.Equal("318", shell.Find($"{Page} table.detail tr:contains('Количество ПЗ юв. изд.') td.align_right").TextContent.Trim());
+        await shell.ClickAsync($"{Shown} .touch:has(.separate_nested):contains('Арбат')");
+        shell.Until(() => Assert.Contains("Успешно", shell.Find($"{Shown} table.detail").TextContent));
+        Assert.Contains(12500m.ToString("N2"), shell.Find($"{Shown} table.detail").TextContent);
+        Assert.Equal("318", shell.Find($"{Shown} table.detail tr:contains('Количество ПЗ юв. изд.') td.align_right").TextContent.Trim());
 
         // SAP takes a few seconds: the request stays in process, the counts are hidden.
-        await shell.ClickAsync($"{Page} table.detail button:has(.la-sync)");
-        shell.Until(() => Assert.Contains("Запрос в обработке", shell.Find($"{Page} table.detail").TextContent));
-        Assert.Empty(shell.FindAll($"{Page} table.detail button:has(.la-sync)"));
-        Assert.Equal("-", shell.Find($"{Page} table.detail tr:contains('Количество ПЗ юв. изд.') td.align_right").TextContent.Trim());
+        await shell.ClickAsync($"{Shown} table.detail button:has(.la-sync)");
+        shell.Until(() => Assert.Contains("Запрос в обработке", shell.Find($"{Shown} table.detail").TextContent));
+        Assert.Empty(shell.FindAll($"{Shown} table.detail button:has(.la-sync)"));
+        Assert.Equal("-", shell.Find($"{Shown} table.detail tr:contains('Количество ПЗ юв. изд.') td.align_right").TextContent.Trim());
         Assert.NotNull(ServerState.Store("4201").BalanceRequested);
 
         // Going back stops the polling.
-        await shell.ClickAsync($"{Page} .la-arrow-left");
-        Assert.Contains("Объекты", shell.Find(Page).TextContent);
+        await shell.ClickAsync($"{Shown} .la-arrow-left");
+        Assert.Contains("Объекты", shell.Find(Shown).TextContent);
     }
 }

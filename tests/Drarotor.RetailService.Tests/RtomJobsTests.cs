@@ -12,8 +12,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class RtomJobsTests : AppTestContext
 {
-    const string Shown = ".shell_page:not(.shell_page_hidden)";
-
     string _scan;
 
     [Fact]

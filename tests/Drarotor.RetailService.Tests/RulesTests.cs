@@ -122,23 +122,20 @@ public class RulesTests : AppTestContext
         await SignInAsync();
         var shell = Render<ShellPage>();
         shell.FindAll("ul.tab_navigation li div")[1].Click();
-        _shows(shell, "Инструменты приложения");
+        shell.Shows("Инструменты приложения");
 
         await shell.InvokeAsync(() => shell.FindComponent<WorkPage>().Instance.GoTo("news"));
-        _shows(shell, "Новости компании");
+        shell.Shows("Новости компании");
         await shell.InvokeAsync(() => shell.FindComponent<NewsPage>().Instance.GoTo("contests", null, true));
-        _shows(shell, "Конкурсы");
+        shell.Shows("Конкурсы");
         await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked);
-        _shows(shell, "Инструменты приложения");
+        shell.Shows("Инструменты приложения");
 
         await shell.InvokeAsync(() => shell.FindComponent<WorkPage>().Instance.GoTo("news"));
-        _shows(shell, "Новости компании");
+        shell.Shows("Новости компании");
         shell.FindAll("ul.tab_navigation li div")[1].Click();
-        _shows(shell, "Инструменты приложения");
+        shell.Shows("Инструменты приложения");
         await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked);
-        _shows(shell, "Главная");
+        shell.Shows("Главная");
     }
-
-    private static void _shows(IRenderedComponent<ShellPage> shell, string text) =>
-        shell.Until(() => Assert.Contains(text, shell.Find(".shell_page:not(.shell_page_hidden)").TextContent));
 }

@@ -20,27 +20,27 @@ public class ShellJobsTests : AppTestContext
         ServerState.Employees[0].Devices.Add(Services.GetRequiredService<IPlatformDeviceService>().GetDeviceGuid());
         await SignInAsync();
         var shell = Render<ShellPage>();
-        _shows(shell, "Главная");
+        shell.Shows("Главная");
 
         shell.FindAll("ul.tab_navigation li div")[1].Click();
-        _shows(shell, "Инструменты приложения");
+        shell.Shows("Инструменты приложения");
         _page(shell).QuerySelector("div.touch:contains('Новости')").Click();
-        _shows(shell, "Летняя распродажа");
+        shell.Shows("Летняя распродажа");
 
         // Back closes the open sheet first, then leaves the page.
         _page(shell).QuerySelector("div.touch:contains('Летняя распродажа')").Click();
         shell.Until(() => Assert.Single(_page(shell).QuerySelectorAll(".dialog_overlay_show")));
         Assert.True(await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked));
         Assert.Empty(_page(shell).QuerySelectorAll(".dialog_overlay_show"));
-        _shows(shell, "Новости компании");
+        shell.Shows("Новости компании");
 
         _page(shell).QuerySelector("span.header_button:has(i.la-arrow-left)").Click();
-        _shows(shell, "Инструменты приложения");
+        shell.Shows("Инструменты приложения");
 
         // On a tab root back returns to the home tab; there it closes the home pop-up, and then it is
         // left to the platform.
         Assert.True(await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked));
-        _shows(shell, "Главная");
+        shell.Shows("Главная");
         shell.Until(() => Assert.Contains("Новый конкурс", shell.Find(".dialog_overlay_show").TextContent));
         Assert.True(await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked));
         Assert.Empty(shell.FindAll(".dialog_overlay_show"));
@@ -66,14 +66,8 @@ public class ShellJobsTests : AppTestContext
     }
 
     /// <summary>
-    /// Waits until the page the shell shows holds the text (a tap may wait for a load in progress).
-    /// </summary>
-    private static void _shows(IRenderedComponent<Microsoft.AspNetCore.Components.IComponent> shell, string text) =>
-        shell.Until(() => Assert.Contains(text, _page(shell).TextContent));
-
-    /// <summary>
     /// The page the shell shows now.
     /// </summary>
     private static IElement _page(IRenderedComponent<Microsoft.AspNetCore.Components.IComponent> shell) =>
-        shell.Find(".shell_page:not(.shell_page_hidden)");
+        shell.Find(Shown);
 }

@@ -58,6 +58,12 @@ internal static class Steps
         page.WaitForAssertion(assertion, Wait);
 
     /// <summary>
+    /// Waits until the page the shell shows holds the text (a tap may wait for a load in progress).
+    /// </summary>
+    public static void Shows<T>(this IRenderedComponent<T> shell, string text) where T : IComponent =>
+        shell.Until(() => Assert.Contains(text, shell.Find(AppTestContext.Shown).TextContent));
+
+    /// <summary>
     /// Waits until the assertion passes, then until the renderer has finished the work that made it pass.
     /// </summary>
     public static async Task UntilAsync<T>(this IRenderedComponent<T> page, Action assertion) where T : IComponent

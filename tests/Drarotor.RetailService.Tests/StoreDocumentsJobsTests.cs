@@ -7,8 +7,7 @@ namespace Drarotor.RetailService.Tests;
 
 public class StoreDocumentsJobsTests : NetworkTestContext
 {
-    private const string Page = ".shell_page:not(.shell_page_hidden)";
-    private const string Sheet = Page + " .dialog_overlay_show";
+    private const string Sheet = Shown + " .dialog_overlay_show";
 
     /// <summary>
     /// Work → "Документы" → the folder; returns the shell.
@@ -18,15 +17,15 @@ public class StoreDocumentsJobsTests : NetworkTestContext
         await SignInAsync();
         var shell = Render<ShellPage>();
         await shell.ClickAsync("li .touch:has(.la-tools)");
-        await shell.ClickAsync($"{Page} .touch:contains('Документы')");
-        shell.Until(() => Assert.Equal(["Приказы", "Инструкции", "Акты"], shell.FindAll($"{Page} .touch .text_overflow > span").Select(s => s.TextContent)));
-        await shell.ClickAsync($"{Page} .touch:contains('{folder}')");
-        shell.Until(() => Assert.Equal(folder, shell.Find($"{Page} h4").TextContent));
+        await shell.ClickAsync($"{Shown} .touch:contains('Документы')");
+        shell.Until(() => Assert.Equal(["Приказы", "Инструкции", "Акты"], shell.FindAll($"{Shown} .touch .text_overflow > span").Select(s => s.TextContent)));
+        await shell.ClickAsync($"{Shown} .touch:contains('{folder}')");
+        shell.Until(() => Assert.Equal(folder, shell.Find($"{Shown} h4").TextContent));
         return shell;
     }
 
     private static string[] _files(IRenderedComponent<ShellPage> shell) =>
-        shell.FindAll($"{Page} .touch .text_overflow > span").Select(s => s.TextContent).ToArray();
+        shell.FindAll($"{Shown} .touch .text_overflow > span").Select(s => s.TextContent).ToArray();
 
     [Fact]
     public async Task Job23_BrowseAndPreviewStoreDocuments()
@@ -35,10 +34,10 @@ public class StoreDocumentsJobsTests : NetworkTestContext
         shell.Until(() => Assert.Equal(["График работы.png", "Приказ №15.png"], _files(shell)));
 
         // The search filters the folder by name, on the page.
-        await shell.ChangeAsync($"{Page} input[placeholder='Строка поиска']", "приказ");
+        await shell.ChangeAsync($"{Shown} input[placeholder='Строка поиска']", "приказ");
         Assert.Equal(["Приказ №15.png"], _files(shell));
 
-        await shell.ClickAsync($"{Page} .touch:contains('Приказ №15.png')");
+        await shell.ClickAsync($"{Shown} .touch:contains('Приказ №15.png')");
         Assert.Equal("Приказ №15.png", shell.Find($"{Sheet} h2").TextContent);
         Assert.StartsWith("data:image/", shell.Find($"{Sheet} img").GetAttribute("src"));
         await shell.ClickAsync($"{Sheet} button:contains('Ок')");
@@ -66,29 +65,29 @@ public class StoreDocumentsJobsTests : NetworkTestContext
         var folder = ServerState.StoreFolders["4101"].Single(f => f.Name == "Акты");
 
         // A photo from the gallery, under a name of the employee's choice.
-        await shell.ClickAsync($"{Page} button:has(.la-image)");
+        await shell.ClickAsync($"{Shown} button:has(.la-image)");
         Assert.Equal("00012345", shell.Find($"{Sheet} input[type=text]").GetAttribute("value"));
         await shell.ChangeAsync($"{Sheet} input[type=text]", "Акт приёмки");
         await shell.ClickAsync($"{Sheet} button:contains('Отправить файл')");
         shell.Until(() => Assert.Equal(["Акт приёмки.jpg"], _files(shell)));
 
         // A document keeps its own extension; the name counts the files already there.
-        await shell.ClickAsync($"{Page} button:has(.la-file)");
+        await shell.ClickAsync($"{Shown} button:has(.la-file)");
         Assert.Equal("00012345 (1)", shell.Find($"{Sheet} input[type=text]").GetAttribute("value"));
         await shell.ClickAsync($"{Sheet} button:contains('Отправить файл')");
         shell.Until(() => Assert.Contains("00012345 (1).pdf", _files(shell)));
         Assert.Equal("%PDF-1.4"u8.ToArray(), ServerState.GetFile(folder.Files.Single(f => f.Name == "00012345 (1).pdf").FileId).Bytes);
 
         // An empty name goes to the server: its message on the page, the sheet closed, nothing added.
-        await shell.ClickAsync($"{Page} button:has(.la-image)");
+        await shell.ClickAsync($"{Shown} button:has(.la-image)");
         await shell.ChangeAsync($"{Sheet} input[type=text]", "");
         await shell.ClickAsync($"{Sheet} button:contains('Отправить файл')");
-        shell.Until(() => Assert.Contains("Укажите имя файла", shell.Find(Page).TextContent));
+        shell.Until(() => Assert.Contains("Укажите имя файла", shell.Find(Shown).TextContent));
         Assert.Empty(shell.FindAll(Sheet));
         Assert.Equal(2, folder.Files.Count);
 
         // Delete after the confirmation.
-        await shell.ClickAsync($"{Page} .touch:contains('Акт приёмки.jpg')");
+        await shell.ClickAsync($"{Shown} .touch:contains('Акт приёмки.jpg')");
         await shell.ClickAsync($"{Sheet} button:contains('Удалить')");
         Assert.Contains("Вы уверены, что хотите удалить файл?", shell.Find(Sheet).TextContent);
         await shell.ClickAsync($"{Sheet} button:contains('Да')");

@@ -11,7 +11,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class StoreOrderJobsTests : AppTestContext
 {
-    const string Shown = ".shell_page:not(.shell_page_hidden)";
     const string Sheet = ".dialog_overlay_show";
 
     [Fact]

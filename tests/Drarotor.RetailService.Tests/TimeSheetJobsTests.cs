@@ -5,34 +5,32 @@ namespace Drarotor.RetailService.Tests;
 
 public class TimeSheetJobsTests : NetworkTestContext
 {
-    private const string Page = ".shell_page:not(.shell_page_hidden)";
-
     [Fact]
     public async Task Job17_ViewTimeSheet_OwnThenStoreThenEmployee()
     {
         await SignInAsync();
         var shell = Render<ShellPage>();
-        string visible() => shell.Find(Page).TextContent;
+        string visible() => shell.Find(Shown).TextContent;
 
         // Work → "Показатели": the director's own figures, the stores of her group (not 4102) and her store's employees.
         await shell.ClickAsync("li .touch:has(.la-tools)");
-        await shell.ClickAsync($"{Page} .touch:contains('Показатели')");
+        await shell.ClickAsync($"{Shown} .touch:contains('Показатели')");
         shell.Until(() => Assert.Contains("Иванова Анна Сергеевна", visible()));
         Assert.Contains("Сегодня", visible());
-        var stores = shell.FindAll($"{Page} .separate_bottom_light.touch h5:has(strong)").Select(h => h.TextContent).ToList();
+        var stores = shell.FindAll($"{Shown} .separate_bottom_light.touch h5:has(strong)").Select(h => h.TextContent).ToList();
         Assert.Equal(2, stores.Count);
         Assert.Contains(stores, s => s.Contains("4101"));
         Assert.DoesNotContain(stores, s => s.Contains("4102"));
 
         // timeSheets/store: the store's indicators and its employees.
-        await shell.ClickAsync($"{Page} .separate_bottom_light.touch:contains('4101')");
+        await shell.ClickAsync($"{Shown} .separate_bottom_light.touch:contains('4101')");
         shell.Until(() => Assert.Contains("Кузнецова Мария Игоревна", visible()));
-        Assert.Contains("4101 - ", shell.Find($"{Page} h6").TextContent);
+        Assert.Contains("4101 - ", shell.Find($"{Shown} h6").TextContent);
         Assert.DoesNotContain("Иванова Анна Сергеевна", visible());
 
         // timeSheets/personal: that employee's own figures.
-        await shell.ClickAsync($"{Page} .separate_bottom_light.touch:contains('Кузнецова Мария Игоревна')");
-        shell.Until(() => Assert.Contains("Кузнецова Мария Игоревна", shell.Find($"{Page} .panel_light h5").TextContent));
-        Assert.Empty(shell.FindAll($"{Page} .separate_bottom_light.touch"));
+        await shell.ClickAsync($"{Shown} .separate_bottom_light.touch:contains('Кузнецова Мария Игоревна')");
+        shell.Until(() => Assert.Contains("Кузнецова Мария Игоревна", shell.Find($"{Shown} .panel_light h5").TextContent));
+        Assert.Empty(shell.FindAll($"{Shown} .separate_bottom_light.touch"));
     }
 }
