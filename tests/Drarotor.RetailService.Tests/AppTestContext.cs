@@ -8,6 +8,7 @@ using Drarotor.RetailService.Client;
 using Drarotor.RetailService.Common.Domain.Files;
 using Drarotor.RetailService.Mobile.Components.Interfaces;
 using Drarotor.RetailService.Mobile.Components.Interfaces.Platform;
+using Drarotor.RetailService.Mobile.Components.Shared.Components;
 using Drarotor.RetailService.Mobile.Domain.MobileId;
 using Drarotor.RetailService.Mobile.Web.Services;
 using RetailServiceApi;
@@ -75,6 +76,18 @@ public abstract class AppTestContext : BunitContext, IAsyncLifetime
         await StateManager.Initialize();
         var token = await StateManager.LoginByPassword(login, password, cashierCode);
         Assert.True(StateManager.IsUserAuthenticated, token?.Message);
+    }
+
+    /// <summary>
+    /// Signs in and opens Work → the entry in the shell.
+    /// </summary>
+    protected async Task<IRenderedComponent<ShellPage>> OpenWorkAsync(string entry)
+    {
+        await SignInAsync();
+        var shell = Render<ShellPage>();
+        shell.Tap(".tab_navigation .la-tools");
+        shell.Tap($"{Shown} .touch:contains('{entry}')");
+        return shell;
     }
 
     /// <summary>

@@ -13,10 +13,7 @@ public class InventoryJobsTests : NetworkTestContext
     /// </summary>
     private async Task<IRenderedComponent<ShellPage>> _openStoreListAsync()
     {
-        await SignInAsync();
-        var shell = Render<ShellPage>();
-        await shell.ClickAsync("li .touch:has(.la-tools)");
-        await shell.ClickAsync($"{Shown} .touch:contains('ТМЦ')");
+        var shell = await OpenWorkAsync("ТМЦ");
         shell.Until(() => Assert.Equal(3, shell.FindAll($"{Shown} .touch.separate_nested, {Shown} .touch:has(.separate_nested)").Count));
         return shell;
     }

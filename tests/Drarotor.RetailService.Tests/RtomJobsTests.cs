@@ -2,7 +2,6 @@ using System.Globalization;
 using AngleSharp.Dom;
 using Bunit;
 using Microsoft.AspNetCore.Components;
-using Drarotor.RetailService.Mobile.Components.Shared.Components;
 using RtomPage = Drarotor.RetailService.Mobile.Components.Pages.Rtom.Index;
 
 namespace Drarotor.RetailService.Tests;
@@ -187,11 +186,8 @@ public class RtomJobsTests : AppTestContext
     [Fact]
     public async Task Job30_TakePaymentBySbpQrCode()
     {
-        await SignInAsync();
+        var shell = await OpenWorkAsync("RTOM");
         NotifierService.BarcodeScanerShowed += (_, onScan) => onScan(_scan);
-        var shell = Render<ShellPage>();
-        shell.Tap(".tab_navigation .la-tools");
-        shell.Tap(".touch:contains('RTOM')");
         shell.Tap("button:contains('Добавьте клиента')");
         shell.Get("input[type=number]").Change("9031234567");
         shell.Get("button:contains('Сменить')");

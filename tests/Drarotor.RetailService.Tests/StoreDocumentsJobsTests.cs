@@ -14,10 +14,7 @@ public class StoreDocumentsJobsTests : NetworkTestContext
     /// </summary>
     private async Task<IRenderedComponent<ShellPage>> _openFolderAsync(string folder)
     {
-        await SignInAsync();
-        var shell = Render<ShellPage>();
-        await shell.ClickAsync("li .touch:has(.la-tools)");
-        await shell.ClickAsync($"{Shown} .touch:contains('Документы')");
+        var shell = await OpenWorkAsync("Документы");
         shell.Until(() => Assert.Equal(["Приказы", "Инструкции", "Акты"], shell.FindAll($"{Shown} .touch .text_overflow > span").Select(s => s.TextContent)));
         await shell.ClickAsync($"{Shown} .touch:contains('{folder}')");
         shell.Until(() => Assert.Equal(folder, shell.Find($"{Shown} h4").TextContent));

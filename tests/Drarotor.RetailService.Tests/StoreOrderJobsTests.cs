@@ -1,7 +1,6 @@
 using Bunit;
 using Drarotor.RetailService.Common.Domain.StoreOrders;
 using Drarotor.RetailService.Mobile.Components.Pages.StoreOrders;
-using Drarotor.RetailService.Mobile.Components.Shared.Components;
 using Drarotor.RetailService.Mobile.Domain.StoreOrders.Enums;
 
 namespace Drarotor.RetailService.Tests;
@@ -16,7 +15,7 @@ public class StoreOrderJobsTests : AppTestContext
     [Fact]
     public async Task Job31_ListInternetOrders()
     {
-        var shell = await _openOrders();
+        var shell = await OpenWorkAsync("Интернет заказы");
 
         shell.Until(() => Assert.Equal(5, shell.FindAll(Shown + " .touch strong:contains('№')").Count));
         Assert.Equal(["№ 0112233445-0001", "№ 0112233446-0001", "№ 100502", "№ 100501", "№ 100503"],
@@ -36,7 +35,7 @@ public class StoreOrderJobsTests : AppTestContext
     [Fact]
     public async Task Job32_ProcessSiteOrder()
     {
-        var shell = await _openOrders();
+        var shell = await OpenWorkAsync("Интернет заказы");
         shell.Tap(Shown + " .touch:contains('№ 100501')");
         var save = Shown + " button:contains('Сохранить')";
         var sheet = Shown + " " + Sheet;
@@ -156,17 +155,5 @@ public class StoreOrderJobsTests : AppTestContext
         warehouse.Until(() => Assert.Contains("Заказ отменён!", warehouse.Find(Sheet).TextContent));
         Assert.Contains("На РП создана заявка на брак:", warehouse.Find(Sheet).TextContent);
         Assert.Equal(StoreOrderStateEnum.Cancel, ServerState.OzonOrders.Single(o => o.Id == 7002).Status);
-    }
-
-    /// <summary>
-    /// Signs in and opens Work → "Интернет заказы" in the shell.
-    /// </summary>
-    async Task<IRenderedComponent<ShellPage>> _openOrders()
-    {
-        await SignInAsync();
-        var shell = Render<ShellPage>();
-        shell.Tap(".tab_navigation .la-tools");
-        shell.Tap(".touch:contains('Интернет заказы')");
-        return shell;
     }
 }

@@ -1,5 +1,4 @@
 using Bunit;
-using Drarotor.RetailService.Mobile.Components.Shared.Components;
 
 namespace Drarotor.RetailService.Tests;
 
@@ -8,13 +7,9 @@ public class TimeSheetJobsTests : NetworkTestContext
     [Fact]
     public async Task Job17_ViewTimeSheet_OwnThenStoreThenEmployee()
     {
-        await SignInAsync();
-        var shell = Render<ShellPage>();
-        string visible() => shell.Find(Shown).TextContent;
-
         // Work → "Показатели": the director's own figures, the stores of her group (not 4102) and her store's employees.
-        await shell.ClickAsync("li .touch:has(.la-tools)");
-        await shell.ClickAsync($"{Shown} .touch:contains('Показатели')");
+        var shell = await OpenWorkAsync("Показатели");
+        string visible() => shell.Find(Shown).TextContent;
         shell.Until(() => Assert.Contains("Иванова Анна Сергеевна", visible()));
         Assert.Contains("Сегодня", visible());
         var stores = shell.FindAll($"{Shown} .separate_bottom_light.touch h5:has(strong)").Select(h => h.TextContent).ToList();
