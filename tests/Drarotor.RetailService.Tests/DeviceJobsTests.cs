@@ -1,15 +1,11 @@
 using Bunit;
 using Microsoft.Extensions.DependencyInjection;
-using SixLabors.ImageSharp;
-using SixLabors.ImageSharp.PixelFormats;
 using ZXing;
 using ZXing.Common;
-using Drarotor.RetailService.Api.Client;
 using Drarotor.RetailService.Common.Domain.Files;
 using Drarotor.RetailService.Mobile.Components.Classes;
 using Drarotor.RetailService.Mobile.Components.Interfaces.Platform;
 using Drarotor.RetailService.Mobile.Components.Shared.Components;
-using Drarotor.RetailService.Mobile.Domain.MobileId;
 using AccountsInfoPage = Drarotor.RetailService.Mobile.Components.Pages.AccountsInfo.Index;
 using MaterialSearchPage = Drarotor.RetailService.Mobile.Components.Pages.MaterialSearch.Index;
 using StorePhotoReportCreate = Drarotor.RetailService.Mobile.Components.Pages.StorePhotoReports.Components.StorePhotoReportCreate;
@@ -22,8 +18,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class DeviceJobsTests : AppTestContext
 {
-    private static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
     [Fact]
     public async Task Job08_ScanABarcode()
     {
@@ -39,9 +33,9 @@ public class DeviceJobsTests : AppTestContext
 
         // Closed without a code: the page gets null and looks nothing up.
         view.Find("button[title='Сканировать ШК']").Click();
-        view.WaitForAssertion(() => Assert.True(StateManager.BarcodeShowed), _wait);
+        view.Until(() => Assert.True(StateManager.BarcodeShowed));
         view.Find(".camera_overlay button:contains('Закрыть')").Click();
-        view.WaitForAssertion(() => Assert.False(StateManager.BarcodeShowed), _wait);
+        view.Until(() => Assert.False(StateManager.BarcodeShowed));
         Assert.DoesNotContain("Кольцо золотое", view.Markup);
 
         // A camera frame showing the product's EAN-13 code.
@@ -54,7 +48,7 @@ public class DeviceJobsTests : AppTestContext
             .SetResult(new CameraFrame { Width = pixels.Width, Height = pixels.Height, Data = pixels.Pixels });
         view.Find("button[title='Сканировать ШК']").Click();
 
-        view.WaitForAssertion(() => Assert.Contains("Кольцо золотое 585 с фианитом", view.Markup), _wait);
+        view.Until(() => Assert.Contains("Кольцо золотое 585 с фианитом", view.Markup));
         Assert.False(StateManager.BarcodeShowed);
         Assert.Empty(view.FindAll(".camera_overlay.dialog_overlay_show"));
     }
@@ -63,8 +57,8 @@ public class DeviceJobsTests : AppTestContext
     public async Task Job09_TakeOrPickAPhoto()
     {
         await SignInAsync();
-        var shot = _png(2);
-        var picked = _png(3);
+        var shot = TestFiles.Png(2, 2);
+        var picked = TestFiles.Png(3, 3);
         JSInterop.Setup<byte[]>("BlazorExtension.capturePhoto", _ => true).SetResult(shot);
         var picker = JSInterop.Setup<FileItem>("WebPlatform.pickFile", _ => true);
         picker.SetResult(new FileItem { Name = "shelf.png", ContentType = "image/png", Data = picked });
@@ -78,16 +72,16 @@ public class DeviceJobsTests : AppTestContext
 
         // The camera closed without a shot adds nothing.
         view.Find(":has(> i.la-camera)").Click();
-        view.WaitForAssertion(() => Assert.True(StateManager.CapturePhotoShowed), _wait);
+        view.Until(() => Assert.True(StateManager.CapturePhotoShowed));
         view.Find(".camera_overlay button:contains('Закрыть')").Click();
-        view.WaitForAssertion(() => Assert.False(StateManager.CapturePhotoShowed), _wait);
+        view.Until(() => Assert.False(StateManager.CapturePhotoShowed));
         Assert.Empty(view.FindAll("img.photoreport_card_image"));
 
         view.Find(":has(> i.la-camera)").Click();
-        view.WaitForElement(".camera_overlay button:contains('Снять')", _wait).Click();
+        view.Get(".camera_overlay button:contains('Снять')").Click();
         view.Find(":has(> i.la-image)").Click();
 
-        view.WaitForAssertion(() => Assert.Equal(2, view.FindAll("img.photoreport_card_image").Count), _wait);
+        view.Until(() => Assert.Equal(2, view.FindAll("img.photoreport_card_image").Count));
         Assert.Equal(
             [Convert.ToBase64String(shot), Convert.ToBase64String(picked)],
             view.FindAll("img.photoreport_card_image").Select(i => i.GetAttribute("src").Split(',')[1]));
@@ -99,7 +93,7 @@ public class DeviceJobsTests : AppTestContext
     [Fact]
     public async Task Job10_OpenTheExternalPage()
     {
-        await _signInByPhoneAsync("9167654321", "00054321");
+        await SignInByPhoneAsync("9167654321", "00054321");
         var links = Services.GetRequiredService<IPlatformExternalLinksService>();
         ExternalLink opened = null;
         var closed = false;
@@ -108,38 +102,18 @@ public class DeviceJobsTests : AppTestContext
         var page = Render<AccountsInfoPage>();
 
         page.Find("button:contains('Сбросить пароль')").Click();
-        page.WaitForElement(".dialog_overlay_show input", _wait).Input("s.petrov");
+        page.Get(".dialog_overlay_show input").Input("s.petrov");
         page.Find(".dialog_overlay_show button:contains('Продолжить')").Click();
-        page.WaitForElement(".dialog_overlay_show button:contains('Сбросить')", _wait).Click();
+        page.Get(".dialog_overlay_show button:contains('Сбросить')").Click();
 
-        page.WaitForAssertion(() => Assert.NotNull(opened), _wait);
+        page.Until(() => Assert.NotNull(opened));
         Assert.StartsWith(ApiBaseAddress + "multifactor/", opened.Url);
         Assert.Equal("s.petrov", Assert.Single(ServerState.PasswordResets).Value);
         var tab = JSInterop.VerifyInvoke("open");
         Assert.Equal([opened.Url, "_blank"], tab.Arguments);
-        page.WaitForAssertion(() => Assert.Empty(page.FindAll(".dialog_overlay_show")), _wait);
+        page.Until(() => Assert.Empty(page.FindAll(".dialog_overlay_show")));
 
         links.CloseView();
         Assert.True(closed);
-    }
-
-    /// <summary>
-    /// Signs in by phone as the login page does, with the code the server sent.
-    /// </summary>
-    private async Task _signInByPhoneAsync(string phone, string employeeCode)
-    {
-        await StateManager.Initialize();
-        var sent = await new AccountClient(new HttpClient { BaseAddress = new Uri(ApiBaseAddress) })
-            .GetMobileIdAuthorizeCodeAsync(new MobileIdAuthorizeCodeCommand { Phone = phone });
-        var token = await StateManager.Login(sent.Guid, phone, employeeCode, ServerState.Codes.Single().Code);
-        Assert.False(token.HasError, token.Message);
-    }
-
-    private static byte[] _png(int size)
-    {
-        using var image = new Image<Rgba32>(size, size);
-        using var stream = new MemoryStream();
-        image.SaveAsPng(stream);
-        return stream.ToArray();
     }
 }

@@ -2,7 +2,6 @@ using System.Globalization;
 using AngleSharp.Dom;
 using Bunit;
 using Microsoft.AspNetCore.Components;
-using Drarotor.RetailService.Mobile.Components.Shared.Components;
 using RtomPage = Drarotor.RetailService.Mobile.Components.Pages.Rtom.Index;
 
 namespace Drarotor.RetailService.Tests;
@@ -12,15 +11,13 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class RtomJobsTests : AppTestContext
 {
-    const string Shown = ".shell_page:not(.shell_page_hidden)";
-
     string _scan;
 
     [Fact]
     public async Task Job25_FindLoyaltyClient()
     {
         await SignInAsync();
-        var requests = new T3RequestLog(Server.Services);
+        var requests = new RequestLog(Server.Services);
         var page = Render<RtomPage>();
         page.Tap("button:contains('Добавьте клиента')");
 
@@ -97,7 +94,7 @@ public class RtomJobsTests : AppTestContext
         await SignInAsync();
         // The size-18 ring is sold out here; one is left in another store.
         ServerState.RtomProducts.Single(p => p.SapCode == "1000124").Stock = new() { ["4102"] = 1 };
-        var requests = new T3RequestLog(Server.Services);
+        var requests = new RequestLog(Server.Services);
         var page = _selectClient("9031234567");
         _scan = "2000001012345";
 
@@ -189,11 +186,8 @@ public class RtomJobsTests : AppTestContext
     [Fact]
     public async Task Job30_TakePaymentBySbpQrCode()
     {
-        await SignInAsync();
+        var shell = await OpenWorkAsync("RTOM");
         NotifierService.BarcodeScanerShowed += (_, onScan) => onScan(_scan);
-        var shell = Render<ShellPage>();
-        shell.Tap(".tab_navigation .la-tools");
-        shell.Tap(".touch:contains('RTOM')");
         shell.Tap("button:contains('Добавьте клиента')");
         shell.Get("input[type=number]").Change("9031234567");
         shell.Get("button:contains('Сменить')");

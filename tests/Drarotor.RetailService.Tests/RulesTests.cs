@@ -20,8 +20,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class RulesTests : AppTestContext
 {
-    private static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
     private BunitNavigationManager Navigation => Services.GetRequiredService<BunitNavigationManager>();
 
     [Fact]
@@ -99,7 +97,7 @@ public class RulesTests : AppTestContext
         Assert.False(result.IsSuccess);
         Assert.Null(result.Item);
         Assert.Equal([$"Ошибка сервера ({statusCode})"], shown);
-        Assert.Equal(toLogin, SpinWait.SpinUntil(() => Navigation.Uri == Navigation.BaseUri + "login", toLogin ? _wait : TimeSpan.FromMilliseconds(200)));
+        Assert.Equal(toLogin, SpinWait.SpinUntil(() => Navigation.Uri == Navigation.BaseUri + "login", toLogin ? Steps.Wait : TimeSpan.FromMilliseconds(200)));
     }
 
     [Fact]
@@ -124,23 +122,20 @@ public class RulesTests : AppTestContext
         await SignInAsync();
         var shell = Render<ShellPage>();
         shell.FindAll("ul.tab_navigation li div")[1].Click();
-        _shows(shell, "Инструменты приложения");
+        shell.Shows("Инструменты приложения");
 
         await shell.InvokeAsync(() => shell.FindComponent<WorkPage>().Instance.GoTo("news"));
-        _shows(shell, "Новости компании");
+        shell.Shows("Новости компании");
         await shell.InvokeAsync(() => shell.FindComponent<NewsPage>().Instance.GoTo("contests", null, true));
-        _shows(shell, "Конкурсы");
+        shell.Shows("Конкурсы");
         await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked);
-        _shows(shell, "Инструменты приложения");
+        shell.Shows("Инструменты приложения");
 
         await shell.InvokeAsync(() => shell.FindComponent<WorkPage>().Instance.GoTo("news"));
-        _shows(shell, "Новости компании");
+        shell.Shows("Новости компании");
         shell.FindAll("ul.tab_navigation li div")[1].Click();
-        _shows(shell, "Инструменты приложения");
+        shell.Shows("Инструменты приложения");
         await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked);
-        _shows(shell, "Главная");
+        shell.Shows("Главная");
     }
-
-    private static void _shows(IRenderedComponent<ShellPage> shell, string text) =>
-        shell.WaitForAssertion(() => Assert.Contains(text, shell.Find(".shell_page:not(.shell_page_hidden)").TextContent), _wait);
 }

@@ -13,8 +13,6 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class ShellJobsTests : AppTestContext
 {
-    private static readonly TimeSpan _wait = TimeSpan.FromSeconds(10);
-
     [Fact]
     public async Task Job06_NavigateBetweenTabsAndBack()
     {
@@ -22,28 +20,28 @@ public class ShellJobsTests : AppTestContext
         ServerState.Employees[0].Devices.Add(Services.GetRequiredService<IPlatformDeviceService>().GetDeviceGuid());
         await SignInAsync();
         var shell = Render<ShellPage>();
-        _shows(shell, "Главная");
+        shell.Shows("Главная");
 
         shell.FindAll("ul.tab_navigation li div")[1].Click();
-        _shows(shell, "Инструменты приложения");
+        shell.Shows("Инструменты приложения");
         _page(shell).QuerySelector("div.touch:contains('Новости')").Click();
-        _shows(shell, "Летняя распродажа");
+        shell.Shows("Летняя распродажа");
 
         // Back closes the open sheet first, then leaves the page.
         _page(shell).QuerySelector("div.touch:contains('Летняя распродажа')").Click();
-        shell.WaitForAssertion(() => Assert.Single(_page(shell).QuerySelectorAll(".dialog_overlay_show")), _wait);
+        shell.Until(() => Assert.Single(_page(shell).QuerySelectorAll(".dialog_overlay_show")));
         Assert.True(await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked));
         Assert.Empty(_page(shell).QuerySelectorAll(".dialog_overlay_show"));
-        _shows(shell, "Новости компании");
+        shell.Shows("Новости компании");
 
         _page(shell).QuerySelector("span.header_button:has(i.la-arrow-left)").Click();
-        _shows(shell, "Инструменты приложения");
+        shell.Shows("Инструменты приложения");
 
         // On a tab root back returns to the home tab; there it closes the home pop-up, and then it is
         // left to the platform.
         Assert.True(await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked));
-        _shows(shell, "Главная");
-        shell.WaitForAssertion(() => Assert.Contains("Новый конкурс", shell.Find(".dialog_overlay_show").TextContent), _wait);
+        shell.Shows("Главная");
+        shell.Until(() => Assert.Contains("Новый конкурс", shell.Find(".dialog_overlay_show").TextContent));
         Assert.True(await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked));
         Assert.Empty(shell.FindAll(".dialog_overlay_show"));
         Assert.False(await shell.InvokeAsync(NotifierService.OnPlatformGoBackClicked));
@@ -54,28 +52,22 @@ public class ShellJobsTests : AppTestContext
     {
         await SignInAsync();
         var layout = Render<MainLayout>();
-        layout.WaitForAssertion(() => Assert.Single(layout.FindAll("ul.tab_navigation")), _wait);
+        layout.Until(() => Assert.Single(layout.FindAll("ul.tab_navigation")));
 
         await layout.InvokeAsync(() => Services.GetRequiredService<IPlatformDeviceService>()
             .RiseNewNotificationClicked(new NotificationInfo { Id = 2, Type = NotificationFieldType.News }));
 
-        layout.WaitForAssertion(() =>
+        layout.Until(() =>
         {
             Assert.Contains("Новости компании", _page(layout).TextContent);
             Assert.Contains("С 20 июня скидки до 30% на серебро", _page(layout).QuerySelector(".dialog_overlay_show").TextContent);
-        }, _wait);
+        });
         Assert.Equal("selected", layout.FindAll("ul.tab_navigation li div")[0].ClassList.Last());
     }
-
-    /// <summary>
-    /// Waits until the page the shell shows holds the text (a tap may wait for a load in progress).
-    /// </summary>
-    private static void _shows(IRenderedComponent<Microsoft.AspNetCore.Components.IComponent> shell, string text) =>
-        shell.WaitForAssertion(() => Assert.Contains(text, _page(shell).TextContent), _wait);
 
     /// <summary>
     /// The page the shell shows now.
     /// </summary>
     private static IElement _page(IRenderedComponent<Microsoft.AspNetCore.Components.IComponent> shell) =>
-        shell.Find(".shell_page:not(.shell_page_hidden)");
+        shell.Find(Shown);
 }

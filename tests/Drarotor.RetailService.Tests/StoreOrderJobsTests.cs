@@ -1,7 +1,6 @@
 using Bunit;
 using Drarotor.RetailService.Common.Domain.StoreOrders;
 using Drarotor.RetailService.Mobile.Components.Pages.StoreOrders;
-using Drarotor.RetailService.Mobile.Components.Shared.Components;
 using Drarotor.RetailService.Mobile.Domain.StoreOrders.Enums;
 
 namespace Drarotor.RetailService.Tests;
@@ -11,13 +10,12 @@ namespace Drarotor.RetailService.Tests;
 /// </summary>
 public class StoreOrderJobsTests : AppTestContext
 {
-    const string Shown = ".shell_page:not(.shell_page_hidden)";
     const string Sheet = ".dialog_overlay_show";
 
     [Fact]
     public async Task Job31_ListInternetOrders()
     {
-        var shell = await _openOrders();
+        var shell = await OpenWorkAsync("Интернет заказы");
 
         shell.Until(() => Assert.Equal(5, shell.FindAll(Shown + " .touch strong:contains('№')").Count));
         Assert.Equal(["№ 0112233445-0001", "№ 0112233446-0001", "№ 100502", "№ 100501", "№ 100503"],
@@ -37,7 +35,7 @@ public class StoreOrderJobsTests : AppTestContext
     [Fact]
     public async Task Job32_ProcessSiteOrder()
     {
-        var shell = await _openOrders();
+        var shell = await OpenWorkAsync("Интернет заказы");
         shell.Tap(Shown + " .touch:contains('№ 100501')");
         var save = Shown + " button:contains('Сохранить')";
         var sheet = Shown + " " + Sheet;
@@ -69,7 +67,7 @@ public class StoreOrderJobsTests : AppTestContext
     public async Task Job33_AssignUinOfMarkedPosition()
     {
         await SignInAsync();
-        var requests = new T3RequestLog(Server.Services);
+        var requests = new RequestLog(Server.Services);
         var page = Render<PositionList>(p => p.Add(x => x.Param, 100501));
         page.Tap(".col_6 > div.form_control:contains('В наличии')");
 
@@ -96,7 +94,7 @@ public class StoreOrderJobsTests : AppTestContext
     {
         await SignInAsync();
         NotifierService.BarcodeScanerShowed += (_, onScan) => onScan("1234567890");
-        var requests = new T3RequestLog(Server.Services);
+        var requests = new RequestLog(Server.Services);
         var page = Render<PositionList>(p => p.Add(x => x.Param, 100501));
         page.Tap(".col_6 > div.form_control:contains('В наличии')");
         page.Get("input[placeholder='Введите УИН']").Change("2101000123000001");
@@ -157,17 +155,5 @@ public class StoreOrderJobsTests : AppTestContext
         warehouse.Until(() => Assert.Contains("Заказ отменён!", warehouse.Find(Sheet).TextContent));
         Assert.Contains("На РП создана заявка на брак:", warehouse.Find(Sheet).TextContent);
         Assert.Equal(StoreOrderStateEnum.Cancel, ServerState.OzonOrders.Single(o => o.Id == 7002).Status);
-    }
-
-    /// <summary>
-    /// Signs in and opens Work → "Интернет заказы" in the shell.
-    /// </summary>
-    async Task<IRenderedComponent<ShellPage>> _openOrders()
-    {
-        await SignInAsync();
-        var shell = Render<ShellPage>();
-        shell.Tap(".tab_navigation .la-tools");
-        shell.Tap(".touch:contains('Интернет заказы')");
-        return shell;
     }
 }
