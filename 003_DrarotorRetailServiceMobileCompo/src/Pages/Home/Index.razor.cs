@@ -229,20 +229,25 @@ public partial class Index : ShellNavigationPageBase
         var block = new HomeVideoLessonsBlock { IsLoad = true };
         _videoLessonsBlock = block;
         var apiClient = new VideoLessonClient(HttpClient);
-        // The items info carries no lesson id, so the newest lesson is the first of the list.
-        var result = await StateManager.ExecApi(() => apiClient.GetItemsAsync(new GetVideoLessonsQuery
+        // The items info carries no lesson id, and the app knows no store type of the employee, so the
+        // newest lesson is the newer of the first of each store type's list; the block opens that type's tab.
+        foreach (var purposeType in new[] { StoreType.Retail, StoreType.Pawn })
         {
-            PageIndex = 1,
-            PageSize = 1,
-            PurposeType = StoreType.Retail,
-            EmployeeCode = StateManager.GetEmployeeCode(),
-            StoreConsCode = StateManager.GetShopCode()
-        }));
-        if (result.IsSuccess && result.Item.IsSuccess && result.Item.Items?.Count > 0)
-        {
-            block.Item = result.Item.Items[0];
-            block.Id = block.Item.Id;
-            block.Count = result.Item.TotalCount;
+            var result = await StateManager.ExecApi(() => apiClient.GetItemsAsync(new GetVideoLessonsQuery
+            {
+                PageIndex = 1,
+                PageSize = 1,
+                PurposeType = purposeType,
+                EmployeeCode = StateManager.GetEmployeeCode(),
+                StoreConsCode = StateManager.GetShopCode()
+            }));
+            if (result.IsSuccess && result.Item.IsSuccess && result.Item.Items?.Count > 0
+                && (block.Id == null || result.Item.Items[0].CreateDt > block.Item.CreateDt))
+            {
+                block.Item = result.Item.Items[0];
+                block.Id = block.Item.Id;
+                block.Count = result.Item.TotalCount;
+            }
         }
         block.IsLoad = false;
         StateHasChanged();
