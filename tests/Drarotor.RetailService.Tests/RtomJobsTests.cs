@@ -108,6 +108,7 @@ public class RtomJobsTests : AppTestContext
         page.Tap(".dialog_overlay_show button.button_active");
         page.Tap("button:contains('Получить предложения')");
         page.Until(() => Assert.Contains("Летняя скидка: 10% на серебро (промокод SUMMER10)", page.Markup));
+        Assert.DoesNotContain("Нет персональных предложений", page.Markup);
         Assert.Contains("17,991.00 руб.", page.Find("s + span.text_success").TextContent);
 
         page.Tap("button:contains('В корзину')");

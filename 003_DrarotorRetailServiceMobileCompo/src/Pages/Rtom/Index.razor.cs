@@ -1,3 +1,4 @@
+using System.Text.Json;
 using Microsoft.AspNetCore.Components;
 using Drarotor.RetailService.Api.Client;
 using Drarotor.RetailService.Common.Domain;
@@ -248,6 +249,8 @@ public partial class Index : ShellNavigationPageBase
         var line = offer.Data?.FirstOrDefault(c => c.SapCodeInfo?.SapCode == sapCodeInfo.SapCode);
         if (line != null && _product != null)
         {
+            // A new instance: the product tab takes it as a new product and drops its "no offers" note.
+            _product = JsonSerializer.Deserialize<RtomProduct>(JsonSerializer.Serialize(_product));
             _product.OfferName = line.OfferName;
             _product.ExtraOfferName = line.ExtraOfferName;
             _product.Discount = line.Discount;
