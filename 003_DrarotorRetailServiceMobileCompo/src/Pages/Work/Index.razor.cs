@@ -161,7 +161,7 @@ public class Index : ShellNavigationPageBase
             __builder2.AddComponentParameter(69, "Color", (object)"#54D644");
             __builder2.AddComponentParameter(70, "IconClass", (object)"las la-file-alt");
             // IsLast is set only on the final tile of each panel ("Документы", "Оценка рекламы",
-            // "Фото документов клиентов", "Назначить вес производителя"). When a tile is added at the end of a
+            // "Фото документов клиентов", "Назначить УИН"). When a tile is added at the end of a
             // panel or the last one is moved, IsLast has to move with it.
             __builder2.AddComponentParameter(71, "IsLast", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
             __builder2.AddComponentParameter(72, "OnClick", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, (global::System.Action)(() =>
@@ -310,10 +310,20 @@ public class Index : ShellNavigationPageBase
             __builder2.AddComponentParameter(153, "Caption", (object)"Назначить вес производителя");
             __builder2.AddComponentParameter(154, "Color", (object)"#0969A2");
             __builder2.AddComponentParameter(155, "IconClass", (object)"las la-weight-hanging");
-            __builder2.AddComponentParameter(156, "IsLast", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
             __builder2.AddComponentParameter(157, "OnClick", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, (global::System.Action)(() =>
             {
                 GoTo("providerWeightAssign");
+            }))));
+            __builder2.CloseComponent();
+            __builder2.AddMarkupContent(158, "\r\n                ");
+            __builder2.OpenComponent<global::Drarotor.RetailService.Mobile.Components.Shared.Components.ToolItem>(159);
+            __builder2.AddComponentParameter(160, "Caption", (object)"Назначить УИН");
+            __builder2.AddComponentParameter(161, "Color", (object)"#83AF44");
+            __builder2.AddComponentParameter(162, "IconClass", (object)"las la-barcode");
+            __builder2.AddComponentParameter(163, "IsLast", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+            __builder2.AddComponentParameter(164, "OnClick", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, (global::System.Action)(() =>
+            {
+                GoTo("materialUinAssign");
             }))));
             __builder2.CloseComponent();
             __builder2.CloseElement();
