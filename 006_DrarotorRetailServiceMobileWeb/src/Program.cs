@@ -1,3 +1,4 @@
+using System.Globalization;
 using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
 using Microsoft.Extensions.Logging;
 using Drarotor.RetailService.Client;
@@ -7,7 +8,9 @@ using Drarotor.RetailService.Mobile.Web;
 using Drarotor.RetailService.Mobile.Web.Services;
 
 // The browser host: the same components and registrations as the phone host, with the API address
-// taken from wwwroot/appsettings.json.
+// taken from wwwroot/appsettings.json. The app is written for Russian (texts, month names, dates parsed as
+// dd.MM.yyyy), so it runs in ru-RU whatever the browser's language.
+CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("ru-RU");
 WebAssemblyHostBuilder builder = WebAssemblyHostBuilder.CreateDefault(args);
 builder.RootComponents.Add<App>("app");
 

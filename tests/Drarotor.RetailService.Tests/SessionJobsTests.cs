@@ -32,7 +32,7 @@ public class SessionJobsTests : AppTestContext
         var page = Render<AppUpdatePage>();
         Assert.Contains("Приложение устарело. Необходимо установить новую версию.", page.Markup);
         page.Find("button:contains('Обновить приложение')").Click();
-        JSInterop.VerifyInvoke("location.reload");
+        Assert.Equal(Navigation.BaseUri, Navigation.Uri);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using Drarotor.RetailService.Common.Domain;
 using Drarotor.RetailService.Mobile.Components.Interfaces;
@@ -14,6 +15,7 @@ public class PlatformDeviceService : IPlatformDeviceService
     private const string DeviceGuidKey = "_deviceGuid";
 
     private readonly IJSRuntime _jsRuntime;
+    private readonly NavigationManager _navigationManager;
     private string _deviceGuid;
 
     public event EventHandler<NotificationInfo> NewNotificationClicked;
@@ -26,9 +28,10 @@ public class PlatformDeviceService : IPlatformDeviceService
 
     public Version Version { get; } = typeof(PlatformDeviceService).Assembly.GetName().Version;
 
-    public PlatformDeviceService(IJSRuntime jsRuntime)
+    public PlatformDeviceService(IJSRuntime jsRuntime, NavigationManager navigationManager)
     {
         _jsRuntime = jsRuntime;
+        _navigationManager = navigationManager;
     }
 
     /// <summary>
@@ -60,9 +63,10 @@ public class PlatformDeviceService : IPlatformDeviceService
     public Version GetVersion() => Version;
 
     /// <summary>
-    /// A browser gets a new version by loading the page again.
+    /// A browser gets a new version by loading the app again from its base address, where the start-up
+    /// check decides again.
     /// </summary>
-    public void OpenAppStore() => _ = _jsRuntime.InvokeVoidAsync("location.reload").AsTask();
+    public void OpenAppStore() => _navigationManager.NavigateTo(_navigationManager.BaseUri, forceLoad: true);
 
     public void RiseNewNotificationClicked(NotificationInfo notification) => NewNotificationClicked?.Invoke(this, notification);
 
