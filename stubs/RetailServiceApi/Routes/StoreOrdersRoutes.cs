@@ -101,9 +101,9 @@ public static class StoreOrdersRoutes
                 position.Message = p.Message;
                 position.IsUserEditedStatus = p.IsUserEditedStatus;
                 position.InStock = !_dropped.Contains(p.StatusOrder.Value);
+                position.Uin = p.Uin;
                 if (p.StatusOrder == StatusOrderEnum.Unloaded && position.IsMarked)
                 {
-                    position.Uin = p.Uin;
                     s.Uins.First(u => u.Uin == p.Uin).Sold = true;
                 }
             }
@@ -204,9 +204,9 @@ public static class StoreOrdersRoutes
                 position.Status = p.Status;
                 position.Message = p.Message;
                 position.InStock = p.Status is StatusOrderEnum.Available or StatusOrderEnum.OpenOrder;
+                position.Uin = p.Uin;
                 if (p.Status == StatusOrderEnum.OpenOrder && c.Status == StoreOrderStateEnum.InDisposal)
                 {
-                    position.Uin = p.Uin;
                     s.Uins.First(u => u.Uin == p.Uin).Sold = true;
                 }
             }
