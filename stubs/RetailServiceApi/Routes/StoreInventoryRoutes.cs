@@ -53,10 +53,11 @@ public static class StoreInventoryRoutes
             return book;
         });
 
+        // An item's class is the TN (the class name) of its material card.
         api.MapPost("GetDetailsGroupTMC", (GetInventorySalesReviseByTMC q, StubState s) => new InventorySalesReviceByTMCItems
         {
             Items = (s.InventoryTmc.GetValueOrDefault(q.NumStore ?? string.Empty) ?? new())
-                .Where(t => t.GroupName == q.GroupName)
+                .Where(t => t.GroupName == q.GroupName && (q.Classname == null || s.MaterialBySapCode(t.MaterialSapCode)?.TN == q.Classname))
                 .ToList()
         });
 
