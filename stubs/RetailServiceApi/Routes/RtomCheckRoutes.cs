@@ -99,8 +99,8 @@ namespace RetailServiceApi.Routes
                 return result;
             });
 
-            // The order can be paid by SBP unless the store is one where SBP is unavailable; marked products
-            // are those whose pieces carry UINs.
+            // The order can be paid by SBP when CreatePaymentSbp would take it (a sum to pay, in a store
+            // where SBP is available); marked products are those whose pieces carry UINs.
             api.MapPost("CheckCanPaySbp", (RtomCheckCanPaySbpRequest r, StubState s) =>
             {
                 var reserve = s.RtomReserves.FirstOrDefault(x => x.ReserveId == r.OrderNumber);
@@ -112,7 +112,7 @@ namespace RetailServiceApi.Routes
                 {
                     Data = new RtomCheckCanPaySbpModel
                     {
-                        CanPaySbp = !Constants.StoresCannotPaySbp.Contains(r.ShopCode),
+                        CanPaySbp = _sbpError(reserve, r.ShopCode) == null,
                         Bukrs = s.Store(r.ShopCode)?.Bukrs,
                         Sum = reserve.Sum,
                         Items = reserve.SapCodes.Distinct().Select(code => new ItemInfo { SapCode = code, IsMarket = s.Uins.Any(u => u.SapCode == code) }).ToList()

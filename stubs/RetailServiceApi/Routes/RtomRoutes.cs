@@ -156,13 +156,13 @@ public static partial class RtomRoutes
             {
                 return result.Error("Заказ не найден");
             }
-            if (c.PaymentSum <= 0 || c.PaymentSum != reserve.Sum)
+            if (c.PaymentSum != reserve.Sum)
             {
                 result.SetSummaryError($"Сумма оплаты не совпадает с суммой заказа {reserve.Sum} руб.");
             }
-            if (Constants.StoresCannotPaySbp.Contains(c.ShopCode))
+            if (_sbpError(reserve, c.ShopCode) is { } sbpError)
             {
-                result.SetSummaryError("В этом магазине оплата по СБП недоступна");
+                result.SetSummaryError(sbpError);
             }
             if (!_isEmail(c.ClientEmail))
             {
@@ -242,6 +242,15 @@ public static partial class RtomRoutes
             WarehouseAmount = _product(s, v.SapCode)?.Stock.GetValueOrDefault(storeConsCode ?? string.Empty) ?? 0
         }).ToList()
     };
+
+    /// <summary>
+    /// Why the reserved order can't be paid by SBP in the store, or null when it can; CheckCanPaySbp
+    /// answers by the same rule.
+    /// </summary>
+    static string _sbpError(RtomReserve reserve, string shopCode) =>
+        reserve.Sum <= 0 ? "Заказ без суммы к оплате нельзя оплатить по СБП"
+        : Constants.StoresCannotPaySbp.Contains(shopCode) ? "В этом магазине оплата по СБП недоступна"
+        : null;
 
     static bool _isEmail(string email) =>
         MailAddress.TryCreate(email?.Trim(), out var address) && address.Address == email.Trim() && address.Host.Contains('.');
