@@ -138,8 +138,9 @@ public static class AccountRoutes
             return result;
         });
 
-        // The Multifactor page behind the link: confirming resets the password and sends the new one
-        // by SMS (printed on the console). Each link works once.
+        // The Multifactor page behind the link: confirming resets the password, sends the new one by SMS
+        // (printed on the console) and ends at the server's profile page, which the app waits for. Each
+        // link works once.
         app.MapGet("multifactor/{id}", (string id, StubState s) =>
         {
             if (!s.PasswordResets.Remove(id, out var login))
@@ -149,8 +150,9 @@ public static class AccountRoutes
             var account = s.Employees.First(e => e.DomainLogin == login);
             account.DomainPassword = RandomNumberGenerator.GetString("abcdefghkmnpqrstuvwxyzABCDEFGHKMNPQRSTUVWXYZ23456789", 10);
             Console.WriteLine($"SMS to +7{account.Profile.Phone.GetNormalizePhone()} (сброс пароля {login}): new password {account.DomainPassword}");
-            return Results.Text("Пароль был успешно сброшен. Новый пароль был отправлен на ваш номер.");
+            return Results.Redirect("/profile?IsPasswordReseted=true");
         });
+        app.MapGet("profile", () => Results.Text("Пароль был успешно сброшен. Новый пароль был отправлен на ваш номер."));
     }
 
     static UserToken _issueToken(StubState s, EmployeeRecord employee)
