@@ -94,7 +94,7 @@ public class MainActivity : MauiAppCompatActivity
 
     /// <summary>
     /// The Type extra names which id extra to read. A value that isn't a NotificationFieldType name
-    /// makes Enum.Parse throw.
+    /// is ignored.
     /// </summary>
     private void CreateNotificationFromIntent(Intent? intent)
     {
@@ -109,7 +109,8 @@ public class MainActivity : MauiAppCompatActivity
 
         // The branches below only differ by key; after a successful dispatch the extras are
         // cleared so the same tap isn't handled twice.
-        NotificationFieldType type = Enum.Parse<NotificationFieldType>(typeString);
+        if (!Enum.TryParse(typeString, out NotificationFieldType type))
+            return;
 
         if (type == NotificationFieldType.AssociatedClientId)
         {
