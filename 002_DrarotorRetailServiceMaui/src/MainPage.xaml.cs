@@ -175,6 +175,10 @@ public partial class MainPage : ContentPage, IDisposable
         _zXingContainer.IsVisible = true;
         _zXingContainer.TranslationY = 150;
         await _zXingContainer.TranslateTo(0, 0, 250);
+        if (HasResult)
+        {
+            return;
+        }
         _zXingContainer.Show();
         // Subscribed on every show and removed in HideZxing, so each scan session has just one
         // handler.
