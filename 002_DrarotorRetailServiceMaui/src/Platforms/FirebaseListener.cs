@@ -93,6 +93,7 @@ namespace Drarotor.RetailService.Maui.Platforms
        // Apps targeting Android 12 or later must state PendingIntent mutability explicitly.
        var pendingIntentFlags = // добавляем явное указание флагов
        Android.App.PendingIntentFlags.OneShot
+       | Android.App.PendingIntentFlags.UpdateCurrent
        | Android.App.PendingIntentFlags.Immutable;
 
         var pendingIntent = Android.App.PendingIntent.GetActivity(
