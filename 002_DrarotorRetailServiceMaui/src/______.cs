@@ -51,6 +51,11 @@ namespace Drarotor.RetailService.Maui
         private readonly string logFilePath;
 
         /// <summary>
+        /// Serialises writes to the shared daily log file across all loggers.
+        /// </summary>
+        private static readonly object LogFileLock = new object();
+
+        /// <summary>
         /// Gets the log file name, made of the <see cref="LogFileName"/> prefix and the current date in MM-dd-yy format.
         /// </summary>
         public static string GetLogFileName() => $"{LogFileName}{DateTime.Now.Date.ToString(DateTimeFormat)}{LogFileExtension}";
@@ -89,20 +94,23 @@ namespace Drarotor.RetailService.Maui
             // logs_dev_ files, leaving at most today's.
             DeleteLogs(directory, logFilePath);
 
-            // Checked before the writer is opened, because opening in append mode creates the
-            // file.
-            var isEmptyLogFile = !File.Exists(logFilePath);
-
-            using (var logFileWriter = new StreamWriter(logFilePath, true))
+            lock (LogFileLock)
             {
-                // The device header goes only at the top of a new file, so loggers created later
-                // the same day don't repeat it.
-                if (isEmptyLogFile)
+                // Checked before the writer is opened, because opening in append mode creates the
+                // file.
+                var isEmptyLogFile = !File.Exists(logFilePath);
+
+                using (var logFileWriter = new StreamWriter(logFilePath, true))
                 {
-                    logFileWriter.WriteLine($"Device form factor: {DeviceInfo.Current.Idiom.ToString()}");
-                    logFileWriter.WriteLine($"Device model: {DeviceInfo.Current.Manufacturer} - {DeviceInfo.Current.Model}");
-                    logFileWriter.WriteLine($"Device platform: {DeviceInfo.Current.Platform.ToString()} - {DeviceInfo.Current.VersionString}");
-                    logFileWriter.WriteLine($"App version: {AppInfo.Current.VersionString}");
+                    // The device header goes only at the top of a new file, so loggers created later
+                    // the same day don't repeat it.
+                    if (isEmptyLogFile)
+                    {
+                        logFileWriter.WriteLine($"Device form factor: {DeviceInfo.Current.Idiom.ToString()}");
+                        logFileWriter.WriteLine($"Device model: {DeviceInfo.Current.Manufacturer} - {DeviceInfo.Current.Model}");
+                        logFileWriter.WriteLine($"Device platform: {DeviceInfo.Current.Platform.ToString()} - {DeviceInfo.Current.VersionString}");
+                        logFileWriter.WriteLine($"App version: {AppInfo.Current.VersionString}");
+                    }
                 }
             }
         }
@@ -145,12 +153,19 @@ namespace Drarotor.RetailService.Maui
             // Formatting happens before the file is opened, so a throwing formatter leaves the
             // file untouched.
             var message = formatter(state, exception);
-
-            using (var logFileWriter = new StreamWriter(logFilePath, true))
+            if (exception != null)
             {
-                // The timestamp uses the current culture's default DateTime format. The line
-                // reaches the file when the writer is disposed.
-                logFileWriter.WriteLine($"{logLevel.ToString()}({DateTime.Now.ToString()}): {this.categoryName} => {message}");
+                message += Environment.NewLine + exception.ToString();
+            }
+
+            lock (LogFileLock)
+            {
+                using (var logFileWriter = new StreamWriter(logFilePath, true))
+                {
+                    // The timestamp uses the current culture's default DateTime format. The line
+                    // reaches the file when the writer is disposed.
+                    logFileWriter.WriteLine($"{logLevel.ToString()}({DateTime.Now.ToString()}): {this.categoryName} => {message}");
+                }
             }
         }
     }
