@@ -171,6 +171,12 @@ public class Index : ShellNavigationPageBase {
 
         getMultifactorUrlResponse.HandleResponse(ref _errors);
 
+        // Without a URL there is nothing to open. Close the form so the collected errors are visible.
+        if (!getMultifactorUrlResponse.IsSuccess || !getMultifactorUrlResponse.Item.IsSuccess) {
+            CloseForm();
+            return;
+        }
+
         ExternalLink link = new() {
             Title = "Сбросить пароль",
             Url = getMultifactorUrlResponse.Item.Url,
