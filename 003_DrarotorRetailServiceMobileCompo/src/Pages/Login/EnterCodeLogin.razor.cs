@@ -91,7 +91,8 @@ public partial class EnterCodeLogin : IDisposable
     {
         // The previous countdown is cancelled before a new source replaces it.
         _stopTimer();
-        _timerTokenSource = new CancellationTokenSource();
+        var tokenSource = new CancellationTokenSource();
+        _timerTokenSource = tokenSource;
 
         _timer = Task.Run(async () =>
         {
@@ -100,7 +101,7 @@ public partial class EnterCodeLogin : IDisposable
             _codeTimer = _nextResendCodeDt - DateTime.Now;
             _isResendCode = _codeTimer < TimeSpan.Zero;
             await InvokeAsync(StateHasChanged);
-            while (_timerTokenSource != null && !_timerTokenSource.IsCancellationRequested)
+            while (!tokenSource.IsCancellationRequested)
             {
                 try
                 {
