@@ -122,7 +122,7 @@ public partial class Index
         NotifierService.ShowLoader();
         var assignUinMaterialCommand = new AssignUinMaterialCommand
         {
-            Barcode = _barcode,
+            Barcode = _material.BarCode,
             EmployeeCode = StateManager.GetEmployeeCode(),
             StoreConsCode = StateManager.GetShopCode(),
             MaterialWeight = _material.Weight,
