@@ -330,7 +330,7 @@ public class Index() : ShellNavigationPageBase
 				// Each photo gets the same sequence numbers in the loop without a key, so Blazor
 				// matches item components by position. Changing the filter therefore reuses those
 				// components for different photos.
-				foreach (var item in _itemsFilter)
+				foreach (var item in _itemsFilter ?? Array.Empty<PromoMaterialRatePhotoAnswer>())
 				{
 					builder.OpenComponent<PromoMaterialRatePhotoItem>(72);
 					builder.AddComponentParameter(73, "TaskId", _item.Id);
