@@ -91,9 +91,9 @@ public partial class QuestionnaireItem : ComponentBase
         decimal value = 0;
         foreach (Question question in Item!.Questions)
         {
-            // Parsed with the invariant culture, so only a dot works as the decimal separator.
+            // A comma is taken as the decimal separator like a dot, then parsed with the invariant culture.
             // Answers that do not parse, such as empty text, add nothing rather than failing.
-            if (decimal.TryParse(JsonSerializer.Deserialize<QuestionAnswer>(question.AnswerJsonContent)!.Value,
+            if (decimal.TryParse(JsonSerializer.Deserialize<QuestionAnswer>(question.AnswerJsonContent)!.Value?.Replace(',', '.'),
                     NumberStyles.Any,
                     CultureInfo.InvariantCulture, out decimal a))
             {
