@@ -274,7 +274,7 @@ public class RtomClientCreateEditItem : ComponentBase, IDisposable
     /// <summary>
     /// Serves both the first "send code" button and the later resend link.
     /// </summary>
-    private async void _resendCode()
+    private async Task _resendCode()
     {
         var response = await StateManager.ExecApi(async () =>
             await ApiClient.AuthorizeCodeAsync(new MobileIdAuthorizeCodeCommand
