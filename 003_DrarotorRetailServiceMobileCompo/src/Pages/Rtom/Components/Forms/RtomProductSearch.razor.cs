@@ -41,6 +41,7 @@ public class RtomProductSearch : ComponentBase
             // The flag swaps the search button for a loader and disables scanning until the
             // finally block clears it.
             _isSearchingProduct = true;
+            StateHasChanged();
             (await StateManager.ExecApi(() => ApiClient.SearchProductsAsync(new RtomSearchProductQuery
             {
                 ClientId = ClientId,
@@ -81,19 +82,22 @@ public class RtomProductSearch : ComponentBase
     }
 
     /// <summary>
-    /// The scanner callback can arrive outside the render context, which is why the redraw goes
-    /// through InvokeAsync.
+    /// The scanner callback can arrive outside the render context, which is why the search and
+    /// redraw go through InvokeAsync.
     /// </summary>
     private async Task _onScan(string text)
     {
-        _searchString = text;
-        // An empty scan still redraws, but keeps the cleared search string and sends no request.
-        if (!string.IsNullOrEmpty(_searchString))
+        await InvokeAsync(async () =>
         {
-            await _searchByText();
-        }
+            _searchString = text;
+            // An empty scan still redraws, but keeps the cleared search string and sends no request.
+            if (!string.IsNullOrEmpty(_searchString))
+            {
+                await _searchByText();
+            }
 
-        await InvokeAsync(StateHasChanged);
+            StateHasChanged();
+        });
     }
 
     /// <summary>
