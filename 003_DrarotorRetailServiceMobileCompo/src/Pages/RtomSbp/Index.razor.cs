@@ -201,6 +201,7 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.RtomSbp
                 if (_rtomCalcBasketListToSbp?.Data == null || _rtomCalcBasketListToSbp.Data.Any(c => c.IsMarket && string.IsNullOrEmpty(c.Uin)))
                 {
                     _errors.Add("summary", new List<string> { "Уины не распознаны" });
+                    return;
                 }
 
                 // Codes are sent only when the order has marked items. The list still includes
