@@ -98,11 +98,25 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.StoreFile.Components
                 builder.CloseElement();
 
                 builder.AddMarkupContent(15, "\r\n                ");
-                builder.AddMarkupContent(16,
-                    "<div class=\"row\">" +
-                    "<div class=\"col_6 align_right\"><button class=\"button_small form_control\">\r\n                            Отмена\r\n                        </button></div>\r\n                    " +
-                    "<div class=\"col_6 align_right\"><button class=\"form_control button_active button_small\">\r\n                            Продолжить\r\n                        </button></div>" +
-                    "</div>");
+                builder.OpenElement(16, "div");
+                builder.AddAttribute(17, "class", "row");
+                builder.OpenElement(18, "div");
+                builder.AddAttribute(19, "class", "col_6 align_right");
+                builder.OpenElement(20, "button");
+                builder.AddAttribute(21, "class", "button_small form_control");
+                builder.AddAttribute(22, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _fileName = _oldName; }));
+                builder.AddContent(23, "Отмена");
+                builder.CloseElement();
+                builder.CloseElement();
+                builder.OpenElement(24, "div");
+                builder.AddAttribute(25, "class", "col_6 align_right");
+                builder.OpenElement(26, "button");
+                builder.AddAttribute(27, "class", "form_control button_active button_small");
+                builder.AddAttribute(28, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, _renameFile));
+                builder.AddContent(29, "Продолжить");
+                builder.CloseElement();
+                builder.CloseElement();
+                builder.CloseElement();
 
                 builder.CloseElement();
             }
