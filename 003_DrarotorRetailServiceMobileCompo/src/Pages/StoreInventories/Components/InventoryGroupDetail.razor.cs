@@ -136,7 +136,7 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.StoreInventories.Compon
             this._addData(builder, 160, "Перемещение с объекта", item.MoveAll, true, false);
             // This row is shown as outgoing (minus sign, error colour) and is part of the outgoing
             // total.
-            this._addData(builder, 170, "Приход", item.AuditDepartCount, true, false);
+            this._addData(builder, 170, "Расход прочий", item.AuditDepartCount, true, false);
             builder.CloseElement();
 
             builder.CloseElement();
