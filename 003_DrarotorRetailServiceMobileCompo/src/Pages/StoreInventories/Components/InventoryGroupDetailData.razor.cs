@@ -16,13 +16,13 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.StoreInventories.Compon
         [Parameter]
         public bool ShowForced { get; set; }
 
-        protected override void OnInitialized()
+        protected override void OnParametersSet()
         {
-            // Formatting is computed once here, so new Value or IsNegative parameters on a later
-            // render keep the first text and colour.
+            // Formatting is computed each time parameters are set, so new Value or IsNegative
+            // parameters update the text and colour.
             this._valueFormat = this.Value == 0 ? this.Value.ToString() : $"{(!this.IsNegative ? (object) "+" : (object) "-")}{this.Value}";
             this._valueClass = this.Value == 0 ? "" : (this.IsNegative ? "text_error" : "text_success");
-            base.OnInitialized();
+            base.OnParametersSet();
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
