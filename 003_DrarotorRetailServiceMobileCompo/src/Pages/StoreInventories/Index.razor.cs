@@ -86,8 +86,8 @@ public class Index
         NotifierService.ShowLoader();
 
         // An empty search restores the kept list locally instead of asking the API.
-        if (string.IsNullOrEmpty(_searchString))
-            _setStores(_stores!);
+        if (string.IsNullOrEmpty(_searchString) && _stores != null)
+            _setStores(_stores);
         else
             await _getStores();
 
