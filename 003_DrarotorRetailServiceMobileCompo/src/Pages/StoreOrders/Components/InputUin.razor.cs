@@ -164,13 +164,15 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.StoreOrders.Components
                     OrderResponse result = new();
 
                     // On success the checked value becomes Uin and the error is cleared. On
-                    // failure only the first message of the first error entry is shown.
+                    // failure Uin is cleared and only the first message of the first error
+                    // entry is shown.
                     response.HandleResponse(ref result, ref _errors, () =>
                     {
                         Uin = _uin;
                         _errorMessage = null;
                     }, () =>
                     {
+                        Uin = null;
                         _errorMessage = _errors.Values?.FirstOrDefault()?.FirstOrDefault();
                     });
                 }
