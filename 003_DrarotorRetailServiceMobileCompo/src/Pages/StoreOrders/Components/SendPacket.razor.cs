@@ -134,11 +134,11 @@ public class SendPacket : ComponentBase
     /// <returns></returns>
     private async Task _save()
     {
-        // Sending runs before validation because _sendPacket trims _numberPacket, so the check and
-        // its message use the trimmed value. OnSaved fires only if there are no errors, the server
-        // reported success, and the number passes validation.
-        bool isSaved = await _sendPacket();
-        _validatePacket(_numberPacket);
+        // The trimmed number is validated before sending, so the check and its message use the
+        // trimmed value and an invalid number is not sent. OnSaved fires only if there are no
+        // errors, the server reported success, and the number passes validation.
+        _validatePacket(_numberPacket?.Trim() ?? string.Empty);
+        bool isSaved = _isValidPacket && await _sendPacket();
         if (_errors != null || !isSaved || !_isValidPacket)
         {
             return;
