@@ -87,12 +87,17 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.StoreOrders
 
         /// <summary>
         /// async void because this is an event handler. An exception thrown from _reloadItems here
-        /// reaches no caller. The subscription made in OnInitializedAsync is not removed anywhere
-        /// in this class.
+        /// reaches no caller. The subscription made in OnInitializedAsync is removed in Dispose.
         /// </summary>
         private async void _onOrderChanged(object obj, EventArgs eventArgs)
         {
             await _reloadItems();
+        }
+
+        public override void Dispose()
+        {
+            NotifierService.StoreOrderChanged -= _onOrderChanged;
+            base.Dispose();
         }
         
         private async Task<StoreOrderItems> _loadItems()
