@@ -58,12 +58,11 @@ public partial class MaskedInput : ComponentBase
 
         if (string.IsNullOrWhiteSpace(entryText) || _positions == null)
         {
-            return;
+            // Nothing to format; the text is stored as entered.
         }
-
         // Overlong input is truncated to the mask length and literals are not reinserted in that
         // pass.
-        if (entryText.Length > Mask.Length)
+        else if (entryText.Length > Mask.Length)
         {
             entryText = entryText.Remove(Mask.Length);
         }
