@@ -108,15 +108,21 @@ public partial class ShellComponent
 
 		internal void _setParam(string routeName, object param = null)
 		{
-			_pageInTabRouteName = routeName;
+			routeName = routeName?.ToLower().Trim() ?? "";
 
-			if (_hashPages.ContainsKey(_pageInTabRouteName))
+			// The empty route is the tab root; any other route must already be in the stack.
+			if (routeName != "" && !_stackPages.Contains(routeName))
 			{
-				_hashPages[_pageInTabRouteName] = param;
+				return;
+			}
+
+			if (_hashPages.ContainsKey(routeName))
+			{
+				_hashPages[routeName] = param;
 			}
 			else
 			{
-				_hashPages.Add(_pageInTabRouteName, param);
+				_hashPages.Add(routeName, param);
 			}
 		}
 
@@ -133,7 +139,7 @@ public partial class ShellComponent
 		/// </summary>
 		internal bool _popPage()
 		{
-			if (_hashPages.Count > 0)
+			if (_stackPages.Count > 0)
 			{
 				var key = _stackPages.Pop();
 				_hashPages.Remove(key);
