@@ -25,10 +25,10 @@ public class TimeSheetItemCollection : ComponentBase
     [Parameter]
     public string? Header { get; set; }
     
-    protected override void OnInitialized()
+    protected override void OnParametersSet()
     {
-        // Runs once per component instance, so later changes to TimeSheetInfos or
-        // TimeSheetInfoSummary are not picked up on re-render.
+        // Runs each time parameters are set, so later changes to TimeSheetInfos or
+        // TimeSheetInfoSummary are picked up on re-render.
         _timesheets = TimeSheetInfos;
         // A non-null summary replaces the whole list, and the table shows that single entry alone.
         if (TimeSheetInfoSummary != null)
