@@ -243,7 +243,7 @@ public partial class TimeSheetStoreIndicator
         // The OSN share is measured against a fixed 12 % target, which matches the "/ 12 %" in the
         // markup. A share of 0.06 gives 0.5, which is half the bar. The 0.12 must change together
         // with the markup text.
-        _shareSalesRevenueOSNClass = StyleHelpers.GetProgressBackgroundClass(_storeInfoSummary.ShareSalesRevenueOSN / 0.12M, 0.01M);
+        _shareSalesRevenueOSNClass = StyleHelpers.GetProgressBackgroundClass(_storeInfoSummary.ShareSalesRevenueOSN / 0.12M, 1);
         _revenueValueLFLMonthClass = StyleHelpers.GetProgressBackgroundClass(_storeInfoSummary.RevenueValueLFLMonth + 1, 1);
         _periodNewLoansPlanExecutionClass = StyleHelpers.GetProgressBackgroundClass(_storeInfoSummary.PeriodNewLoansPlanExecution, 1);
         _periodTreasuryPercentPlanExecutionClass = StyleHelpers.GetProgressBackgroundClass(_storeInfoSummary.PeriodTreasuryPercentPlanExecution, 1);
