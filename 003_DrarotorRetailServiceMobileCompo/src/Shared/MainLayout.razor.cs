@@ -266,11 +266,12 @@ public partial class MainLayout : LayoutComponentBase, IDisposable
     {
         // Stopping first ensures only one refresh loop runs at a time.
         _stopTimer();
-        _tokenSource = new CancellationTokenSource();
+        var tokenSource = new CancellationTokenSource();
+        _tokenSource = tokenSource;
         _timer = Task.Run(async () =>
         {
-            // The loop reads the field, so clearing it in _stopTimer also ends the loop.
-            while (_tokenSource is not null && !_tokenSource.IsCancellationRequested)
+            // The loop checks its own token source, so cancelling it in _stopTimer ends this loop.
+            while (!tokenSource.IsCancellationRequested)
             {
                 try
                 {
@@ -292,6 +293,7 @@ public partial class MainLayout : LayoutComponentBase, IDisposable
                 }
                 catch
                 {
+                    await Task.Delay(StateManager.ClientServerConfig.AutoUpdateInterval);
                 }
             }
         });
