@@ -68,16 +68,16 @@ namespace Drarotor.RetailService.Mobile.Domain
 
         /// <summary>
         /// Adds a message under the field, skipping exact duplicates. The key is stored camel-cased
-        /// but then looked up by the name as given, which only matches when the two differ just in
-        /// case under the default comparer.
+        /// unless the name as given already has an entry, in which case that entry is used.
         /// </summary>
         public void SetFieldError(string fieldName, string message)
         {
-            if (!Errors.ContainsKey(fieldName))
-                Errors.Add(fieldName.ToCamelCase(), new List<string>());
+            var key = Errors.ContainsKey(fieldName) ? fieldName : fieldName.ToCamelCase();
+            if (!Errors.ContainsKey(key))
+                Errors.Add(key, new List<string>());
 
-            if (!Errors[fieldName].Any(e => e == message))
-                Errors[fieldName].Add(message);
+            if (!Errors[key].Any(e => e == message))
+                Errors[key].Add(message);
         }
 
         /// <summary>
