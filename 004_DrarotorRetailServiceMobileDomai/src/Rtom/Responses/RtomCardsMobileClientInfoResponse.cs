@@ -1,3 +1,5 @@
+using System;
+using System.Text.Json;
 using System.Text.Json.Serialization;
 
 namespace Drarotor.RetailService.Mobile.Domain.Rtom.Responses
@@ -14,7 +16,24 @@ namespace Drarotor.RetailService.Mobile.Domain.Rtom.Responses
 		[JsonPropertyName("card")] public Card Card { get; set; }
 
 		[JsonPropertyName("detail")]
+		[JsonConverter(typeof(DetailConverter))]
 		public string Detail { get; set; }
+
+		private sealed class DetailConverter : JsonConverter<string>
+		{
+			public override string Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
+			{
+				if (reader.TokenType == JsonTokenType.String)
+					return reader.GetString();
+				using (var doc = JsonDocument.ParseValue(ref reader))
+					return doc.RootElement.GetRawText();
+			}
+
+			public override void Write(Utf8JsonWriter writer, string value, JsonSerializerOptions options)
+			{
+				writer.WriteStringValue(value);
+			}
+		}
 	}
 
 	public class Barcode
