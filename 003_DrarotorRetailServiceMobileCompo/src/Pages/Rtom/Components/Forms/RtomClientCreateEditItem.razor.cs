@@ -656,13 +656,14 @@ public class RtomClientCreateEditItem : ComponentBase, IDisposable
         // the same fields.
         _stopTimer();
 
-        _tokenSource = new CancellationTokenSource();
+        var tokenSource = new CancellationTokenSource();
+        _tokenSource = tokenSource;
 
         _timer = Task.Run(async () =>
         {
-            // The loop reads the field each time. Once _stopTimer clears or cancels it, the loop
-            // ends after the current one-second wait.
-            while (_tokenSource != null && !_tokenSource.IsCancellationRequested)
+            // The loop checks its own token source, so once _stopTimer cancels it the loop ends
+            // after the current one-second wait.
+            while (!tokenSource.IsCancellationRequested)
             {
                 try
                 {
