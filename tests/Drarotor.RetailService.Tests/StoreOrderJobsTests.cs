@@ -93,7 +93,8 @@ public class StoreOrderJobsTests : AppTestContext
     public async Task Job34_HandOrderToCourierWithSafePacket()
     {
         await SignInAsync();
-        NotifierService.BarcodeScanerShowed += (_, onScan) => onScan("1234567890");
+        var packet = "12345";
+        NotifierService.BarcodeScanerShowed += (_, onScan) => onScan(packet);
         var requests = new RequestLog(Server.Services);
         var page = Render<PositionList>(p => p.Add(x => x.Param, 100501));
         page.Tap(".col_6 > div.form_control:contains('В наличии')");
@@ -117,8 +118,12 @@ public class StoreOrderJobsTests : AppTestContext
         Assert.True(page.Find(Sheet + " button:contains('Применить')").HasAttribute("disabled"));
         Assert.DoesNotContain("/api/StoreOrders/SendPacket", requests.Paths);
 
+        // A scanned number is checked before it is sent: the short one never reaches the server.
+        page.Tap(Sheet + " button[title='Сканировать ШК']");
+        packet = "1234567890";
         page.Tap(Sheet + " button[title='Сканировать ШК']");
         page.Until(() => Assert.Contains("Заказ отправлен!", page.Find(Sheet).TextContent));
+        Assert.Single(requests.Paths, "/api/StoreOrders/SendPacket");
         var order = ServerState.StoreOrders.Single(o => o.Number == "100501");
         Assert.Equal(StoreOrderStateEnum.AwaitClient, order.Status);
         Assert.Equal("2101000123000001", order.OrderPositions[0].Uin);
