@@ -43,6 +43,7 @@ public class InventoryJobsTests : NetworkTestContext
         // A group row whose stock changed opens its sales.
         await shell.ClickAsync($"{Shown} .touch.separate_top_light:contains('Кольца')");
         shell.Until(() => Assert.Contains("Кольцо золотое 585 с фианитом", shell.Find(Sheet).TextContent));
+        Assert.Contains("Расход прочий", shell.Find(Sheet).TextContent);
     }
 
     [Fact]
