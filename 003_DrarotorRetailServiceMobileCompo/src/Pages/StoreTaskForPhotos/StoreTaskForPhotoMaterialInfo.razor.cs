@@ -161,7 +161,7 @@ public class StoreTaskForPhotoMaterialInfo : ComponentBase
         builder.AddMarkupContent(75, "<span class=\"text_description\">Вес: </span>\r\n        ");
         builder.OpenElement(76, "span");
         // The cast selects the object overload of AddContent.
-        builder.AddContent(77, (object)Item.Weight);
+        builder.AddContent(77, Item.Weight);
         builder.CloseElement();
         builder.AddMarkupContent(78, "\r\n        &nbsp;\r\n        ");
         builder.AddMarkupContent(79, "<span class=\"text_description\">Проба: </span>\r\n        ");

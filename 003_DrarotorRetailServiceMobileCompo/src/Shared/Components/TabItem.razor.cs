@@ -82,7 +82,7 @@ namespace Drarotor.RetailService.Mobile.Components.Shared.Components
             __builder.AddAttribute(1, "class", "tab_selector_item panel_light " + Class + " " + (_selected ? "tab_selected" : ""));
             __builder.OpenElement(2, "div");
             __builder.AddAttribute(3, "class", "align_center form_control touch");
-            __builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object)this, OnTabClicked));
+            __builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OnTabClicked));
             __builder.OpenElement(5, "div");
             __builder.AddAttribute(6, "class", "content_body_smallest text_overflow");
             // TabArgs is used without a null check, so a TabItem must sit inside a Tabs that

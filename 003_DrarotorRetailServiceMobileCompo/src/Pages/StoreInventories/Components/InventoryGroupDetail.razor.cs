@@ -35,7 +35,7 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.StoreInventories.Compon
             base.OnInitialized();
         }
 
-        string _getFormatValue(int val, bool isNegative) => val != 0 ? (isNegative ? "-" : "+") + (object) val : val.ToString();
+        string _getFormatValue(int val, bool isNegative) => val != 0 ? (isNegative ? "-" : "+") + val : val.ToString();
 
         string _getClassValue(int val, bool isNegative)
         {

@@ -20,7 +20,7 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.StoreInventories.Compon
         {
             // Formatting is computed each time parameters are set, so new Value or IsNegative
             // parameters update the text and colour.
-            this._valueFormat = this.Value == 0 ? this.Value.ToString() : $"{(!this.IsNegative ? (object) "+" : (object) "-")}{this.Value}";
+            this._valueFormat = this.Value == 0 ? this.Value.ToString() : $"{(!this.IsNegative ? "+" : "-")}{this.Value}";
             this._valueClass = this.Value == 0 ? "" : (this.IsNegative ? "text_error" : "text_success");
             base.OnParametersSet();
         }
