@@ -110,12 +110,12 @@ namespace Drarotor.RetailService.Mobile.Components.Pages.AccountsInfo
 					}
 				}
 			}
-			catch (Exception eee)
+			catch (Exception ex)
 			{
 				this._isSuccess = false;
 				// Adding with a fixed key throws if "Exception" is already present, e.g. when the
 				// server errors carried that key.
-				this._errors.Add("Exception", new List<string>(1) { eee.Message });
+				this._errors.Add("Exception", new List<string>(1) { ex.Message });
 			}
 			finally
 			{
