@@ -31,15 +31,14 @@ public partial class ProgressBar : ComponentBase
         // radius 52.
         _radius = (Size / 2) - (StrokeWidth * 2);
         _circumference = _radius * 2 * Math.PI;
-        // Dash offset equals the unfilled part of the circumference; with radius 52, 25% progress
-        // gives about 245. Recomputed in OnParametersSet whenever parameters change.
-        _offset = (int)(_circumference - Progress / 100 * _circumference);
     }
 
     protected override void OnParametersSet()
     {
         base.OnParametersSet();
 
+        // Dash offset equals the unfilled part of the circumference; with radius 52, 25% progress
+        // gives about 245. Recomputed whenever parameters change.
         _offset = (int)(_circumference - Progress / 100 * _circumference);
     }
 }
