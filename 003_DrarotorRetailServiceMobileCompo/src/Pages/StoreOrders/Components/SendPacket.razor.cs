@@ -139,7 +139,7 @@ public class SendPacket : ComponentBase
         // errors, the server reported success, and the number passes validation.
         _validatePacket(_numberPacket?.Trim() ?? string.Empty);
         bool isSaved = _isValidPacket && await _sendPacket();
-        if (_errors != null || !isSaved || !_isValidPacket)
+        if (_errors != null || !isSaved)
         {
             return;
         }
