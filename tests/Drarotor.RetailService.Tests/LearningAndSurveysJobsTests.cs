@@ -72,6 +72,9 @@ public class LearningAndSurveysJobsTests : NetworkTestContext
 
         page.Until(() => Assert.Empty(page.FindAll(form)));
         Assert.Contains("Пройдено", page.Find(".separate_bottom_light.touch:contains('Оценка работы склада')").TextContent);
+        // Answered but still open is in progress; a completed questionnaire is a success.
+        Assert.Contains("panel_in_progress", page.Find(".separate_bottom_light.touch:contains('Оценка работы склада') small:contains('Пройдено')").ClassName);
+        Assert.Contains("panel_success", page.Find(".separate_bottom_light.touch:contains('Обучение персонала') small:contains('Завершено')").ClassName);
         var saved = ServerState.Questionnaires.Single(q => q.Id == 301);
         Assert.True(saved.HaveAnswers);
         Assert.Equal("""{"Answers":[{"Value":"Серебро"},{"Value":"Упаковка"}]}""", Regex.Unescape(saved.Questions.Single(q => q.Id == 3012).AnswerJsonContent));

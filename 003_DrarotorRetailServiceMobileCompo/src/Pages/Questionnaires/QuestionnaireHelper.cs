@@ -12,11 +12,11 @@ public static class QuestionnaireHelper
     {
         if(status == QuestionnaireStatus.Closed)
         {
-            return "panel_in_progress";
+            return "panel_success";
         }
         else if(haveAnswers)
         {
-            return "panel_success";
+            return "panel_in_progress";
         }
 
         return "panel_process";
