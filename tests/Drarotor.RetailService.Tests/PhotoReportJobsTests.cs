@@ -73,6 +73,7 @@ public class PhotoReportJobsTests : NetworkTestContext
 
         // Review: two of three photos first, "Ещё" brings the third.
         page.Until(() => Assert.Equal(2, card("Отчёт за май").QuerySelectorAll("img.photoreport_card_image").Length));
+        Assert.Equal(2, card("Отчёт за май").QuerySelectorAll(".inside_image_container_bottom .la-camera").Length);
         await page.ClickAsync(() => card("Отчёт за май").QuerySelector("button:contains('Ещё')"));
         Assert.Equal(3, card("Отчёт за май").QuerySelectorAll("img.photoreport_card_image").Length);
 
