@@ -33,6 +33,8 @@ public class InventoryJobsTests : NetworkTestContext
         shell.Until(() => Assert.Contains("ЮИ, всего:", shell.Find(Shown).TextContent));
         Assert.Contains("ТМЦ, всего:", shell.Find(Shown).TextContent);
         Assert.Contains("Не утверждено!", shell.Find(Shown).TextContent);
+        // The director's own store, opened from the list, shows its balance too.
+        shell.Until(() => Assert.Contains(184350.5m.ToString("N2"), shell.Find($"{Shown} table.detail").TextContent));
 
         // Yesterday's book was approved.
         var yesterday = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
@@ -65,5 +67,11 @@ public class InventoryJobsTests : NetworkTestContext
         // Going back stops the polling.
         await shell.ClickAsync($"{Shown} .la-arrow-left");
         Assert.Contains("Объекты", shell.Find(Shown).TextContent);
+
+        // A store the server no longer knows: its error shows instead of a failed page.
+        ServerState.Stores.RemoveAll(s => s.ConsCode == "4102");
+        await shell.ClickAsync($"{Shown} .touch:has(.separate_nested):contains('Ленинский')");
+        shell.Until(() => Assert.Contains("Магазин не найден", shell.Find(Shown).TextContent));
+        shell.Get($"{Shown} table.detail button:has(.la-sync)");
     }
 }

@@ -40,7 +40,7 @@ public partial class DataIndex : ShellNavigationPageBase
     {
         await base.OnInitializedAsync();
         // With no store passed as a parameter, the page loads for the employee's own shop.
-        if(SelectedStore == null)
+        if(Param as StoreShortInfo == null)
             await _initialize();
 
         // Going back clears the flag, so the polling loop ends after its current pass.
@@ -97,12 +97,12 @@ public partial class DataIndex : ShellNavigationPageBase
                 EmployeeCode = StateManager.GetEmployeeCode(),
                 IsUpdateData = isUpdate
             }));
-        // HandleResponse fills either the balance or _errors, so the status check below relies on
-        // _storeBalanceResponse having been set.
+        // HandleResponse fills either the balance or _errors; a first request that fails leaves
+        // _storeBalanceResponse null, which stops the timer below.
         apiResponse.HandleResponse(ref _storeBalanceResponse, ref _errors);
         // While the back office still reports AtWork, polling continues. Any other status stops
         // the timer, and the refresh button takes the loader's place in the page.
-        if (_storeBalanceResponse.Status == SapBalanceStatus.Process)
+        if (_storeBalanceResponse?.Status == SapBalanceStatus.Process)
             _getBalanceWithTimer();
         else
             _stopGetBalance();
