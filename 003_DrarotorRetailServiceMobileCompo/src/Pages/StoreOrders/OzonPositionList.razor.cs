@@ -347,9 +347,10 @@ public class OzonPositionList: ShellNavigationPageBase
 
     private bool _disableSave()
     {
-        // Save stays disabled until every position has a status. After that, any position in
-        // OpenOrder status also needs a UIN that StoreOrderHelper.IsIUinValid accepts.
-        if (_item.OrderPositions.Any(o => o.Status is null))
+        // Save stays disabled with no position list, and until every position has a status. After
+        // that, any position in OpenOrder status also needs a UIN that StoreOrderHelper.IsIUinValid
+        // accepts.
+        if (_item.OrderPositions is null || _item.OrderPositions.Any(o => o.Status is null))
         {
             return true;
         }

@@ -100,7 +100,7 @@ public partial class PositionList : ShellNavigationPageBase
             // loaded in OnInitializedAsync; positions with no StatusOrder keep their current Status.
             response.HandleResponse(ref _item, ref _errors, () =>
             {
-                _item.OrderPositions.ForEach(o =>
+                _item.OrderPositions?.ForEach(o =>
                 {
                     if (o.StatusOrder is not null)
                         o.Status = _storeOrderConstants.StatusOrderTypes[o.StatusOrder.Value];
@@ -227,9 +227,9 @@ public partial class PositionList : ShellNavigationPageBase
 
     private bool _disableSave()
     {
-        // Saving stays disabled until every position has a status and every marked unloaded
-        // position has a valid Uin.
-        if (_item.OrderPositions.Any(o => o.StatusOrder == null))
+        // Saving stays disabled with no position list, and until every position has a status and
+        // every marked unloaded position has a valid Uin.
+        if (_item.OrderPositions is null || _item.OrderPositions.Any(o => o.StatusOrder == null))
             return true;
         var isPositionsOk = _item.OrderPositions.Where(o => o.StatusOrder is StatusOrderEnum.Unloaded && o.IsMarked)
             .All(o => o.Uin.IsIUinValid());
