@@ -63,7 +63,7 @@ public class StoreOrderJobsTests : AppTestContext
         shell.Tap(sheet + " button:contains('ОК')");
         shell.Until(() => Assert.Contains("Собран", shell.FindAll(Shown + " .touch").Single(e => e.TextContent.Contains("№ 100501")).TextContent));
 
-        // A new order that came with no position list lists nothing, and saving stays off.
+        // A new order that came with no position list keeps saving off.
         ServerState.StoreOrders.Add(new StoreOrderDto { Number = "100599", Status = StoreOrderStateEnum.Created });
         var empty = Render<PositionList>(p => p.Add(x => x.Param, 100599));
         empty.Until(() => Assert.True(empty.Find("button:contains('Сохранить')").HasAttribute("disabled")));
@@ -167,7 +167,7 @@ public class StoreOrderJobsTests : AppTestContext
         Assert.Contains("На РП создана заявка на брак:", warehouse.Find(Sheet).TextContent);
         Assert.Equal(StoreOrderStateEnum.Cancel, ServerState.OzonOrders.Single(o => o.Id == 7002).Status);
 
-        // A new order that came with no position list lists nothing, and saving stays off.
+        // A new order that came with no position list keeps saving off.
         ServerState.OzonOrders.Add(new OzonStoreOrderDto { Id = 7003, Number = "0112233445-0003", Status = StoreOrderStateEnum.NotProcessed });
         var empty = Render<OzonPositionList>(p => p.Add(x => x.Param, 7003));
         empty.Until(() => Assert.True(empty.Find("button:contains('Сохранить')").HasAttribute("disabled")));
